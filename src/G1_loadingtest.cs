@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class G1_loadingtest : MonoBehaviour {
+	//public data
+	
+	//private data
+	
+	//then method
+	void AfterTeleport () {
+	}
+}

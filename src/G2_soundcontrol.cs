@@ -1,0 +1,108 @@
+using UnityEngine;
+
+public class G2_soundcontrol : MonoBehaviour {
+	public AudioSource TAsoundsource;
+	public AudioSource UIsoundsource;
+	public AudioSource Monsoundsource;
+	public AudioClip[] AllClip;
+	public AudioSource soundsource;
+	public AudioSource musicsource;
+	public AudioSource quessource;
+	public AudioSource questipsource;
+	public bool canplay = false;
+	public G2_Soundboardani SBcon;
+	public AudioClip questip;
+	public AudioClip quessound;
+	public AudioClip bgmusic;
+	public GameObject btnred;
+	public GameObject btnyellow;
+	
+	void Start ()
+	{	
+		musicsource.clip = bgmusic;
+		if(BackgroundMusicController.IsOff){
+			musicsource.volume = 0f;
+		}else{
+			musicsource.volume = 0.5f;
+		}
+	}
+	
+	public void playques ()
+	{
+		if(canplay){
+			quessource.clip = quessound;
+			quessource.Play();
+			SBcon.voiceplay();
+			questipsource.Stop();
+		}
+	}
+	
+	public void playquestip ()
+	{
+		if(canplay){
+			questipsource.clip = questip;
+			questipsource.Play();
+			btnred.SetActive(false);
+    		btnyellow.SetActive(true);
+			quessource.Stop();
+			SBcon.voicestop();
+		}
+	}
+	
+	void Update ()
+	{
+		if(questipsource.clip != null){
+			if(questipsource.isPlaying == true){
+				btnred.SetActive(false);
+    			btnyellow.SetActive(true);
+			}else{
+				btnred.SetActive(true);
+    			btnyellow.SetActive(false);
+			}
+		}
+		if(quessource.clip != null && quessound != null)
+		if(quessource.clip.name == quessound.name)
+		if(quessource.isPlaying == false)
+			SBcon.voicestop();
+	}
+	
+	public void playTAsound (string clipname)
+	{
+		int clipindex = Findclip(clipname);
+		if(clipindex < AllClip.Length+2)
+		{
+			TAsoundsource.clip = AllClip[clipindex];
+			TAsoundsource.Play();
+		}
+	}
+	
+	public void playMonkeysound (string clipname)
+	{
+		int clipindex = Findclip(clipname);
+		if(clipindex < AllClip.Length+2)
+		{
+			Monsoundsource.clip = AllClip[clipindex];
+			Monsoundsource.Play();
+		}
+	}
+	
+	public void playUIsound (string clipname)
+	{
+		int clipindex = Findclip(clipname);
+		if(clipindex < AllClip.Length+2)
+		{
+			UIsoundsource.clip = AllClip[clipindex];
+			UIsoundsource.Play();
+		}
+	}
+	
+	int Findclip (string clipname)
+	{
+		for(int i=0;i<AllClip.Length;i++)
+		{
+			if(AllClip[i].name == clipname)
+				return i;
+		}
+		return AllClip.Length+2;
+	}
+}

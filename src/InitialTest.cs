@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class InitialTest : MonoBehaviour {
+	void Start () {
+		PlayerPrefs.DeleteAll ();
+		Caching.CleanCache ();
+		Teleportation.Goto("AppInitial");
+	}
+}

@@ -1,0 +1,22 @@
+using UnityEngine;
+
+public class UIHorizontal : MonoBehaviour {
+	void Update () {
+		if (ScreenOrientationController.IsInPortrait())
+		{
+			UIPanel[] panels = this.GetComponentsInChildren<UIPanel>();
+			foreach (UIPanel panel in panels)
+			{
+				panel.enabled = false;
+			}
+		}
+		else if (ScreenOrientationController.IsInLandscape())
+		{
+			UIPanel[] panels = this.GetComponentsInChildren<UIPanel>();
+			foreach (UIPanel panel in panels)
+			{
+				panel.enabled = true;
+			}
+		}
+	}
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class UIRegisterButton : MonoBehaviour
+{
+    void Start()
+    {
+        
+    }
+
+    void Update()
+    {
+    
+    }
+}

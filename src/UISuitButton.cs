@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class UISuitButton : MonoBehaviour
+{
+    public int DefineSelectIndex;
+
+    void Start()
+    {
+        gameObject.SetActive(UISuit.SelectedIndex == DefineSelectIndex);
+    }
+}
