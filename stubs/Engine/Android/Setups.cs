@@ -1,0 +1,63 @@
+// Stand-ins for the maker's Java plug-ins that only keep what the app hands them (addresses, modes,
+// timeouts): the push service, the billing services and the app filter are devices or services that are
+// not here, so nothing is sent anywhere.
+namespace com.QualeZa.UnityPlugin.Common
+{
+    public static class Setup
+    {
+        public static bool debugMode;
+        public static string md5FileSystemPathBase;
+        public static void setMd5FileSystemPathBase(string path) { md5FileSystemPathBase = path; }
+    }
+
+    /// <summary>The installed app's version code and name.</summary>
+    public static class Version
+    {
+        public static int code() { return 1; }
+        public static string name() { return "1.0"; }
+    }
+}
+
+namespace com.QualeZa.UnityPlugin.HttpUtility
+{
+    public static partial class Setup { public static int TimeoutSec = 30; }
+}
+
+namespace com.QualeZa.UnityPlugin.Main
+{
+    public partial class Background { public static string defaultName; }
+}
+
+namespace com.QualeZa.UnityPlugin.UPPay
+{
+    public static class Setup { public static string mode, recharghCheckUrl; }
+}
+
+namespace com.QualeZa.UnityPlugin.BaiduPush
+{
+    public static class Setup
+    {
+        public static string url;
+        public static void startBinding() { }
+        public static void stopBinding() { }
+    }
+}
+
+namespace com.QualeZa.UnityPlugin.PhotoTaker
+{
+    public static partial class Setup { public static string uploadUrl; }
+}
+
+namespace com.QualeZa.UnityPlugin.AppFilter
+{
+    public static partial class Setup { public static string updateAppRecordUrl; }
+}
+
+namespace com.QualeZa.UnityPlugin.ChinaMobile
+{
+    public static class Setup
+    {
+        public static string requestLogUrl, responseLogUrl;
+        public static void initial() { }
+    }
+}

@@ -1,0 +1,75 @@
+// Stand-ins for the Unity prefabs that Resources.Load finds by path: each set-up creates only the
+// objects, components and field values that the scripts look up, with blank placeholder art.
+using System;
+using UnityEngine;
+using UnityEngine.Hosting;
+using static Player.Build;
+
+namespace Player
+{
+    static class Prefabs
+    {
+        static void Prefab(string path, Func<GameObject> make) { Engine.Prefabs[path] = make; }
+
+        static GameObject MessageBox()
+        {
+            var box = Obj("UIMessageBox").Add<UIMessageBox>();
+            Obj("Bar", box, 0, -120).Add<UIGrid>(g => g.cellWidth = 220).Add<UIMessageBoxBar>();
+            Button(box, "Close", box, "OnReceiveCloseClichNotify", "X", 300, 150, 60, 60);
+            return box;
+        }
+
+        static GameObject Text(string name)
+        {
+            var g = Obj(name);
+            Label(g, "Label");
+            return g;
+        }
+
+        public static void Register()
+        {
+            Prefab("UISound/MusicAndSound", () => Obj("MusicAndSound").Add<AudioSource>(a => a.loop = true));
+            Prefab("Portal/UISelectServer", () =>
+            {
+                var root = Obj("UISelectServer").Add<UISelectServer>();
+                Button(root, "Dev", root, "DevServer", "Dev", 0, 150);
+                Button(root, "QA", root, "QAServer", "QA", 0, 0);
+                Button(root, "Demo", root, "DemoServer", "Demo", 0, -150);
+                return root;
+            });
+            Prefab("WWW/UIAlert", () =>
+            {
+                var alert = Obj("UIAlert");
+                Obj("LoadingPanel", alert).Add<UILoadingPanel>();
+                Obj("MessagePanel", alert).Add<UIMessagePanel>();
+                Obj("ToastPanel", alert).Add<UIToastPanel>();
+                return alert;
+            });
+            Prefab("WWW/UIMessageBox", MessageBox);
+            Prefab("WWW/UILargeMessageBox", MessageBox);
+            Prefab("WWW/UIMessageBoxTextContent", () => Text("UIMessageBoxTextContent"));
+            Prefab("WWW/UIMessageBoxButton", () => Button(null, "UIMessageBoxButton", null, "OnReceiveClickNotify", ""));
+            Prefab("WWW/UIWwwLoading", () => Text("UIWwwLoading"));
+            Prefab("WWW/UIWwwLoaderToast", () =>
+            {
+                var toast = Text("UIWwwLoaderToast").Add<UIWwwLoaderToast>();
+                toast.With<TweenPosition>(t => { t.duration = 2; t.eventReceiver = toast; t.callWhenFinished = "OnTweenFinished"; });
+                return toast;
+            });
+            Prefab("Teleportation/InitLoading", () =>
+            {
+                var root = Obj("InitLoading");
+                Label(root, "Percent", "0%", 0, -40).gameObject.Add<UITeleportationNotifition>();
+                Obj("Bar", root).Add<UISprite>(s => s.spriteName = "bar").Add<UITeleportationProgreesBar>().transform.localScale = new Vector3(400, 20, 1);
+                return root;
+            });
+            Prefab("Teleportation/Loading", () => Text("Loading"));
+            Prefab("UITecth", () =>
+            {
+                var teach = Obj("UITecth").Add<UIGrid>().Add<UITeach>();
+                for (int i = 1; i <= 4; i++) Obj("Page" + i, teach).Add<UITexture>(t => t.mainTexture = Art("Teach/teach" + i));
+                return teach;
+            });
+        }
+    }
+}
