@@ -20,7 +20,7 @@ public class AssetBundleLoader : MonoBehaviour
         {
             return 1;
         }
-        return mWww == null ? 0 : mWww.progress;
+        return mWww == null || mWww.error != null ? 0 : mWww.progress;
     }
 
     public void Load()

@@ -3,6 +3,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Linq.Expressions;
 using System.Reflection;
 using System.Runtime.Loader;
 using System.Text.Json.Nodes;
@@ -65,7 +66,27 @@ namespace Game.Tests
         public object Call(string type, string method, params object[] args) { return Type(type).GetMethod(method, All).Invoke(null, args); }
         public static object Invoke(object target, string method, params object[] args)
         {
-            return target.GetType().GetMethods(All).First(m => m.Name == method && m.GetParameters().Length == args.Length).Invoke(target, args);
+            return target.GetType().GetMethods(All).First(m => m.Name == method && !m.IsGenericMethod && m.GetParameters().Length == args.Length
+                && m.GetParameters().Zip(args, (p, a) => a == null || p.ParameterType.IsInstanceOfType(a)).All(x => x)).Invoke(target, args);
+        }
+
+        /// <summary>A new object with the named component on it.</summary>
+        public object Add(string component, string name = "test")
+        {
+            var go = Activator.CreateInstance(Type("UnityEngine.GameObject"), name);
+            return Invoke(go, "AddComponent", Type(component));
+        }
+        public object Component(string objectName, string component)
+        {
+            return Invoke(Call("Player.Host", "Find", objectName), "GetComponent", Type(component));
+        }
+        /// <summary>Subscribes body to the event, whatever its delegate type; body gets the event's arguments.</summary>
+        public static void On(object target, string evt, Action<object[]> body)
+        {
+            var e = target.GetType().GetEvent(evt);
+            var ps = e.EventHandlerType.GetMethod("Invoke").GetParameters().Select(p => Expression.Parameter(p.ParameterType)).ToArray();
+            var args = Expression.NewArrayInit(typeof(object), ps.Select(p => Expression.Convert(p, typeof(object))));
+            e.AddEventHandler(target, Expression.Lambda(e.EventHandlerType, Expression.Invoke(Expression.Constant(body), args), ps).Compile());
         }
 
         /// <summary>Sends the host's commands and gives what was printed meanwhile.</summary>
