@@ -59,6 +59,15 @@ public class UIParentCenter : MonoBehaviour
         mIsGotoGuiz = true;
     }
 
+    private void OnReceiveHomeLockNotify(UniWebViewMessage message)
+    {
+        AndroidAppFilter filter = new AndroidAppFilter();
+        filter.SetKid(message.args["kid"]);
+        filter.SetPassword(message.args["password"]);
+        filter.SetPersonal(message.args["personal"] == "1");
+        filter.Open();
+    }
+
     private void OnReceiveRefreshNotify(UniWebViewMessage message)
     {
         WwwLoaderMemoryCache<string>.Remove(ServerDefine.QueryMoneyUrl);

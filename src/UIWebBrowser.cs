@@ -2,7 +2,8 @@
  * Shows a web page in a UniWebView on its object. A message from the page (uniwebview://path?args) is sent
  * to the object's scripts under the name that AddSendMessage gave its path, else under the path itself.
  * A loaded page sends OnReceiveWebBrowserCompleteNotify. The back key closes the page only while
- * Setup.IsWebViewShouldClose is set; the page's own close message always closes it. Closing raises OnClose.
+ * Setup.IsWebViewShouldClose is set; the page's own close message always closes it. Closing raises OnClose
+ * and destroys the object, so its owner's OnDestroy follows.
  */
 using System;
 using System.Collections.Generic;
@@ -38,15 +39,11 @@ public class UIWebBrowser : MonoBehaviour
 
     public void Close()
     {
-        if (mWebView != null)
-        {
-            Destroy(mWebView);
-            mWebView = null;
-        }
         if (OnClose != null)
         {
             OnClose();
         }
+        Destroy(gameObject);
     }
 
     private UniWebView WebView()
@@ -93,13 +90,5 @@ public class UIWebBrowser : MonoBehaviour
             Close();
         }
         return false;
-    }
-
-    void OnDestroy()
-    {
-        if (mWebView != null)
-        {
-            Destroy(mWebView);
-        }
     }
 }

@@ -1,9 +1,14 @@
 /*
- * Marks the web view's object as one whose page may send OnReceiveLobbyGameNotify (the page starts a
- * game); the object's own scripts take that message.
+ * Routes the web page's LobbyGame message (the page starts a game) to OnReceiveLobbyGameNotify on the
+ * object's scripts.
  */
 using UnityEngine;
 
+[RequireComponent(typeof(UIWebBrowser))]
 public class WebViewLobbyGameNotify : MonoBehaviour
 {
+    void Awake()
+    {
+        GetComponent<UIWebBrowser>().AddSendMessage("LobbyGame", "OnReceiveLobbyGameNotify");
+    }
 }

@@ -95,7 +95,8 @@ namespace GameServer
                 {
                     Log.Add(req);
                     var route = routes.Keys.Where(k => req.Path.EndsWith("/" + k)).OrderByDescending(k => k.Length).FirstOrDefault();
-                    reply = route != null ? routes[route](req) : req.Path.EndsWith(".unity3d") ? Bundle(req) : new Reply { Status = 404 };
+                    reply = route != null ? routes[route](req) : req.Path.EndsWith(".unity3d") ? Bundle(req)
+                        : req.Path.EndsWith(".png") || req.Path.EndsWith(".jpg") ? new Reply { Type = "image/png", Body = Blank } : new Reply { Status = 404 };
                 }
             }
             catch (Exception e) { reply = new Reply { Status = 500, Body = Encoding.UTF8.GetBytes(e.Message) }; }
@@ -109,6 +110,14 @@ namespace GameServer
         }
 
         public void Dispose() { try { listener.Stop(); listener.Close(); } catch (Exception) { } }
+
+        /// <summary>Every picture is a blank 1x1 PNG.</summary>
+        static readonly byte[] Blank = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAIAAACQd1PeAAAADElEQVR4nGP4//8/AAX+Av4N70a4AAAAAElFTkSuQmCC");
+        static Reply Redirect(string url) { return new Reply { Status = 302, Location = url }; }
+        static string Query(params string[] pairs)
+        {
+            return string.Join("&", Enumerable.Range(0, pairs.Length / 2).Select(i => pairs[2 * i] + "=" + Uri.EscapeDataString(pairs[2 * i + 1] ?? "")));
+        }
 
         static string Page(string title, params string[] links)
         {
@@ -138,7 +147,7 @@ namespace GameServer
             };
             routes["appwebview/appUpdatePage"] = req => Reply.Html(Page(string.Format((string)Data["updatePage"], req["version"], Data["version"]),
                 (string)Data["downloadUrl"], "下载", "uniwebview://close", "关闭"));
-            routes["appwebview/start"] = req => Reply.Html(Page("登录 " + req["client_uid"]));
+            AccountRoutes();
         }
     }
 }

@@ -122,7 +122,8 @@ namespace Player
 
         static void Show(GameObject g, int depth)
         {
-            var text = string.Join(" ", g.GetComponents<UILabel>().Select(l => "\"" + l.text + "\""));
+            var text = string.Join(" ", g.GetComponents<UILabel>().Select(l => "\"" + l.text + "\"")
+                .Concat(g.GetComponents<UITexture>().Where(t => t.enabled).Select(t => "<" + t.mainTexture?.name + ">")));
             Engine.Out.WriteLine(new string(' ', depth * 2) + g.name + (Tappable(g) ? " [tap]" : "") + (text.Length > 0 ? " " + text : ""));
             foreach (Transform c in g.transform) if (c.gameObject.activeSelf) Show(c.gameObject, depth + 1);
         }

@@ -64,6 +64,30 @@ namespace Player
                 return root;
             });
             Prefab("Teleportation/Loading", () => Text("Loading"));
+            Prefab("AssetBundle/Prefab/Child", () =>
+            {
+                var child = Obj("Child");
+                Button(child, "Card", null, null, "", 0, 0, 200, 200).Add<UIButtonMessage>();
+                Obj("Girl", child).Add<UITexture>().Add<UIGirlChildPhoto>();
+                Obj("Boy", child).Add<UITexture>().Add<UIBoyChildPhoto>();
+                return child;
+            });
+            Prefab("ChildLock/ChildLock", () =>
+            {
+                var gate = Obj("ChildLock");
+                var control = gate.With<ChildLockControl>();
+                control.Question = Label(gate, "Question", "", 0, 200);
+                control.Answer = Label(gate, "Answer", "", 0, 120);
+                for (int i = 0; i < 10; i++) Button(gate, "Digit" + i, gate, "OnDigitClick", i.ToString(), (i % 5 - 2) * 120, i < 5 ? 0 : -100, 100, 80);
+                Button(gate, "Close", gate, "CloseBoard", "X", 300, 250, 60, 60);
+                return gate;
+            });
+            Prefab("AddStarAni", () =>
+            {
+                var ani = Obj("AddStarAni");
+                ani.With<AnimationStar>(a => { a.Count = Label(ani, "Count"); a.Vip = Obj("Vip", ani); });
+                return ani;
+            });
             Prefab("UITecth", () =>
             {
                 var teach = Obj("UITecth").Add<UIGrid>().Add<UITeach>();

@@ -27,6 +27,18 @@ namespace Player
                 Camera();
                 Obj("AppInitial").Add<UIInitialLoading>();
             });
+            Scene("AccountSelect", () =>
+            {
+                Camera();
+                Obj("Background").Add<UIStretch>().Add<UITexture>().Add<UIBackground>(b => b.DefaultName = "AccountSelectBackground");
+                var root = Obj("UIAccountSelect").Add<UIAccountSelect>();
+                Obj("ChildList", root, 0, 60).Add<UIChildList>();
+                Button(root, "AddChildButton", root, "OnAddChildClick", "添加小孩", -200, -250);
+                Button(root, "ParentCenterButton", root, "OnParentCenterClick", "家长中心", 200, -250);
+                Obj("PlayerMoney").Add<PlayerMoney>();
+            });
+            Scene("ExperiencePretestReport", () => Obj("ExperiencePretestReport").Add<UIExperiencePretestReport>());
+            Scene("Lobby", () => Camera());
         }
     }
 }

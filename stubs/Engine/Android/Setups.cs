@@ -25,7 +25,7 @@ namespace com.QualeZa.UnityPlugin.HttpUtility
 
 namespace com.QualeZa.UnityPlugin.Main
 {
-    public partial class Background { public static string defaultName; }
+    public partial class Background { public static string defaultName; public static bool isUserDefined; }
 }
 
 namespace com.QualeZa.UnityPlugin.UPPay
@@ -59,5 +59,7 @@ namespace com.QualeZa.UnityPlugin.ChinaMobile
     {
         public static string requestLogUrl, responseLogUrl;
         public static void initial() { }
+        /// <summary>The billing stand-in: no payment ever succeeds here.</summary>
+        public static bool pay(string orderId) { return false; }
     }
 }

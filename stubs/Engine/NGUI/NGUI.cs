@@ -41,6 +41,13 @@ public class UITexture : UIWidget
     public Texture mainTexture { get { return material.mainTexture; } set { material.mainTexture = value; } }
 }
 
+public class UIStretch : MonoBehaviour { public Vector2 initialSize = Vector2.one; }
+
+public static class NGUITools
+{
+    public static GameObject GetRoot(GameObject go) { return go.transform.root.gameObject; }
+}
+
 public class UIFont : MonoBehaviour { public int verticalSpacing; }
 
 public class UIRoot : MonoBehaviour { public int manualHeight = 720; }

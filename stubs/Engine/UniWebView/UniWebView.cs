@@ -48,6 +48,8 @@ public class UniWebView : MonoBehaviour
 
     public void Load(string address) { Navigate(address); }
     public void LoadHTMLString(string text, string baseUrl) { url = baseUrl; Loaded(text, true, null); }
+    /// <summary>The page would run the script; it is printed.</summary>
+    public void EvaluatingJavaScript(string script) { Engine.Print("web", "script " + script); }
     public void Show() { shown.Remove(this); shown.Add(this); }
     public void Hide() { shown.Remove(this); }
     void OnDestroy() { if (shown.Remove(this)) Engine.Print("web", "closed"); }
@@ -71,7 +73,8 @@ public class UniWebView : MonoBehaviour
                 {
                     if ((int)resp.StatusCode / 100 == 3 && resp.Headers.Location != null)
                     {
-                        address = new Uri(new Uri(address), resp.Headers.Location).ToString().Replace("uniwebview:///", "uniwebview://");
+                        var to = resp.Headers.Location;
+                        address = to.IsAbsoluteUri ? to.OriginalString : new Uri(new Uri(address), to).ToString();
                         continue;
                     }
                     var body = resp.Content.ReadAsStringAsync().Result;

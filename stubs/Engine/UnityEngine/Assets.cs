@@ -22,6 +22,7 @@ namespace UnityEngine
     }
 
     public enum FilterMode { Point, Bilinear, Trilinear }
+    public enum TextureFormat { ARGB32 = 5, RGB24 = 3 }
     public enum TextureWrapMode { Repeat, Clamp }
 
     public class Texture : Object
@@ -35,6 +36,7 @@ namespace UnityEngine
     {
         public Texture2D() { }
         public Texture2D(int width, int height) { this.width = width; this.height = height; }
+        public Texture2D(int width, int height, TextureFormat format, bool mipmap) : this(width, height) { }
         /// <summary>Reads the size from PNG or JPEG bytes; the pixels themselves are not kept.</summary>
         public bool LoadImage(byte[] data)
         {

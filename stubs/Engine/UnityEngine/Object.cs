@@ -43,6 +43,7 @@ namespace UnityEngine
 
         public static Object FindObjectOfType(Type type) { return FindObjectsOfType(type).FirstOrDefault(); }
         public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
+        public static T[] FindObjectsOfType<T>() where T : Object { return FindObjectsOfType(typeof(T)).Cast<T>().ToArray(); }
         public static Object[] FindObjectsOfType(Type type)
         {
             return Engine.Live().Where(g => g.activeInHierarchy)

@@ -1,0 +1,12 @@
+/*
+ * Takes the web page's OnReceiveQuitNotify message: the app quits.
+ */
+using UnityEngine;
+
+public class WebViewQuitReceiver : MonoBehaviour
+{
+    void OnReceiveQuitNotify(UniWebViewMessage message)
+    {
+        Application.Quit();
+    }
+}
