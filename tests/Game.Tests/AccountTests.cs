@@ -10,7 +10,9 @@ namespace Game.Tests
     {
         static Play Account(string trial = "0", Action<System.Text.Json.Nodes.JsonNode> data = null)
         {
-            return new Play("AccountSelect", data, "uid", "10001", "AccessToken", "token-10001", "IsInTrial", trial);
+            var play = new Play("Opening", data, "UITeach_Readed", 1);
+            play.Do("tap Dev", "web uniwebview://LoginSuccess?uid=10001&AccessToken=token-10001&IsInTrial=" + trial);
+            return play;
         }
 
         /// <summary>Answers the child lock's question on its digit buttons, or a wrong answer.</summary>

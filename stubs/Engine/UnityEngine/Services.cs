@@ -65,7 +65,8 @@ namespace UnityEngine
         public static void LogError(object message) { Engine.Print("error", message?.ToString() ?? "Null"); }
         public static void LogException(Exception e)
         {
-            var at = e.StackTrace?.Split('\n').FirstOrDefault()?.Trim() ?? "";
+            var lines = e.StackTrace?.Split('\n').Select(l => l.Trim()) ?? new string[0];
+            var at = lines.FirstOrDefault(l => !l.StartsWith("at System.")) ?? lines.FirstOrDefault() ?? "";
             Engine.Print("exception", e.GetType().Name + ": " + e.Message + " " + at);
         }
     }
