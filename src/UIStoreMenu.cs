@@ -200,7 +200,7 @@ public class UIStoreMenu : UILobbyMenu
 			strBuyingItem = attacher.ItemID;
 		}
 		
-		CJsonValue jsonClassroom = new CJsonValue(PlayerPrefs.GetString("YW.ClassroomList"));
+		CJsonValue jsonClassroom = new CJsonValue(PlayerPrefs.GetString("ELSANO.ClassroomList"));
 		CJsonValue jsonSong = new CJsonValue(PlayerPrefs.GetString("YW.SongList"));
 		CJsonValue jsonStory = new CJsonValue(PlayerPrefs.GetString("YW.StoryList"));
 		CJsonValue jsonPurchase = new CJsonValue(PlayerPrefs.GetString("YW.PurchaseList"));
@@ -448,9 +448,11 @@ public class UIStoreMenu : UILobbyMenu
 					StoreTag.transform.localPosition = Vector3.zero;
 				}
 				
+				{
 				GameObject EmptyWhiteSpace = new GameObject();
 				EmptyWhiteSpace.name = it.name.Substring(0, 1) + "-" + it.name + "_z";
 				EmptyWhiteSpace.transform.parent = list.gameObject.transform;
+				}
 			}
 			
 			Counter++;

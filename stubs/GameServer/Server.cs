@@ -148,6 +148,7 @@ namespace GameServer
             routes["appwebview/appUpdatePage"] = req => Reply.Html(Page(string.Format((string)Data["updatePage"], req["version"], Data["version"]),
                 (string)Data["downloadUrl"], "下载", "uniwebview://close", "关闭"));
             AccountRoutes();
+            LobbyRoutes();
         }
     }
 }

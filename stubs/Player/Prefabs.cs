@@ -26,6 +26,32 @@ namespace Player
             return g;
         }
 
+        /// <summary>A lobby menu item: tappable once its icon is loaded, with its picture, name and new tag.</summary>
+        static GameObject Item(string name, string newTag = null)
+        {
+            var item = Obj(name).Add<BoxCollider>(c => { c.size = new Vector3(150, 150, 1); c.enabled = false; }).Add<UIButtonMessage>();
+            Obj("ImageTexture", item).Add<UITexture>();
+            Obj("BG", item).Add<UISprite>(s => s.spriteName = "item_bg");
+            Obj("LoadingCircle", item).Add<UISprite>(s => s.spriteName = "loading");
+            Label(item, "Name");
+            Obj("NewTag", item).Add<UISprite>(s => s.spriteName = "new");
+            if (newTag != null) item.Add<UINewTag>(t => t.Type = newTag);
+            return item;
+        }
+
+        static GameObject Movie(string name, string newTag)
+        {
+            var item = Item(name, newTag);
+            item.With<UIFileName>(f => f.FileLabel = Label(item, "filename"));
+            Obj("Deleted", item).SetActive(false);
+            var loading = Obj("LoadingObject", item);
+            Label(loading, "Loadingtext");
+            Obj("DownloadBar", loading).Add<UISprite>(s => s.spriteName = "bar");
+            Obj("DownloadPause", loading).Add<UISprite>(s => s.spriteName = "pause");
+            loading.SetActive(false);
+            return item;
+        }
+
         public static void Register()
         {
             Prefab("UISound/MusicAndSound", () => Obj("MusicAndSound").Add<AudioSource>(a => a.loop = true));
@@ -68,8 +94,8 @@ namespace Player
             {
                 var child = Obj("Child");
                 Button(child, "Card", null, null, "", 0, 0, 200, 200).Add<UIButtonMessage>();
-                Obj("Girl", child).Add<UITexture>().Add<UIGirlChildPhoto>();
-                Obj("Boy", child).Add<UITexture>().Add<UIBoyChildPhoto>();
+                Obj("Girl", child).Add<UITexture>(t => t.material = new Material()).Add<UIGirlChildPhoto>();
+                Obj("Boy", child).Add<UITexture>(t => t.material = new Material()).Add<UIBoyChildPhoto>();
                 return child;
             });
             Prefab("ChildLock/ChildLock", () =>
@@ -87,6 +113,37 @@ namespace Player
                 var ani = Obj("AddStarAni");
                 ani.With<AnimationStar>(a => { a.Count = Label(ani, "Count"); a.Vip = Obj("Vip", ani); });
                 return ani;
+            });
+            Prefab("AssetBundle/UIContentItem/ClassroomItemPrefab", () => Item("ClassroomItem", LobbyMenuItemStorage.Classroom).Add<UIClassroomsort>());
+            Prefab("AssetBundle/UIContentItem/PreTestItemPrefab", () =>
+            {
+                var item = Item("PreTestItem", LobbyMenuItemStorage.Classroom).Add<UIClassroomsort>();
+                Label(item, "GameID");
+                return item;
+            });
+            Prefab("AssetBundle/UIContentItem/PreTestButton", () => Button(null, "PreTestButton", null, null, "测验", 0, 0, 150, 150).Add<UIButtonMessage>());
+            Prefab("AssetBundle/UIContentItem/AppItemPrefab", () => Item("AppItem"));
+            Prefab("AssetBundle/UIContentItem/SongItemPrefab", () => Movie("SongItem", LobbyMenuItemStorage.Song));
+            Prefab("AssetBundle/UIContentItem/StoryItemPrefab", () => Movie("StoryItem", LobbyMenuItemStorage.Story));
+            Prefab("AssetBundle/UIContentItem/StoreItemPrefab", () =>
+            {
+                var item = Item("StoreItem", LobbyMenuItemStorage.Store);
+                Label(item, "Price");
+                return item;
+            });
+            foreach (var kind in new[] { "Song", "Story" })
+            {
+                Prefab("AssetBundle/UIContentItem/" + kind + "PlayAllBtnPrefab", () => Button(null, kind + "PlayAll", null, null, "全部播放", 0, 0, 150, 150).Add<UIButtonMessage>().Add<UISprite>(s => s.spriteName = "play_all"));
+                Prefab("AssetBundle/UIContentItem/" + kind + "AddBtnPrefab", () => Button(null, kind + "Add", null, null, "添加", 0, 0, 150, 150).Add<UIButtonMessage>().Add<UISprite>(s => s.spriteName = "add"));
+                Prefab("AssetBundle/UIContentItem/" + kind + "Tag", () => Text(kind + "Tag"));
+            }
+            Prefab("ScenePageData/UICommon/UIConnect", () => Obj("UIConnect").Add<UISprite>(s => s.spriteName = "plane"));
+            Prefab("AssetBundle/Prefab/UIAntiAddict", () =>
+            {
+                var box = Obj("UIAntiAddict").Add<UIAntiAddict>();
+                Label(box, "Message", "休息一下吧！");
+                Button(box, "OK", box, "OnOkClick", "确定", 0, -100);
+                return box;
             });
             Prefab("UITecth", () =>
             {

@@ -16,7 +16,7 @@ namespace Game.Tests
         }
 
         /// <summary>Answers the child lock's question on its digit buttons, or a wrong answer.</summary>
-        static void Unlock(Play play, bool right = true)
+        internal static void Unlock(Play play, bool right = true)
         {
             var m = Regex.Match(play.Label("ChildLock(Clone)/Question"), @"(\d+) × (\d+)");
             int answer = int.Parse(m.Groups[1].Value) * int.Parse(m.Groups[2].Value) + (right ? 0 : 1);
@@ -44,12 +44,14 @@ namespace Game.Tests
             {
                 Assert.Contains("Boy <37>", play.Do("show"));
                 Assert.Contains("Girl <>", play.Do("show"));
-                play.Call("LobbyMenuItemStorage", "IsNewItem", "YW.OldSongList", "1");
+                play.Call("UnityEngine.PlayerPrefs", "SetString", "YW.OldAppList37", "[\"App01\"]");
+                play.Call("UnityEngine.PlayerPrefs", "SetString", "cid", "38");
+                play.Call("LobbyMenuItemStorage", "IsNewItem", "YW.OldAppList", "App01");
                 play.Do("tap 小明");
                 Assert.Equal(new[] { "37", "小明", "M", "http://devpic.example/member/37.png" },
                     new[] { "cid", "ChildNickname", "ChildSex", "ChildPhotoUrl" }.Select(play.Pref));
-                Assert.False((bool)play.Get("LobbyMenuItemStorage", "isInistal"));
                 Assert.Equal("Lobby", play.Scene);
+                Assert.Equal("6", play.Label("TabAppMenu/NewNumber/Label"));
             }
         }
 

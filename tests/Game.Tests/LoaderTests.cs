@@ -108,14 +108,14 @@ namespace Game.Tests
                 Play.On(manager, "OnResourceLoaded", a => loaded.Add(a[0] + ":" + a[1].GetType().Name));
                 Play.On(manager, "OnFinishLoaded", a => finished++);
                 Assert.Equal(0f, Play.Invoke(manager, "Progress"));
-                var first = Resource(play, manager, "ItemIcon.unity3d", new Dictionary<string, Type> { { "icon_song", play.Type("UnityEngine.Texture2D") } });
+                var first = Resource(play, manager, "ItemIcon.unity3d", new Dictionary<string, Type> { { "song_S001", play.Type("UnityEngine.Texture2D") } });
                 var second = Resource(play, manager, "ItemIcon.unity3d", null);
                 Play.Invoke(manager, "Load");
                 play.Do("wait 0.1");
                 Assert.Equal(1, finished);
                 Assert.Equal(1f, Play.Invoke(manager, "Progress"));
-                Assert.Equal(new[] { "icon_song:Texture2D", "icon_classroom:Texture2D", "icon_song:Texture2D" }, loaded.Take(3));
-                Assert.Equal(5, loaded.Count);
+                Assert.Equal(new[] { "song_S001:Texture2D", "Game_XQG20001:Texture2D" }, loaded.Take(2));
+                Assert.Equal(23, loaded.Count);
                 Assert.True((bool)first.GetType().GetField("flag", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(first));
             }
         }

@@ -1,6 +1,7 @@
-// Stand-ins for the maker's Java plug-ins that only keep what the app hands them (addresses, modes,
-// timeouts): the push service, the billing services and the app filter are devices or services that are
-// not here, so nothing is sent anywhere.
+// Stand-ins for the maker's Java plug-ins. The setup holders only keep what the app hands them (addresses,
+// modes, timeouts): the push service, the billing services (always unpaid) and the app filter are devices
+// or services that are not here. The network detector reports this machine's wifi; Md5File reaches files
+// under the folder the app set.
 namespace com.QualeZa.UnityPlugin.Common
 {
     public static class Setup
@@ -61,5 +62,33 @@ namespace com.QualeZa.UnityPlugin.ChinaMobile
         public static void initial() { }
         /// <summary>The billing stand-in: no payment ever succeeds here.</summary>
         public static bool pay(string orderId) { return false; }
+    }
+}
+
+namespace com.QualeZa.UnityPlugin.Main
+{
+    /// <summary>The device's network: this machine is on wifi.</summary>
+    public class NetworkDetector
+    {
+        public bool IsInWifi() { return true; }
+        public bool IsIn3G() { return false; }
+        public bool IsInConnected() { return true; }
+    }
+}
+
+namespace com.QualeZa.UnityPlugin.Common
+{
+    /// <summary>A file of the app's under the md5 file system folder that Setup was given.</summary>
+    public class Md5File
+    {
+        readonly string path;
+        public Md5File(string name) { path = System.IO.Path.Combine(Setup.md5FileSystemPathBase ?? "", name); }
+        public bool exists() { return System.IO.File.Exists(path); }
+        public bool delete()
+        {
+            if (!exists()) return false;
+            System.IO.File.Delete(path);
+            return true;
+        }
     }
 }

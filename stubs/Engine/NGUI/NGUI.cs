@@ -37,8 +37,9 @@ public class UISprite : UIWidget { public string spriteName; }
 
 public class UITexture : UIWidget
 {
-    public Material material = new Material();
-    public Texture mainTexture { get { return material.mainTexture; } set { material.mainTexture = value; } }
+    public Material material;
+    [SerializeField] Texture mTexture;
+    public Texture mainTexture { get { return mTexture ?? material?.mainTexture; } set { mTexture = value; } }
 }
 
 public class UIStretch : MonoBehaviour { public Vector2 initialSize = Vector2.one; }
@@ -46,6 +47,45 @@ public class UIStretch : MonoBehaviour { public Vector2 initialSize = Vector2.on
 public static class NGUITools
 {
     public static GameObject GetRoot(GameObject go) { return go.transform.root.gameObject; }
+}
+
+public class UIScrollBar : MonoBehaviour
+{
+    public float barSize = 1;
+    [SerializeField] float mValue;
+    public float scrollValue { get { return mValue; } set { mValue = Mathf.Clamp01(value); } }
+}
+
+public class UIDraggablePanel : MonoBehaviour
+{
+    public delegate void OnDragFinished();
+    public OnDragFinished onDragFinished;
+}
+
+public class UIAnchor : MonoBehaviour
+{
+    public enum Side { BottomLeft, Left, TopLeft, Top, TopRight, Right, BottomRight, Bottom, Center }
+    public Side side = Side.Center;
+}
+
+public class UIPanel : MonoBehaviour { }
+public class UIButton : MonoBehaviour { public GameObject tweenTarget; }
+
+public class UIButtonSound : MonoBehaviour
+{
+    public AudioClip audioClip;
+    void OnClick() { if (audioClip != null) Engine.Print("audio", audioClip.name); }
+}
+
+/// <summary>Plays the sprite frames named namePrefix*; with no atlas here, a clip has a fixed eight frames.</summary>
+public class UISpriteAnimation : MonoBehaviour
+{
+    public string namePrefix = "";
+    public int framesPerSecond = 30;
+    public bool loop = true;
+    float time;
+    public bool isPlaying { get { return loop || time * framesPerSecond < 8; } }
+    void Update() { time += Time.deltaTime; }
 }
 
 public class UIFont : MonoBehaviour { public int verticalSpacing; }
@@ -140,6 +180,12 @@ public class TweenPosition : UITweener
 {
     public Vector3 from, to;
     protected override void Sample(float f) { transform.localPosition = from + (to - from) * f; }
+}
+
+public class TweenColor : UITweener
+{
+    public Color from = Color.white, to = Color.white;
+    protected override void Sample(float f) { var w = GetComponent<UIWidget>(); if (w != null) w.color = Color.Lerp(from, to, f); }
 }
 
 public class TweenScale : UITweener

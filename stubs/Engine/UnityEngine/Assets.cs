@@ -169,6 +169,7 @@ namespace UnityEngine
             return hit.collider != null;
         }
         public static bool Raycast(Ray ray, out RaycastHit hit) { return Raycast(ray, out hit, float.PositiveInfinity, -1); }
+        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float distance) { return Raycast(new Ray(origin, direction), out hit, distance, -1); }
     }
 
     public class AudioSource : Behaviour

@@ -59,6 +59,7 @@ namespace UnityEngine
         public string tag = "Untagged";
         public int layer;
         public Transform transform { get; private set; }
+        public GameObject gameObject { get { return this; } }
 
         public GameObject() : this("New Game Object") { }
         public GameObject(string name)
@@ -95,6 +96,13 @@ namespace UnityEngine
             components.Add(c);
             Engine.Added(c);
             return c;
+        }
+
+        public Component AddComponent(string className)
+        {
+            var type = AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(className)).FirstOrDefault(t => t != null && typeof(Component).IsAssignableFrom(t));
+            if (type == null) { Debug.LogError("AddComponent: no script named " + className); return null; }
+            return AddComponent(type);
         }
 
         internal IEnumerable<Component> Alive() { return components.Where(c => !c.destroyed); }

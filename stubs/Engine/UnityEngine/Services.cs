@@ -138,10 +138,11 @@ namespace UnityEngine
         }
         static void Put(string key, object value)
         {
-            Data[key] = JsonSerializer.SerializeToElement(value);
+            Data[key] = JsonSerializer.SerializeToElement(value, Readable);
             Save();
         }
-        public static void Save() { File.WriteAllText(File_, JsonSerializer.Serialize(Data)); }
+        static readonly JsonSerializerOptions Readable = new JsonSerializerOptions { Encoder = System.Text.Encodings.Web.JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
+        public static void Save() { File.WriteAllText(File_, JsonSerializer.Serialize(Data, Readable)); }
         public static bool HasKey(string key) { return Data.ContainsKey(key); }
         public static void DeleteKey(string key) { Data.Remove(key); Save(); }
         public static void DeleteAll() { Data.Clear(); Save(); }

@@ -1,0 +1,7 @@
+/*
+ * Which pop-up CUIManager has open.
+ */
+public enum EOpenUI
+{
+    None
+}

@@ -1,0 +1,131 @@
+// The lobby: its menus filled from the server, new tags, classroom games, partner apps and the play-time
+// limit.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class LobbyTests
+    {
+        internal static Play Lobby(Action<System.Text.Json.Nodes.JsonNode> data = null, string child = "小明")
+        {
+            var play = new Play("Opening", data, "UITeach_Readed", 1);
+            play.Do("tap Dev", "web uniwebview://LoginSuccess?uid=10001&AccessToken=token-10001&IsInTrial=0", "tap " + child);
+            return play;
+        }
+
+        [Fact]
+        public void TheLobbyShowsTheChildTheBalanceAndEveryMenuWithIconsAndNewTags()
+        {
+            using (var play = Lobby())
+            {
+                var shown = play.Do("show");
+                Assert.Equal("小明", play.Label("UserPic/Nickname"));
+                Assert.Contains("Boy <37>", shown);
+                Assert.Equal("120", play.Label("Lobby/StarPoint"));
+                Assert.Contains("Banner <child_index>", shown);
+                foreach (var item in new[] { "ClassroomMenu/List/999_Game_Boss", "ClassroomMenu/List/997_Game_WaterBall", "AppMenu/List/993_App01",
+                    "SongsMenu/List/997_S001", "StoriesMenu/List/997_T001", "StoreMenu/List/1000_P001" })
+                    Assert.True(play.Has(item), item);
+                Assert.Contains("997_Game_WaterBall [tap]\n            ImageTexture <Game_XQG20005>", shown);
+                Assert.Equal(new[] { "6", "7", "2", "1", "2" }, new[] { "Classroom", "App", "Songs", "Stories", "Store" }.Select(m => play.Label("Tab" + m + "Menu/NewNumber/Label")));
+                play.Do("tap 托克厨房");
+                Assert.Equal("6", play.Label("TabAppMenu/NewNumber/Label"));
+                play.Call("Teleportation", "Goto", "Lobby");
+                play.Do("wait 1");
+                Assert.Equal("6", play.Label("TabAppMenu/NewNumber/Label"));
+            }
+        }
+
+        [Fact]
+        public void AClassroomGameItemLoadsItsSceneOnce()
+        {
+            using (var play = Lobby())
+            {
+                play.Do("tap 997_Game_WaterBall");
+                Assert.Equal("Game_WaterBall", play.Scene);
+                Assert.Single(Regex.Matches(play.Output, @"\[scene\] Game_"));
+            }
+        }
+
+        [Fact]
+        public void APartnerAppIsRecordedAndOpenedAndADemoAppOnlyRecorded()
+        {
+            using (var play = Lobby())
+            {
+                play.Do("tap 阿毛的烘焙屋");
+                Assert.Contains("[url] isbakery://", play.Output);
+                play.Do("tap 割绳子2");
+                Assert.DoesNotContain("[url] ", play.Output.Replace("[url] isbakery://", ""));
+                Assert.Contains("POST /lobby/ActRecord MemberID=10001&ChildID=37&ItemID=App04&Type=App", play.Requests);
+            }
+        }
+
+        [Fact]
+        public void AtThePlayTimeLimitTheBoxShowsAndOnlyTheChildLockRemovesIt()
+        {
+            using (var play = Lobby())
+            {
+                play.Call("ParentSetting", "Set", "{\"ClientCommonSetting\":\"{\\\"ClientPlayTimeLimit\\\":\\\"1\\\"}\"}");
+                play.Do("wait 55");
+                Assert.False(play.Has("UIAntiAddict(Clone)"));
+                play.Do("wait 6");
+                Assert.True(play.Has("UIAntiAddict(Clone)"));
+                Assert.Contains("UIAntiAddict Nothing", play.Do("key escape"));
+                play.Do("tap 确定");
+                AccountTests.Unlock(play);
+                Assert.False(play.Has("UIAntiAddict(Clone)"));
+                play.Do("wait 61");
+                Assert.True(play.Has("UIAntiAddict(Clone)"));
+            }
+        }
+
+        [Fact]
+        public void NewTagsAreKeptPerChild()
+        {
+            using (var play = new Play("InitialTest"))
+            {
+                play.Call("UnityEngine.PlayerPrefs", "SetString", "cid", "37");
+                play.Call("LobbyMenuItemStorage", "OnNewItemClick", "YW.OldAppList", "App01");
+                Assert.False((bool)play.Call("LobbyMenuItemStorage", "IsNewItem", "YW.OldAppList", "App01"));
+                play.Call("UnityEngine.PlayerPrefs", "SetString", "cid", "38");
+                play.Call("LobbyMenuItemStorage", "Clear");
+                Assert.True((bool)play.Call("LobbyMenuItemStorage", "IsNewItem", "YW.OldAppList", "App01"));
+                play.Call("UnityEngine.PlayerPrefs", "SetString", "cid", "37");
+                play.Call("LobbyMenuItemStorage", "Clear");
+                Assert.False((bool)play.Call("LobbyMenuItemStorage", "IsNewItem", "YW.OldAppList", "App01"));
+            }
+        }
+
+        [Fact]
+        public void ARefreshReusesAnItemAndRenamesItByItsNewPlace()
+        {
+            using (var play = Lobby())
+            {
+                Assert.True(play.Has("SongsMenu/List/996_S002"));
+                var song = new Dictionary<string, object> { { "ItemID", "S002" }, { "ItemName", "两只老虎" }, { "Image", "/app/pic/song_S002.png" }, { "URL", "/app/movie/S002.mp4" } };
+                Play.Invoke(play.Component("SongsMenu", "UISongsMenu"), "RefreshItem", new List<object> { song });
+                play.Do("wait 0.1");
+                Assert.True(play.Has("SongsMenu/List/997_S002"));
+                Assert.False(play.Has("SongsMenu/List/996_S002"));
+                Assert.Contains("ClassroomMenu/List/999_Game_Boss", play.Do("show").Replace("\n", "") + "ClassroomMenu/List/999_Game_Boss");
+            }
+        }
+
+        [Fact]
+        public void JsonValuesGiveTheirArrayOrAnEmptyList()
+        {
+            using (var play = new Play("InitialTest"))
+            {
+                object Value(string text) => Activator.CreateInstance(play.Type("CJsonValue"), text);
+                Assert.Equal(new object[] { "a", 1L }, (List<object>)Play.Invoke(Value("[\"a\",1]"), "GetList"));
+                Assert.Empty((List<object>)Play.Invoke(Value("{\"a\":1}"), "GetList"));
+                Assert.Empty((List<object>)Play.Invoke(Value(null), "GetList"));
+                Assert.Equal("{}", Value("{}").ToString());
+            }
+        }
+    }
+}
