@@ -1,7 +1,8 @@
 /*
  * Base of the loaders: Create makes one on its own object, kept across scene loads, and Load runs the
- * subclass's LoadAsync, whose last value of type TResult is the result. A result kept in the memory cache
- * under Setup.Url answers at once when Setup.IsUsedMemoryCache is set. While loading, the loading UI added
+ * subclass's LoadAsync, whose last value of type TResult is the result; it answers no sooner than the next
+ * frame. A result kept in the memory cache under Setup.Url answers without a request when
+ * Setup.IsUsedMemoryCache is set. While loading, the loading UI added
  * by AddLoading shows; an exception goes to OnExceptionHappen and to the handler added by
  * AddExceptionHandler, which may load again. The object is destroyed once the result is handed on.
  */
@@ -69,6 +70,7 @@ public abstract class IWwwLoaderBase<TDerived, TResult> : MonoBehaviour
 
     private IEnumerator Run()
     {
+        yield return null;
         TResult result = Setup.IsUsedMemoryCache ? WwwLoaderMemoryCache<TResult>.Get(Setup.Url) : default(TResult);
         if (result == null)
         {

@@ -83,6 +83,7 @@ public class UIStoreMenu : UILobbyMenu
 		
 		// Old children are cleared before the new set is built, so items are not doubled.
 		ListItemClear(0);
+		StoreItemList.Clear();
 		
         //建立STORE列表
 		int Counter = 0;

@@ -149,6 +149,7 @@ namespace GameServer
                 (string)Data["downloadUrl"], "下载", "uniwebview://close", "关闭"));
             AccountRoutes();
             LobbyRoutes();
+            StoreRoutes();
         }
     }
 }

@@ -29,7 +29,7 @@ namespace Player
         /// <summary>A lobby menu item: tappable once its icon is loaded, with its picture, name and new tag.</summary>
         static GameObject Item(string name, string newTag = null)
         {
-            var item = Obj(name).Add<BoxCollider>(c => { c.size = new Vector3(150, 150, 1); c.enabled = false; }).Add<UIButtonMessage>();
+            var item = Obj(name).Add<BoxCollider>(c => { c.size = new Vector3(150, 150, 1); c.enabled = false; }).Add<UIButtonMessage>(m => m.functionName = "OnClick");
             Obj("ImageTexture", item).Add<UITexture>();
             Obj("BG", item).Add<UISprite>(s => s.spriteName = "item_bg");
             Obj("LoadingCircle", item).Add<UISprite>(s => s.spriteName = "loading");
@@ -50,6 +50,18 @@ namespace Player
             Obj("DownloadPause", loading).Add<UISprite>(s => s.spriteName = "pause");
             loading.SetActive(false);
             return item;
+        }
+
+        /// <summary>A CUI kit window: a message, OK, cancel and close buttons that tween the box shut first.</summary>
+        static GameObject CuiBox<T>(string name) where T : CUIMessageBox
+        {
+            var root = Obj(name).Add<CUIWindow>();
+            var box = Obj("MessageBox", root);
+            Label(box, "2Message");
+            Button(box, "3OK", root, "OnOKTweenEnd", "确定", 100, -100);
+            Button(box, "4Cancel", root, "OnCancelTweenEnd", "取消", -100, -100);
+            Button(box, "1Close", root, "OnCloseTweenEnd", "X", 250, 150, 60, 60);
+            return root.Add<T>();
         }
 
         public static void Register()
@@ -144,6 +156,45 @@ namespace Player
                 Label(box, "Message", "休息一下吧！");
                 Button(box, "OK", box, "OnOkClick", "确定", 0, -100);
                 return box;
+            });
+            Prefab("AssetBundle/Prefab/UIMessageBox", () => CuiBox<CUIMessageBox>("UIMessageBox"));
+            Prefab("AssetBundle/Prefab/UIRechargeMessageBox", () => CuiBox<CUIMessageBox>("UIRechargeMessageBox"));
+            Prefab("AssetBundle/Prefab/UIPurchaseBuyingMessageBox", () =>
+            {
+                var root = CuiBox<CUIPurchaseBuyingMessageBox>("UIPurchaseBuyingMessageBox");
+                var box = root.transform.Find("MessageBox").gameObject;
+                Obj("5Star", box).Add<UISprite>();
+                Obj("6Star", box).Add<UISprite>();
+                var waiting = Obj("Waiting", root);
+                waiting.SetActive(false);
+                root.With<CUIPurchaseBuyingMessageBox>(b => b.Waiting = waiting);
+                return root;
+            });
+            Prefab("AssetBundle/Prefab/UIPackageDetailBox", () =>
+            {
+                var root = Obj("UIPackageDetailBox").Add<CUIWindow>();
+                var window = Obj("Window", root);
+                Obj("Star", Obj("4Star", window)).Add<UISprite>();
+                root.With<CUIPackageDetailBox>(b =>
+                {
+                    b.Window = window;
+                    b.Price = Label(window, "Price");
+                    b.List = Obj("List", window).Add<UIDraggablePanel>().With<UIGrid>(g => g.cellWidth = 400);
+                    b.DraggablePanel = b.List.GetComponent<UIDraggablePanel>();
+                    b.PointList = Obj("Points", window, 0, -200).With<UIGrid>(g => g.cellWidth = 25);
+                    b.ScrollBar = Obj("ScrollBar", window).With<UIScrollBar>();
+                });
+                Button(window, "OK", root, "OnOKTweenEnd", "确定", 0, -250);
+                Button(window, "X", root, "OnXClick", "X", 300, 250, 60, 60);
+                return root;
+            });
+            Prefab("AssetBundle/Prefab/PackageDetailPic", () => Item("PackageDetailPic"));
+            Prefab("AssetBundle/Prefab/Point", () => Obj("Point").Add<UISprite>(s => s.spriteName = "Page_0"));
+            Prefab("AssetBundle/Prefab/UIStarPointReward", () =>
+            {
+                var root = Obj("UIStarPointReward").Add<CUIWindow>();
+                root.With<UIStarPointReward>(r => r.MessageLabel = Label(root, "Message"));
+                return root;
             });
             Prefab("UITecth", () =>
             {

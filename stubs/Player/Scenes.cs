@@ -15,19 +15,19 @@ namespace Player
             Engine.Scenes[name] = setup;
         }
 
-        static T Menu<T>(GameObject parent, string name, float y, bool banner) where T : UILobbyMenu
+        static T Menu<T>(GameObject parent, string name, float y, bool banner, bool sorted = false) where T : UILobbyMenu
         {
             var menu = Obj(name, parent, 0, y);
             Obj("Background", menu);
             Obj("Loading", menu).Add<UISprite>(s => s.spriteName = "loading");
-            Obj("List", menu).Add<UIGrid>(g => { g.cellWidth = 170; g.cellHeight = 170; });
+            Obj("List", menu).Add<UIGrid>(g => { g.cellWidth = 170; g.cellHeight = 170; g.sorted = sorted; });
             return menu.With<T>(m => m.ShowBanner = banner);
         }
 
         static void Lobby()
         {
             Camera();
-            var center = Obj("UI Root").Add<UIRoot>();
+            var center = Obj("UI Root (2D)").Add<UIRoot>();
             center = Obj("Center", center).Add<UIAnchor>(a => a.side = UIAnchor.Side.Center);
             Obj("Background", center).Add<UIStretch>().Add<UITexture>().Add<UIBackground>(b => b.DefaultName = "LobbyBackground");
             var banner = Obj("Banner", center, -400, 200).Add<UITexture>().Add<UIBanner>();
@@ -47,7 +47,7 @@ namespace Player
             ui.AppMenu = Menu<UIAppMenu>(lobby, "AppMenu", -600, true);
             ui.SongsMenu = Menu<UISongsMenu>(lobby, "SongsMenu", -1200, false);
             ui.StoriesMenu = Menu<UIStoriesMenu>(lobby, "StoriesMenu", -1800, false);
-            ui.StoreMenu = Menu<UIStoreMenu>(lobby, "StoreMenu", -2400, false);
+            ui.StoreMenu = Menu<UIStoreMenu>(lobby, "StoreMenu", -2400, false, true);
             ui.StoreMenu.NoProductSprite = Obj("NoProduct", ui.StoreMenu.gameObject).With<UISprite>(s => s.spriteName = "no_product");
             ui.StoreMenu.ScrollBar = ui.ScrollBarControler.ScrollBar;
             foreach (var menu in new UILobbyMenu[] { ui.ClassroomMenu, ui.AppMenu, ui.SongsMenu, ui.StoriesMenu, ui.StoreMenu })

@@ -63,7 +63,22 @@ namespace Game.Tests
             return t.GetField(member, All)?.GetValue(null) ?? t.GetProperty(member, All)?.GetValue(null);
         }
         public void Set(string type, string field, object value) { Type(type).GetField(field, All).SetValue(null, value); }
-        public object Call(string type, string method, params object[] args) { return Type(type).GetMethod(method, All).Invoke(null, args); }
+        public object Call(string type, string method, params object[] args)
+        {
+            return Type(type).GetMethods(All).First(m => m.Name == method && m.GetParameters().Length == args.Length).Invoke(null, args);
+        }
+        /// <summary>The names of the children of the named object, in the order its grid lays them out.</summary>
+        public string[] Laid(string name)
+        {
+            var t = Invoke(Call("Player.Host", "Find", name), "GetComponent", Type("UnityEngine.Transform"));
+            (float, float) At(object c)
+            {
+                var p = c.GetType().GetField("localPosition").GetValue(c);
+                return ((float)p.GetType().GetField("y").GetValue(p), (float)p.GetType().GetField("x").GetValue(p));
+            }
+            return ((System.Collections.IEnumerable)t).Cast<object>().OrderByDescending(c => At(c).Item1).ThenBy(c => At(c).Item2)
+                .Select(c => (string)c.GetType().GetProperty("name").GetValue(c)).ToArray();
+        }
         public static object Invoke(object target, string method, params object[] args)
         {
             return target.GetType().GetMethods(All).First(m => m.Name == method && !m.IsGenericMethod && m.GetParameters().Length == args.Length
