@@ -49,7 +49,7 @@ public class ChoosePic : MonoBehaviour
 				}
 				if(hit.collider.name == "Album_Btn")
 				{
-                    PhotoManager.Instance.OpenCameraBackground();
+                    PhotoManager.Instance.OpenAlbumBackground();
 					Resources.UnloadUnusedAssets();
 					Destroy(this.gameObject);
 				}

@@ -99,13 +99,13 @@ public class MovieManager : MonoBehaviour
     public static void PlayAll (string movieType)
     {
         var playList = PlayList(movieType);
+        if (playList.Count == 0) return;
         var player = new AndroidVideoPlayer();
         player.SetGameObjectName(instance.name);
         // This name pair must match this GameObject and the private OnPlayFinished method below,
         // or the finish callback cannot reach it.
         player.SetFunctionName("OnPlayFinished");
-        // First() throws InvalidOperationException when no entry resolves, including for any
-        // movieType other than song or story.
+        // With no entry resolved (or a movieType other than song or story) nothing plays.
         player.SetVideo(playList.First().UidFilename);
         foreach (var movieInformation in playList) {
             player.AddVideoList(movieInformation.UidFilename);

@@ -30,6 +30,7 @@ public class PhotoManager : MonoBehaviour
 		ScreenOrientationController.LandscapeAndOnlyLandscape();
 		AndroidPhotoTaker taker = new AndroidPhotoTaker();
 		taker.SetGameObjectName(this.gameObject.name);
+		taker.SetFunctionName("OnFinish");
 		taker.SetBackgroundCutMode();
 		taker.StartAlbumFlow();
 	}
@@ -38,6 +39,7 @@ public class PhotoManager : MonoBehaviour
 		ScreenOrientationController.LandscapeAndOnlyLandscape();
 		AndroidPhotoTaker taker = new AndroidPhotoTaker();
 		taker.SetGameObjectName(this.gameObject.name);
+		taker.SetFunctionName("OnFinish");
 		taker.SetBackgroundCutMode();
 		taker.StartCameristFlow();
 	}

@@ -132,7 +132,7 @@ public class UISongsMenu : UILobbyMenu
 					GameObject content = Instantiate(ItemPrefab) as GameObject;
 					
 					if (content) {
-						Game.CreateLobbyItem.CreateMovieItem(json_value, list.gameObject, content, this.gameObject, Counter, DeletedSongAndStoryList.Contains(ItemID));
+						Game.CreateLobbyItem.CreateMovieItem(json_value, list.gameObject, content, this.gameObject, Counter, DeletedSongAndStoryList != null && DeletedSongAndStoryList.Contains(ItemID));
 						
 						UIMediaLoader ml = content.AddComponent<UIMediaLoader>();
 						ml.PartialUrl = FilePath;

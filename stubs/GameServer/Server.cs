@@ -16,7 +16,7 @@ namespace GameServer
 {
     public class Request
     {
-        public string Method, Path;
+        public string Method, Path, Range;
         public Dictionary<string, string> Query = new Dictionary<string, string>(), Form = new Dictionary<string, string>();
         public string this[string key] { get { return Form.TryGetValue(key, out var v) ? v : Query.TryGetValue(key, out v) ? v : null; } }
         static string Join(Dictionary<string, string> d) { return string.Join("&", d.Select(kv => kv.Key + "=" + kv.Value)); }
@@ -26,7 +26,7 @@ namespace GameServer
     public class Reply
     {
         public int Status = 200;
-        public string Type = "application/json; charset=utf-8", Location;
+        public string Type = "application/json; charset=utf-8", Location, ContentRange;
         public byte[] Body = new byte[0];
         public static Reply Json(JsonNode node) { return new Reply { Body = Encoding.UTF8.GetBytes(node.ToJsonString()) }; }
         public static Reply Html(string html) { return new Reply { Type = "text/html; charset=utf-8", Body = Encoding.UTF8.GetBytes(html) }; }
@@ -85,7 +85,7 @@ namespace GameServer
 
         void Answer(HttpListenerContext ctx)
         {
-            var req = new Request { Method = ctx.Request.HttpMethod, Path = ctx.Request.Url.AbsolutePath, Query = Parse(ctx.Request.Url.Query) };
+            var req = new Request { Method = ctx.Request.HttpMethod, Path = ctx.Request.Url.AbsolutePath, Query = Parse(ctx.Request.Url.Query), Range = ctx.Request.Headers["Range"] };
             if (ctx.Request.HasEntityBody)
                 using (var r = new StreamReader(ctx.Request.InputStream, Encoding.UTF8)) req.Form = Parse(r.ReadToEnd());
             Reply reply;
@@ -95,7 +95,7 @@ namespace GameServer
                 {
                     Log.Add(req);
                     var route = routes.Keys.Where(k => req.Path.EndsWith("/" + k)).OrderByDescending(k => k.Length).FirstOrDefault();
-                    reply = route != null ? routes[route](req) : req.Path.EndsWith(".unity3d") ? Bundle(req)
+                    reply = route != null ? routes[route](req) : req.Path.EndsWith(".unity3d") ? Bundle(req) : req.Path.Contains("/app/movie/") ? Movie(req)
                         : req.Path.EndsWith(".png") || req.Path.EndsWith(".jpg") ? new Reply { Type = "image/png", Body = Blank } : new Reply { Status = 404 };
                 }
             }
@@ -104,6 +104,7 @@ namespace GameServer
             resp.StatusCode = reply.Status;
             resp.ContentType = reply.Type;
             if (reply.Location != null) resp.RedirectLocation = reply.Location;
+            if (reply.ContentRange != null) resp.Headers["Content-Range"] = reply.ContentRange;
             resp.ContentLength64 = reply.Body.Length;
             resp.OutputStream.Write(reply.Body, 0, reply.Body.Length);
             resp.Close();

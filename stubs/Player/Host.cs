@@ -123,7 +123,7 @@ namespace Player
         static void Show(GameObject g, int depth)
         {
             var text = string.Join(" ", g.GetComponents<UILabel>().Select(l => "\"" + l.text + "\"")
-                .Concat(g.GetComponents<UITexture>().Where(t => t.enabled).Select(t => "<" + t.mainTexture?.name + ">")));
+                .Concat(g.GetComponents<UITexture>().Where(t => t.enabled).Select(t => "<" + (t.mainTexture == null ? "" : t.mainTexture.name != "" ? t.mainTexture.name : t.mainTexture.width + "x" + t.mainTexture.height) + ">")));
             Engine.Out.WriteLine(new string(' ', depth * 2) + g.name + (Tappable(g) ? " [tap]" : "") + (text.Length > 0 ? " " + text : ""));
             foreach (Transform c in g.transform) if (c.gameObject.activeSelf) Show(c.gameObject, depth + 1);
         }

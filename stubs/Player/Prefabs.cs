@@ -196,6 +196,29 @@ namespace Player
                 root.With<UIStarPointReward>(r => r.MessageLabel = Label(root, "Message"));
                 return root;
             });
+            Prefab("AssetBundle/Prefab/UISelectPicture", () =>
+            {
+                var root = Obj("UISelectPicture").Add<CUIWindow>();
+                var window = Obj("Window", root);
+                GameObject Choice(string name, string function, float y)
+                {
+                    var b = Button(window, name, root, function, "", 0, y);
+                    b.With<UIButton>(u => u.tweenTarget = Obj("Background", b).With<UISprite>().gameObject);
+                    return b;
+                }
+                root.With<UISelectPicture>(p =>
+                {
+                    p.Window = window;
+                    p.TitleLabel = Label(window, "Title", "更换背景", 0, 200);
+                    p.AlbumButton = Choice("Album", "OnAlbumButtonClick", 100).GetComponent<UIButtonMessage>();
+                    p.AlbumLabel = p.AlbumButton.GetComponentInChildren<UILabel>();
+                    p.CameraButton = Choice("Camera", "OnCameraButtonClick", 0).GetComponent<UIButtonMessage>();
+                    p.CameraLabel = p.CameraButton.GetComponentInChildren<UILabel>();
+                    p.DefaultLabel = Choice("Default", "OnDefaultButtonClick", -100).GetComponentInChildren<UILabel>();
+                });
+                Button(window, "Cancel", root, "OnCancelClick", "X", 250, 200, 60, 60);
+                return root;
+            });
             Prefab("UITecth", () =>
             {
                 var teach = Obj("UITecth").Add<UIGrid>().Add<UITeach>();

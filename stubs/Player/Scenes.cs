@@ -60,7 +60,7 @@ namespace Player
             var animals = Obj("Animals", center, 0, -300);
             animals.With<UIAniControl>(a => a.UISprite = new[] { "Ani_Bear1", "Ani_Bear2", "Ani_Bear3", "Ani_Rabbit1", "Ani_Rabbit2" }
                 .Select(n => Obj(n, animals).Add<UISprite>()).ToArray());
-            Obj("PhotoManager", center).Add<PhotoManager>();
+            Button(center, "Photo", Obj("PhotoManager", center).Add<PhotoManager>(), "OnSelectPicture", "照片", 520, 220, 100, 60);
         }
 
         public static void Register()

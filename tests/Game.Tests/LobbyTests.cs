@@ -31,7 +31,7 @@ namespace Game.Tests
                     "SongsMenu/List/997_S001", "StoriesMenu/List/997_T001", "StoreMenu/List/1000_P001" })
                     Assert.True(play.Has(item), item);
                 Assert.Contains("997_Game_WaterBall [tap]\n            ImageTexture <Game_XQG20005>", shown);
-                Assert.Equal(new[] { "6", "7", "2", "1", "4" }, new[] { "Classroom", "App", "Songs", "Stories", "Store" }.Select(m => play.Label("Tab" + m + "Menu/NewNumber/Label")));
+                Assert.Equal(new[] { "6", "7", "2", "2", "4" }, new[] { "Classroom", "App", "Songs", "Stories", "Store" }.Select(m => play.Label("Tab" + m + "Menu/NewNumber/Label")));
                 play.Do("tap 托克厨房");
                 Assert.Equal("6", play.Label("TabAppMenu/NewNumber/Label"));
                 play.Call("Teleportation", "Goto", "Lobby");

@@ -19,15 +19,7 @@ namespace com.QualeZa.UnityPlugin.Common
     }
 }
 
-namespace com.QualeZa.UnityPlugin.HttpUtility
-{
-    public static partial class Setup { public static int TimeoutSec = 30; }
-}
 
-namespace com.QualeZa.UnityPlugin.Main
-{
-    public partial class Background { public static string defaultName; public static bool isUserDefined; }
-}
 
 namespace com.QualeZa.UnityPlugin.UPPay
 {
@@ -44,10 +36,6 @@ namespace com.QualeZa.UnityPlugin.BaiduPush
     }
 }
 
-namespace com.QualeZa.UnityPlugin.PhotoTaker
-{
-    public static partial class Setup { public static string uploadUrl; }
-}
 
 namespace com.QualeZa.UnityPlugin.AppFilter
 {
@@ -67,12 +55,13 @@ namespace com.QualeZa.UnityPlugin.ChinaMobile
 
 namespace com.QualeZa.UnityPlugin.Main
 {
-    /// <summary>The device's network: this machine is on wifi.</summary>
+    /// <summary>The device's network: wifi, or 3g when the setting GAME_NETWORK says so.</summary>
     public class NetworkDetector
     {
-        public bool IsInWifi() { return true; }
-        public bool IsIn3G() { return false; }
-        public bool IsInConnected() { return true; }
+        public static string connection = System.Environment.GetEnvironmentVariable("GAME_NETWORK") ?? "wifi";
+        public bool IsInWifi() { return connection == "wifi"; }
+        public bool IsIn3G() { return connection == "3g"; }
+        public bool IsInConnected() { return connection != "none"; }
     }
 }
 

@@ -69,7 +69,18 @@ public class UIAnchor : MonoBehaviour
 }
 
 public class UIPanel : MonoBehaviour { }
-public class UIButton : MonoBehaviour { public GameObject tweenTarget; }
+/// <summary>Tints its tweenTarget on press and back on release (a TweenColor over 0.2 s).</summary>
+public class UIButton : MonoBehaviour
+{
+    public GameObject tweenTarget;
+    public Color pressed = new Color(0.7f, 0.7f, 0.7f);
+    void OnPress(bool down)
+    {
+        var t = UITweener.Begin<TweenColor>(tweenTarget ?? gameObject, 0.2f);
+        t.from = down ? Color.white : pressed;
+        t.to = down ? pressed : Color.white;
+    }
+}
 
 public class UIButtonSound : MonoBehaviour
 {

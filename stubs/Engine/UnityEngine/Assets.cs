@@ -10,6 +10,38 @@ namespace UnityEngine
 {
     public static class Placeholder
     {
+        /// <summary>A blank (white) PNG picture of the given size.</summary>
+        public static byte[] Png(int w, int h)
+        {
+            var raw = new byte[(w * 3 + 1) * h];
+            for (int i = 0; i < raw.Length; i++) raw[i] = (byte)(i % (w * 3 + 1) == 0 ? 0 : 255);
+            using (var ms = new System.IO.MemoryStream())
+            {
+                using (var z = new System.IO.Compression.ZLibStream(ms, System.IO.Compression.CompressionLevel.Fastest, true)) z.Write(raw, 0, raw.Length);
+                var png = new System.IO.MemoryStream();
+                png.Write(new byte[] { 0x89, 0x50, 0x4E, 0x47, 0x0D, 0x0A, 0x1A, 0x0A }, 0, 8);
+                void Chunk(string type, byte[] data)
+                {
+                    var t = System.Text.Encoding.ASCII.GetBytes(type);
+                    png.Write(BE(data.Length), 0, 4);
+                    png.Write(t, 0, 4);
+                    png.Write(data, 0, data.Length);
+                    png.Write(BE((int)Crc(t.Concat(data))), 0, 4);
+                }
+                Chunk("IHDR", BE(w).Concat(BE(h)).Concat(new byte[] { 8, 2, 0, 0, 0 }).ToArray());
+                Chunk("IDAT", ms.ToArray());
+                Chunk("IEND", new byte[0]);
+                return png.ToArray();
+            }
+        }
+        static byte[] BE(int v) { return new[] { (byte)(v >> 24), (byte)(v >> 16), (byte)(v >> 8), (byte)v }; }
+        static uint Crc(System.Collections.Generic.IEnumerable<byte> bytes)
+        {
+            uint c = 0xFFFFFFFF;
+            foreach (var b in bytes) { c ^= b; for (int k = 0; k < 8; k++) c = (c & 1) != 0 ? 0xEDB88320 ^ (c >> 1) : c >> 1; }
+            return ~c;
+        }
+
         /// <summary>A blank asset of the asked type, named after where the code looked it up.</summary>
         public static Object Make(Type type, string name)
         {

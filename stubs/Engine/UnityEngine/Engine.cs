@@ -52,6 +52,9 @@ namespace UnityEngine.Hosting
         public static bool IsLive(GameObject g) { return g != null && g.live; }
         public static IEnumerable<GameObject> Live() { return objects.Where(g => !g.destroyed).ToList(); }
         public static void Track(Task t) { lock (pending) pending.Add(t); }
+        static readonly List<Action> posted = new List<Action>();
+        /// <summary>Runs the action at the start of the next frame (a callback from a device).</summary>
+        public static void Post(Action a) { posted.Add(a); }
 
         /// <summary>Builds a prefab set-up or an asset: objects made inside are templates, not live.</summary>
         public static T Asset<T>(Func<T> make) { building++; try { return make(); } finally { building--; } }
@@ -412,6 +415,9 @@ namespace UnityEngine.Hosting
             try { Task.WaitAll(wait, TimeSpan.FromSeconds(30)); } catch (AggregateException) { }
             FrameCount++;
             Now += FrameTime;
+            var now = posted.ToList();
+            posted.Clear();
+            foreach (var a in now) a();
             Each(null);
             Each("Update");
             foreach (var r in routines.ToList())
