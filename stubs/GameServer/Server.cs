@@ -130,7 +130,7 @@ namespace GameServer
         Reply Bundle(Request req)
         {
             var name = req.Path.Substring(req.Path.LastIndexOf('/') + 1);
-            var list = Data["bundles"]?[name] as JsonArray;
+            var list = Data["bundles"]?[name] as JsonArray ?? QuizBundle(name);
             return list == null ? new Reply { Status = 404 } : Reply.Text(string.Join("\n", list.Select(x => (string)x)));
         }
 
@@ -151,6 +151,7 @@ namespace GameServer
             AccountRoutes();
             LobbyRoutes();
             StoreRoutes();
+            QuizRoutes();
         }
     }
 }

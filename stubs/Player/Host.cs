@@ -120,10 +120,13 @@ namespace Player
             foreach (var g in Engine.Live().Where(g => g.activeInHierarchy && g.transform.parent == null)) Show(g, 0);
         }
 
+        static string Picture(Texture t) { return "<" + (t == null ? "" : t.name != "" ? t.name : t.width + "x" + t.height) + ">"; }
+
         static void Show(GameObject g, int depth)
         {
             var text = string.Join(" ", g.GetComponents<UILabel>().Select(l => "\"" + l.text + "\"")
-                .Concat(g.GetComponents<UITexture>().Where(t => t.enabled).Select(t => "<" + (t.mainTexture == null ? "" : t.mainTexture.name != "" ? t.mainTexture.name : t.mainTexture.width + "x" + t.mainTexture.height) + ">")));
+                .Concat(g.GetComponents<UITexture>().Where(t => t.enabled).Select(t => Picture(t.mainTexture)))
+                .Concat(g.GetComponents<Renderer>().Where(r => r.enabled && r.material.mainTexture != null).Select(r => Picture(r.material.mainTexture))));
             Engine.Out.WriteLine(new string(' ', depth * 2) + g.name + (Tappable(g) ? " [tap]" : "") + (text.Length > 0 ? " " + text : ""));
             foreach (Transform c in g.transform) if (c.gameObject.activeSelf) Show(c.gameObject, depth + 1);
         }

@@ -1,6 +1,7 @@
 // Stand-ins for the Unity prefabs that Resources.Load finds by path: each set-up creates only the
 // objects, components and field values that the scripts look up, with blank placeholder art.
 using System;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.Hosting;
 using static Player.Build;
@@ -218,6 +219,28 @@ namespace Player
                 });
                 Button(window, "Cancel", root, "OnCancelClick", "X", 250, 200, 60, 60);
                 return root;
+            });
+            Prefab("WWW/UIMessageBoxTextLeftContent", () => Text("UIMessageBoxTextLeftContent"));
+            Prefab("NowledgeBoard", () =>
+            {
+                var board = Obj("NowledgeBoard");
+                board.transform.localPosition = new Vector3(0, 0, -80);
+                board.With<KnowledgeBoard>(k =>
+                {
+                    k.KnowledgeOB = Enumerable.Range(0, 3).Select(i => Obj("Knowledge" + i, board)).ToArray();
+                    foreach (var o in k.KnowledgeOB) o.transform.localScale = Vector3.zero;
+                    k.Knowledgetxt = k.KnowledgeOB.Select(o => Label(o, "Text")).ToArray();
+                    k.StarOB = Obj("Star", board);
+                    k.StarNumOB = Obj("StarNum", board);
+                    k.StarNum = Label(k.StarNumOB, "Label", "0");
+                    k.StarParticle = Obj("Particle", board).With<ParticleSystem>();
+                    k.titlesound = (AudioClip)Placeholder.Make(typeof(AudioClip), "Knowledge_title");
+                    k.starsound = (AudioClip)Placeholder.Make(typeof(AudioClip), "Knowledge_star");
+                    k.allsoundsource = Obj("Sound", board).With<AudioSource>(a => a.playOnAwake = false);
+                });
+                var back = Obj("gobackbtn", board, 0, -200).Add<BoxCollider>(c => c.size = new Vector3(200, 80, 1));
+                back.transform.localPosition = new Vector3(0, -200, -10);
+                return board;
             });
             Prefab("UITecth", () =>
             {

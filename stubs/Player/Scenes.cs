@@ -88,7 +88,10 @@ namespace Player
             });
             Scene("ExperiencePretestReport", () => Obj("ExperiencePretestReport").Add<UIExperiencePretestReport>());
             Scene("Lobby", Lobby);
-            foreach (var game in new[] { "Game_FakeMonkey", "Game_Valley", "Game_Boss", "Game_Rescue", "Game_Combo", "Game_WaterBall" })
+            Scene("Game_FakeMonkey", Games.FakeMonkey);
+            Scene("Game_Valley", Games.Valley);
+            Scene("Game_Boss", Games.Boss);
+            foreach (var game in new[] { "Game_Rescue", "Game_Combo", "Game_WaterBall" })
                 Scene(game, () => Camera());
         }
     }

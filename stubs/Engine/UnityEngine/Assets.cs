@@ -116,6 +116,7 @@ namespace UnityEngine
         public Material(Shader shader) { this.shader = shader; }
         public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
         public void SetTexture(string property, Texture t) { textures[property] = t; }
+        public void SetTexture(int nameID, Texture t) { SetTexture(nameID == 0 ? "_MainTex" : nameID.ToString(), t); }
         public Texture GetTexture(string property) { return textures.TryGetValue(property, out var t) ? t : null; }
     }
 
@@ -204,19 +205,48 @@ namespace UnityEngine
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float distance) { return Raycast(new Ray(origin, direction), out hit, distance, -1); }
     }
 
+    /// <summary>3D text; its new text is printed like a label's.</summary>
+    public class TextMesh : Component
+    {
+        [SerializeField] string mText = "";
+        public string text
+        {
+            get { return mText; }
+            set { if (value == mText) return; mText = value ?? ""; if (gameObject.live) Engine.Print("label", Engine.PathOf(gameObject) + ": " + mText); }
+        }
+    }
+
+    public class ParticleSystem : Component
+    {
+        public bool isPlaying { get; private set; }
+        public void Play() { isPlaying = true; }
+        public void Stop() { isPlaying = false; }
+    }
+
+    public class Animation : Behaviour
+    {
+        public bool isPlaying { get; private set; }
+        public bool Play() { isPlaying = true; return true; }
+        public bool Play(string clip) { isPlaying = true; return true; }
+    }
+
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
         public float volume = 1;
         public bool loop, mute, playOnAwake = true;
-        public bool isPlaying { get; private set; }
+        bool playing;
+        float until;
+        /// <summary>A clip plays for its length (a placeholder clip lasts a second), or on while it loops.</summary>
+        public bool isPlaying { get { return playing && (loop || Engine.Now < until); } }
         void Awake() { if (playOnAwake && clip != null) Play(); }
         public void Play()
         {
-            isPlaying = true;
+            playing = true;
+            until = Engine.Now + (clip == null ? 0 : clip.length);
             if (clip != null && !mute) Engine.Print("audio", clip.name + (loop ? " (loop)" : ""));
         }
-        public void Stop() { isPlaying = false; }
+        public void Stop() { playing = false; }
         public void PlayOneShot(AudioClip c) { if (c != null && !mute) Engine.Print("audio", c.name); }
     }
 }

@@ -151,6 +151,7 @@ namespace UnityEngine
         public Renderer renderer { get { return GetComponent<Renderer>(); } }
         public Collider collider { get { return GetComponent<Collider>(); } }
         public AudioSource audio { get { return GetComponent<AudioSource>(); } }
+        public Animation animation { get { return GetComponent<Animation>(); } }
     }
 
     public class Component : Object
@@ -184,6 +185,7 @@ namespace UnityEngine
         public Renderer renderer { get { return go.renderer; } }
         public Collider collider { get { return go.collider; } }
         public AudioSource audio { get { return go.audio; } }
+        public Animation animation { get { return go.animation; } }
     }
 
     public class Behaviour : Component

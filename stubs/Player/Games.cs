@@ -1,0 +1,286 @@
+// Stand-ins for the mini games' scenes: each set-up creates the objects, field values, blank pictures and
+// named placeholder clips that the game's scripts look up.
+using System;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.Hosting;
+using static Player.Build;
+
+namespace Player
+{
+    static class Games
+    {
+        static AudioClip Clip(string name) { return (AudioClip)Placeholder.Make(typeof(AudioClip), name); }
+        static AudioSource Source(GameObject parent, string name) { return Obj(name, parent).With<AudioSource>(a => a.playOnAwake = false); }
+        static GameObject Box(GameObject g, float w, float h) { g.With<BoxCollider>(c => c.size = new Vector3(w, h, 1)); return g; }
+        static GameObject At(GameObject g, float z) { var p = g.transform.localPosition; g.transform.localPosition = new Vector3(p.x, p.y, z); return g; }
+        static T[] Many<T>(GameObject parent, string name, int count, Func<int, Vector3> place, Action<GameObject> more = null) where T : Component
+        {
+            return Enumerable.Range(0, count).Select(i =>
+            {
+                var g = Obj(name + i, parent);
+                g.transform.localPosition = place(i);
+                more?.Invoke(g);
+                return g.With<T>();
+            }).ToArray();
+        }
+        static MeshRenderer Picture(GameObject parent, string name) { return Obj(name, parent).With<MeshRenderer>(); }
+
+        /// <summary>What every game has: the camera, the loading bar that starts the game, the score board, the mask, the back and replay buttons.</summary>
+        static GameObject Common(string start, out GameLoadbar bar, out GameObject mask, out GameObject camera)
+        {
+            camera = Camera();
+            var main = Obj("MainGame");
+            var loading = Obj("Loading", camera, 0, 0);
+            bar = Obj("loadingbar", loading).With<GameLoadbar>();
+            bar.sendobject = main;
+            bar.functionname = start;
+            bar.FirstTimeLabel = Label(loading, "FirstTime", "第一次下载需要一点时间");
+            var score = Obj("ScoreBoard");
+            var star = Engine.Asset(() => Obj("Star"));
+            star.With<ScoreBoardStar>(s => { s.Star = Obj("Light", s.gameObject); s.Star.transform.localScale = Vector3.zero; });
+            score.With<ScoreBoardSet>(s => s.starori = star);
+            mask = At(Box(Obj("Mask"), 1280, 720), -50);
+            At(Box(Obj("btnback", null, -600, 320), 80, 60), -60);
+            return main;
+        }
+
+        static GameFeedBack FeedBack(GameObject camera)
+        {
+            var feedback = Obj("FeedBack").With<GameFeedBack>();
+            feedback.FeedBackAni = new[] { 1, 2 }.Select(i => Engine.Asset(() => Obj("FeedBackAni" + i).Add<Animation>())).ToArray();
+            feedback.FeedBackWord = Engine.Asset(() => Obj("FeedBackWord").Add<Animation>());
+            feedback.Main_Camera = camera.transform;
+            feedback.AllSound = Enumerable.Range(1, 7).Select(i => Clip("FeedBackWord0" + i)).ToArray();
+            feedback.SoundSource = Source(feedback.gameObject, "Source");
+            return feedback;
+        }
+
+        static readonly string[] Sounds = { "SFX_Click", "SFX_Wrong", "SFX_StarMove", "SFX_Qin", "SFX_Memory_321", "SFX_Combo", "BGM_Winner",
+            "Shampoo_motion_Attack", "Stone_motion_Hit", "Gun_motion_Attack", "Showerheads_motion_Attack", "Tarzan_motion_Jump", "Tarzan_motion_Fall" };
+
+        public static void FakeMonkey()
+        {
+            var main = Common("Startgame", out var bar, out var mask, out var camera);
+            var game = main.With<G1_MainGame>();
+            var assets = main.With<G1_loadassetbundle>(l => l.loadbar = bar);
+            main.Add<G1_getques>().Add<QuizSendData>();
+            game.Mask = mask;
+            game.FeedBackControl = FeedBack(camera);
+
+            var sound = Obj("Sound").With<G1_soundcontrol>();
+            sound.UIsoundsource = Source(sound.gameObject, "UI");
+            sound.TAsoundsource = Source(sound.gameObject, "TA");
+            sound.Monsoundsource = Source(sound.gameObject, "Monkey");
+            sound.musicsource = Source(sound.gameObject, "Music");
+            sound.quessource = Source(sound.gameObject, "Question");
+            sound.questipsource = Source(sound.gameObject, "Tip");
+            sound.AllClip = Sounds.Select(Clip).ToArray();
+            sound.G1bgmusic = Clip("G1_bgmusic");
+            sound.btnred = At(Box(Obj("soundred", null, 560, 320), 80, 60), -60);
+            sound.btnyellow = Obj("soundyellow", null, 560, 320);
+            main.With<G1_Btncontrol>(b => b.soundcon = sound);
+
+            var voice = At(Box(Obj("soundboard"), 120, 120), -10);
+            sound.SBcon = voice.With<G1_Soundboardani>();
+            var quesbar = Obj("quesbar", null, 0, -600);
+            var ques = quesbar.With<G1_quescontrol>(q =>
+            {
+                q.quespic = Enumerable.Range(0, 3).Select(i => Obj("QuesPic" + i, quesbar).transform).ToArray();
+                q.quesren = q.quespic.Select(t => t.gameObject.With<MeshRenderer>()).ToArray<Renderer>();
+                q.questip = Label(quesbar, "QuesTip");
+                q.questxt = Label(quesbar, "QuesText");
+                q.Assetresource = assets;
+                q.Soundcon = sound;
+                q.voiceblock = voice;
+            });
+            game.quesbar = quesbar;
+            game.Qcon = ques;
+
+            var boards = Obj("ansboard", null, 0, 400);
+            game.ansboard = boards;
+            game.Anscon = Obj("Answers").With<G1_anscontrol>(a =>
+            {
+                a.allans = Enumerable.Range(0, 5).Select(i =>
+                {
+                    var b = Box(Obj("Ans" + i, boards, -400 + 200 * i, 0), 150, 150);
+                    b.tag = "ans";
+                    b.With<G1_ansboard>(x => { x.boardid = i; x.pic = Picture(b, "Pic"); x.Anstext = Label(b, "Text"); });
+                    return b;
+                }).ToArray();
+                a.Assetresource = assets;
+            });
+            var doors = Obj("Doors");
+            game.Doorcon = doors.With<G1_Doorcontrol>(d => d.doorani = Many<G1_Doorani>(doors, "Door", 5, i => new Vector3(-400 + 200 * i, 100, 10)));
+            game.Gmcon = Many<G1_Gmani>(Obj("GoodMonkeys"), "GM", 5, i => new Vector3(-400 + 200 * i, 100, 5));
+            game.Bmcon = Many<G1_Bmani>(Obj("BadMonkeys"), "BM", 5, i => new Vector3(-400 + 200 * i, 100, 5));
+            game.Taizan = Obj("Taizan", null, -800, -150);
+            game.TAanimation = game.Taizan.With<G1_TAani>(t => t.Soundcon = sound);
+            var weapon = Obj("Weapon", null, 0, -250);
+            game.Wpcon = weapon.With<G1_weaponcontrol>(w => { w.weapon = Enumerable.Range(0, 4).Select(i => Obj("Weapon" + i, weapon)).ToArray(); w.circle = Obj("Circle", weapon).transform; });
+            var balls = Obj("LightBalls");
+            game.Lbcon = balls.With<G1_lightball>(l =>
+            {
+                l.lightballs = Enumerable.Range(0, 3).Select(i => Obj("LightBall" + i, balls, -200 + 200 * i, 0)).ToArray();
+                Transform[] Path(int i) { return new[] { Obj("Path" + i + "a", balls, -300, 250).transform, Obj("Path" + i + "b", balls, -560, 300).transform }; }
+                l.path1 = Path(1);
+                l.path2 = Path(2);
+                l.path3 = Path(3);
+            });
+            game.SoundCon = sound;
+            game.wincon = Obj("TAwin").With<G1_TAwin>();
+            game.Assetcn = assets;
+            game.Bancon = Obj("Banana", null, -560, 300).With<G1_Banani>();
+            game.Bananum = Label(game.Bancon.gameObject, "Count", "0");
+            game.FScon = Obj("FullScreen").With<G1_FullScreen>(f => f.Soundcon = sound);
+            game.PicMaskCon = Many<G1_PicMaskAni>(Obj("PicMasks"), "PicMask", 5, i => new Vector3(-400 + 200 * i, 400, -5));
+            game.CountCon = Obj("CountDown").With<G1_CountDownAni>();
+        }
+
+        public static void Valley()
+        {
+            var main = Common("Startgame", out var bar, out var mask, out var camera);
+            var game = main.With<G2_MainGame>();
+            var assets = main.With<G2_loadassetbundle>(l => l.loadbar = bar);
+            main.Add<G2_getques>().Add<QuizSendData>();
+            game.Mask = mask;
+            game.FeedBackControl = FeedBack(camera);
+            game.Assetcn = assets;
+
+            var sound = Obj("Sound").With<G2_soundcontrol>();
+            sound.UIsoundsource = Source(sound.gameObject, "UI");
+            sound.TAsoundsource = Source(sound.gameObject, "TA");
+            sound.Monsoundsource = Source(sound.gameObject, "Monkey");
+            sound.soundsource = Source(sound.gameObject, "Sound");
+            sound.musicsource = Source(sound.gameObject, "Music");
+            sound.quessource = Source(sound.gameObject, "Question");
+            sound.questipsource = Source(sound.gameObject, "Tip");
+            sound.AllClip = Sounds.Select(Clip).ToArray();
+            sound.bgmusic = Clip("G2_bgmusic");
+            sound.btnred = At(Box(Obj("soundred", null, 560, 320), 80, 60), -60);
+            sound.btnyellow = Obj("soundyellow", null, 560, 320);
+            game.Soundcon = sound;
+            main.With<G2_Btncontrol>(b => b.soundcon = sound);
+
+            var voice = At(Box(Obj("soundboard"), 120, 120), -10);
+            sound.SBcon = voice.With<G2_Soundboardani>();
+            var quesbar = Obj("quesbar", null, 0, -600);
+            game.Qcon = Obj("Question").With<G2_quescontrol>(q =>
+            {
+                q.quespic = Enumerable.Range(0, 3).Select(i => Obj("QuesPic" + i, quesbar).transform).ToArray();
+                q.quesren = q.quespic.Select(t => t.gameObject.With<MeshRenderer>()).ToArray<Renderer>();
+                q.questip = Label(quesbar, "QuesTip");
+                q.questxt = Label(quesbar, "QuesText");
+                q.quesbar = quesbar;
+                q.voiceblock = voice;
+                q.Soundcon = sound;
+                q.Assetresource = assets;
+            });
+
+            var boards = Obj("ansboard");
+            game.Anscon = Obj("Answers").With<G2_anscontrol>(a =>
+            {
+                a.allans = Enumerable.Range(0, 5).Select(i =>
+                {
+                    var b = Box(Obj("Ans" + i, boards, -200 + 100 * i, 0), 150, 150);
+                    b.tag = "ans";
+                    b.With<G2_ansboard>(x =>
+                    {
+                        x.boardid = i;
+                        x.picall = Obj("PicAll", b);
+                        x.pic = Picture(x.picall, "Pic");
+                        x.Anstext = Label(x.picall, "Text");
+                        x.rope = Obj("Rope", b, 0, 150).transform;
+                    });
+                    return b;
+                }).ToArray();
+                a.Assetresource = assets;
+                a.wrongpic = Obj("WrongPic");
+                a.startrope = Obj("StartRope", null, -430, 150);
+                a.endrope = Obj("EndRope", null, 436, 1290);
+            });
+            game.Taizan = Obj("Taizan", null, -430, 0);
+            game.TAcon = game.Taizan.With<G2_TAani>(t => t.Soundcon = sound);
+            game.Wincon = Obj("Win").With<G2_winani>();
+            game.CLcon = Obj("ClearStage").With<G2_clearstageani>();
+            game.bg1 = Obj("bg1");
+            game.bg2 = Obj("bg2", null, 1225, 0);
+            game.leftvalley = Obj("LeftValley", null, -500, -200);
+            game.rightvalley = Obj("RightValley", null, 1000, -200);
+        }
+
+        public static void Boss()
+        {
+            var main = Common("Startgame", out var bar, out var mask, out var camera);
+            var game = main.With<G3_MainGame>();
+            var assets = main.With<G3_loadassetbundle>(l => l.loadbar = bar);
+            main.Add<G3_getques>();
+            game.Mask = mask;
+            game.FeedBackControl = FeedBack(camera);
+            game.Assetcn = assets;
+
+            var sound = Obj("Sound").With<G3_soundcontrol>();
+            sound.BOsoundsource = Source(sound.gameObject, "Boss");
+            sound.UIsoundsource = Source(sound.gameObject, "UI");
+            sound.Monsoundsource = Enumerable.Range(0, 5).Select(i => Source(sound.gameObject, "Monkey" + i)).ToArray();
+            sound.soundsource = Source(sound.gameObject, "Sound");
+            sound.musicsource = Source(sound.gameObject, "Music");
+            sound.quessource = Source(sound.gameObject, "Question");
+            sound.questipsource = Source(sound.gameObject, "Tip");
+            sound.AllClip = Sounds.Append("GoodMonkey_motion_Jump").Select(Clip).ToArray();
+            sound.g3bgmusic = Clip("G3_bgmusic");
+            sound.btnred = At(Box(Obj("soundred", null, 560, 320), 80, 60), -60);
+            sound.btnyellow = Obj("soundyellow", null, 560, 320);
+            game.Soundcon = sound;
+            main.With<G3_Btncontrol>(b => b.soundcon = sound);
+
+            var voice = At(Box(Obj("soundboard"), 120, 120), -10);
+            sound.SBcon = voice.With<G3_Soundboardani>();
+            var quesbar = Obj("quesbar", null, 0, -600);
+            game.Qcon = Obj("Question").With<G3_quescontrol>(q =>
+            {
+                q.quespic = Enumerable.Range(0, 3).Select(i => Obj("QuesPic" + i, quesbar).transform).ToArray();
+                q.quesren = q.quespic.Select(t => t.gameObject.With<MeshRenderer>()).ToArray<Renderer>();
+                q.questip = Label(quesbar, "QuesTip");
+                q.questxt = Label(quesbar, "QuesText");
+                q.quesbar = quesbar;
+                q.voiceblock = voice;
+                q.Soundcon = sound;
+                q.Assetresource = assets;
+            });
+
+            var wrong = Obj("WrongPic");
+            var boards = Obj("ansboard");
+            game.allans = Enumerable.Range(0, 5).Select(i =>
+            {
+                var b = Box(Obj("Ans" + i, boards, -500 + 250 * i, -500), 150, 150);
+                b.tag = "ans";
+                b.With<G3_ansboard>(x =>
+                {
+                    x.boardid = i;
+                    x.picall = Obj("PicAll", b);
+                    x.pic = Picture(x.picall, "Pic");
+                    x.Anstext = Label(x.picall, "Text");
+                    x.thismon = Obj("Monkey", b).With<G3_monkeyani>();
+                    x.wrongpic = wrong;
+                });
+                b.With<G3_monjump>(j => { j.monkeyi = i; j.Soundcon = sound; });
+                return b;
+            }).ToArray();
+            var ui = Obj("UI");
+            game.UIcon = ui.With<G3_UIcon>(u =>
+            {
+                u.leftone = Obj("Player", ui, -500, 300).transform;
+                u.rightone = Obj("BossHP", ui, 300, 300).transform;
+                u.playerbloodtxt = Obj("PlayerBlood", u.leftone.gameObject).With<TextMesh>();
+                u.bossbloodtxt = Obj("BossBlood", u.rightone.gameObject).With<TextMesh>();
+                u.playerpic = Obj("PlayerBar", u.leftone.gameObject).With<exSprite>();
+                u.bosspic = Obj("BossBar", u.rightone.gameObject).With<exSprite>();
+            });
+            game.Bosscon = Obj("Boss", null, 0, 200).With<G3_bossani>(b => b.boscon = game.UIcon);
+            game.Atkcon = Obj("BossAttack").With<G3_attackani>();
+            game.TAcon = Obj("Taizan", null, -450, -150).With<G3_Taiani>();
+            Obj("Tree", null, 0, 100).Add<G3_tree>();
+        }
+    }
+}

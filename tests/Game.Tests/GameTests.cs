@@ -1,0 +1,138 @@
+// The mini games played through from their scenes: one wrong pick, then the right boards, stage after stage.
+using System;
+using System.Linq;
+using System.Text.Json.Nodes;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class GameTests
+    {
+        /// <summary>The server stand-in's state.</summary>
+        internal static JsonNode Data(Play play)
+        {
+            var server = play.Get("Player.Host", "Server");
+            return (JsonNode)server.GetType().GetField("Data").GetValue(server);
+        }
+
+        /// <summary>Taps the boards (named PREFIX0..4) while the mask is off: one wrong pick first, then right ones, until the score is posted.</summary>
+        internal static void PlayThrough(Play play, string board, string component, Func<object, bool> isRight, float seconds = 400, int wrongs = 1)
+        {
+            int wrongDone = 0;
+            for (float t = 0; t < seconds && Data(play)["scores"].AsArray().Count == 0; t += 0.5f)
+            {
+                play.Do("wait 0.5");
+                if (play.Has("Mask")) continue;
+                var boards = Enumerable.Range(0, 5).Select(i => board + i).Where(n => play.Has(n) && Enabled(play.Component(n, "UnityEngine.Collider")))
+                    .Select(n => (n, right: isRight(play.Component(n, component)))).ToList();
+                var pick = boards.FirstOrDefault(b => !b.right && wrongDone < wrongs);
+                if (pick.n == null) pick = boards.FirstOrDefault(b => b.right);
+                if (pick.n == null) continue;
+                wrongDone += pick.right ? 0 : 1;
+                play.Do("tap " + pick.n);
+            }
+        }
+
+        static bool Enabled(object collider) { return (bool)collider.GetType().GetField("enabled").GetValue(collider); }
+        static bool Field(object board, string name) { return (bool)board.GetType().GetField(name).GetValue(board); }
+
+        [Fact]
+        public void G1IsPlayedThroughAndItsScorePosted()
+        {
+            using (var play = new Play("Game_FakeMonkey", null, "uid", "10001", "AccessToken", "token-10001", "cid", "37"))
+            {
+                play.Do("wait 3");
+                Assert.Contains("QuesTip: 题目说明:找出一样的水果", play.Output);
+                PlayThrough(play, "Ans", "G1_ansboard", b => Field(b, "rightorwrong"));
+                var score = Data(play)["scores"][0];
+                Assert.Equal("XQG20002", (string)score["gameid"]);
+                var result = score["data"]["result"].AsArray();
+                Assert.Equal(new[] { "Q101", "Q102", "Q103", "Q104" }, result.Select(r => (string)r["qid"]));
+                Assert.Equal(new[] { 0, 1, 1, 1 }, result.Select(r => (int)r["correct"]));
+                Assert.Equal(2, result[0]["ans_serials"].AsArray().Count);
+                play.Do("wait 3");
+                Assert.Contains("NowledgeBoard(Clone)/Knowledge0/Text: ＜认识动物＞", play.Output);
+                play.Do("wait 2", "tap gobackbtn");
+                Assert.Equal("Lobby", play.Scene);
+            }
+        }
+    
+        [Fact]
+        public void G2IsPlayedThroughAndItsScorePosted()
+        {
+            using (var play = new Play("Game_Valley", null, "uid", "10001", "AccessToken", "token-10001", "cid", "37"))
+            {
+                PlayThrough(play, "Ans", "G2_ansboard", b => Field(b, "rightorwrong"));
+                var result = Data(play)["scores"][0]["data"]["result"].AsArray();
+                Assert.Equal("XQG20003", (string)Data(play)["scores"][0]["gameid"]);
+                Assert.Equal(new[] { "Q201", "Q202", "Q203" }, result.Select(r => (string)r["qid"]));
+                Assert.Equal(new[] { 0, 1, 1 }, result.Select(r => (int)r["correct"]));
+            }
+        }
+    
+        [Fact]
+        public void G3IsPlayedThroughAndTheBossLoses()
+        {
+            using (var play = new Play("Game_Boss", null, "uid", "10001", "AccessToken", "token-10001", "cid", "37"))
+            {
+                PlayThrough(play, "Ans", "G3_ansboard", b => Field(b, "rightorwrong"));
+                var result = Data(play)["scores"][0]["data"]["result"].AsArray();
+                Assert.Equal("XQG20001", (string)Data(play)["scores"][0]["gameid"]);
+                Assert.Equal(new[] { "Q301", "Q302", "Q303" }, result.Select(r => (string)r["qid"]));
+                Assert.Equal(new[] { 0, 1, 1 }, result.Select(r => (int)r["correct"]));
+                Assert.Contains("PlayerBlood: 500\n", play.Output);
+                Assert.Contains("BossBlood: 0\n", play.Output);
+            }
+        }
+    
+        [Fact]
+        public void InG3SixWrongPicksLetTheBossWinAndPostTheStagesPlayed()
+        {
+            using (var play = new Play("Game_Boss", null, "uid", "10001", "AccessToken", "token-10001", "cid", "37"))
+            {
+                PlayThrough(play, "Ans", "G3_ansboard", b => Field(b, "rightorwrong"), 400, 99);
+                Assert.Contains("PlayerBlood: 0\n", play.Output);
+                Assert.Contains("BossBlood: 500\n", play.Output);
+                Assert.DoesNotContain("BossBlood: 0\n", play.Output);
+                var result = Data(play)["scores"][0]["data"]["result"].AsArray();
+                Assert.Equal(new[] { "Q301", "Q302", "Q303" }, result.Select(r => (string)r["qid"]));
+                Assert.True(result.All(r => (int)r["correct"] == 0));
+                Assert.True((int)Data(play)["scores"][0]["data"]["duration"] > 0);
+            }
+        }
+
+        [Fact]
+        public void TheReplayButtonsPlayTheQuestionAndTheTipAndBackLeavesForTheLobby()
+        {
+            using (var play = new Play("Game_Valley", null, "uid", "10001", "AccessToken", "token-10001", "cid", "37"))
+            {
+                play.Do("wait 4");
+                Assert.Contains("[audio] tip_Q201", play.Do("tap soundred"));
+                var sound = play.Component("MainGame", "G2_Btncontrol").GetType().GetField("soundcon").GetValue(play.Component("MainGame", "G2_Btncontrol"));
+                sound.GetType().GetField("quessound").SetValue(sound, play.Call("UnityEngine.Placeholder", "Make", play.Type("UnityEngine.AudioClip"), "circle"));
+                Assert.Contains("[audio] circle", play.Do("tap soundboard"));
+                play.Do("tap btnback");
+                Assert.Equal("Lobby", play.Scene);
+            }
+        }
+
+        [Fact]
+        public void G1PutsTheBoardsBeforeTheOpenDoorsWhereTheMonkeysAre()
+        {
+            using (var play = new Play("Game_FakeMonkey", null, "uid", "10001", "AccessToken", "token-10001", "cid", "37"))
+            {
+                play.Do("wait 3");
+                var shown = play.Do("show");
+                foreach (var i in Enumerable.Range(0, 3))
+                {
+                    var board = Play.Invoke(play.Call("Player.Host", "Find", "Ans" + i), "GetComponent", play.Type("UnityEngine.Transform"));
+                    var x = (float)board.GetType().GetProperty("position").GetValue(board).GetType().GetField("x").GetValue(board.GetType().GetProperty("position").GetValue(board));
+                    Assert.Contains(new[] { -400f, -200f, 0f, 200f, 400f }, v => Math.Abs(v - x) < 1);
+                    Assert.True(play.Has("GoodMonkeys/GM" + (int)Math.Round((x + 400) / 200)));
+                }
+                Assert.Equal(3, Enumerable.Range(0, 5).Count(i => play.Has("GoodMonkeys/GM" + i)));
+                Assert.False(play.Has("Ans3"));
+            }
+        }
+    }
+}
