@@ -228,7 +228,7 @@ public class G6_MainGame : MonoBehaviour
             allansresult["ans_serials"].Add(thisansOB.GetComponent<G6_ansboard>().ansid);
             stageansright++;
 
-            if (Random.Range(0, 10) < 5)
+            if (UnityEngine.Random.Range(0, 10) < 5)
             {
                 thisansAni.MonsterAnsRight();
                 TaAniCon.TARight();

@@ -59,6 +59,57 @@ namespace Player
         static readonly string[] Sounds = { "SFX_Click", "SFX_Wrong", "SFX_StarMove", "SFX_Qin", "SFX_Memory_321", "SFX_Combo", "BGM_Winner",
             "Shampoo_motion_Attack", "Stone_motion_Hit", "Gun_motion_Attack", "Showerheads_motion_Attack", "Tarzan_motion_Jump", "Tarzan_motion_Fall" };
 
+        static void Set(object target, string field, object value) { target.GetType().GetField(field)?.SetValue(target, value); }
+
+        /// <summary>A game's sound control: its sources, the named clips, and the replay buttons (soundboard, soundred).</summary>
+        static T Sound<T>(GameObject main, out GameObject voice) where T : Component
+        {
+            var sound = Obj("Sound").With<T>();
+            foreach (var f in typeof(T).GetFields().Where(f => f.FieldType == typeof(AudioSource))) f.SetValue(sound, Source(sound.gameObject, f.Name));
+            Set(sound, "AllClip", Sounds.Select(Clip).ToArray());
+            Set(sound, "bgmusic", Clip("bgmusic"));
+            Set(sound, "btnred", At(Box(Obj("soundred", null, 560, 320), 80, 60), -60));
+            Set(sound, "btnyellow", Obj("soundyellow", null, 560, 320));
+            voice = At(Box(Obj("soundboard"), 120, 120), -10);
+            return sound;
+        }
+
+        /// <summary>A game's question bar: pictures, tip and text labels, the voice block.</summary>
+        static T Question<T>(object sound, object assets, GameObject voice) where T : Component
+        {
+            var quesbar = Obj("quesbar", null, 0, -600);
+            var q = Obj("Question").With<T>();
+            var pics = Enumerable.Range(0, 3).Select(i => Obj("QuesPic" + i, quesbar).transform).ToArray();
+            Set(q, "quespic", pics);
+            Set(q, "quesren", pics.Select(t => t.gameObject.With<MeshRenderer>()).ToArray<Renderer>());
+            Set(q, "questip", Label(quesbar, "QuesTip"));
+            Set(q, "questxt", Label(quesbar, "QuesText"));
+            Set(q, "quesbar", quesbar);
+            Set(q, "voiceblock", voice);
+            Set(q, "Soundcon", sound);
+            Set(q, "Assetresource", assets);
+            return q;
+        }
+
+        /// <summary>Five answer boards tagged "ans", each with its picture and text under PicAll.</summary>
+        static GameObject[] Boards<T>(GameObject parent, Func<int, Vector3> place, Action<GameObject, T> more = null) where T : Component
+        {
+            return Enumerable.Range(0, 5).Select(i =>
+            {
+                var b = Box(Obj("Ans" + i, parent), 150, 150);
+                b.transform.localPosition = place(i);
+                b.tag = "ans";
+                var board = b.With<T>();
+                var all = Obj("PicAll", b);
+                Set(board, "boardid", i);
+                Set(board, "picall", all);
+                Set(board, "pic", Picture(all, "Pic"));
+                Set(board, typeof(T).GetField("Anstext") != null ? "Anstext" : "Label", Label(all, "Text"));
+                more?.Invoke(b, board);
+                return b;
+            }).ToArray();
+        }
+
         public static void FakeMonkey()
         {
             var main = Common("Startgame", out var bar, out var mask, out var camera);
@@ -281,6 +332,65 @@ namespace Player
             game.Atkcon = Obj("BossAttack").With<G3_attackani>();
             game.TAcon = Obj("Taizan", null, -450, -150).With<G3_Taiani>();
             Obj("Tree", null, 0, 100).Add<G3_tree>();
+        }
+    
+
+        public static void Combo()
+        {
+            var main = Common("Startgame", out var bar, out var mask, out var camera);
+            var game = main.With<G5_MainGame>(g => g.Mask = mask);
+            var assets = main.With<G5_loadassetbundle>(l => l.loadbar = bar);
+            main.Add<G5_getques>().Add<QuizSendData>();
+            game.FeedBackControl = FeedBack(camera);
+            game.Assetcn = assets;
+            game.Loadbar = bar;
+            var sound = game.Soundcon = Sound<G5_soundcontrol>(main, out var voice);
+            sound.SBcon = voice.With<G5_Soundboardani>();
+            main.With<G5_Btncontrol>(b => b.soundcon = sound);
+            game.Qcon = Question<G5_quescontrol>(sound, assets, voice);
+            game.Allansboard = Obj("ansboard");
+            game.Anscon = Obj("Answers").With<G5_anscontrol>(a =>
+            {
+                a.allans = Boards<G5_ansboard>(game.Allansboard, i => new Vector3(-300 + 150 * i, 0, 500));
+                a.Assetresource = assets;
+                a.Bomb = Enumerable.Range(0, 5).Select(i => Obj("Bomb" + i).With<G5_Bombani>(b => { b.Soundcon = sound; b.G5_bundle = assets; }).gameObject).ToArray();
+            });
+            game.Taizan = Obj("Taizan", null, -440, -80);
+            game.TAcon = game.Taizan.With<G5_TAani>(t => { t.Soundcon = sound; t.G5_bundle = assets; });
+            game.Wincon = Obj("TAwin").With<G5_TAwin>();
+            game.BOcon = Obj("Bomb").With<G5_Bombani>(b => { b.Soundcon = sound; b.G5_bundle = assets; });
+        }
+
+        public static void WaterBall()
+        {
+            var main = Common("Startgame", out var bar, out var mask, out var camera);
+            var game = main.With<G6_MainGame>(g => g.Mask = mask);
+            var assets = main.With<G6_loadassetbundle>(l => l.loadbar = bar);
+            main.Add<G6_getques>().Add<QuizSendData>();
+            game.FeedBackControl = FeedBack(camera);
+            game.Assetcn = assets;
+            game.Loadbar = bar;
+            var sound = game.Soundcon = Sound<G6_soundcontrol>(main, out var voice);
+            sound.SBcon = voice.With<G6_Soundboardani>();
+            main.With<G6_Btncontrol>(b => b.soundcon = sound);
+            game.Qcon = Question<G6_quescontrol>(sound, assets, voice);
+            game.Allansboard = Obj("ansboard");
+            game.Anscon = game.Allansboard.With<G6_anscontrol>(a =>
+            {
+                a.allans = Boards<G6_ansboard>(game.Allansboard, i => new Vector3(-100 + 100 * i, 0, 1000),
+                    (b, board) => board.MonsterAni = Obj("Monster", b).With<G6_MonsterAni>(m => m.G6_bundle = assets));
+                a.MonAniCon = a.allans.Select(b => b.GetComponent<G6_ansboard>().MonsterAni).ToArray();
+                a.Assetresource = assets;
+            });
+            game.CanonOB = Obj("Canon", null, -450, -200);
+            game.WaterBallOB = Obj("WaterBall", game.CanonOB).Add<MeshRenderer>(r => r.enabled = false);
+            game.CanonCon = game.CanonOB.With<G6_CanonAni>(c => { c.Soundcon = sound; c.G6_bundle = assets; });
+            game.CanonBaseCon = Obj("CanonBase", null, -450, -220).With<G6_CanonBaseAni>(c => c.G6_bundle = assets);
+            game.Taizan = Obj("Taizan", null, -550, -200);
+            game.TaAniCon = game.Taizan.With<G6_TaAni>(t => t.G6_bundle = assets);
+            game.BGPic = Obj("BG").With<G6_BG>(b => b.G6_bundle = assets);
+            game.NSAniCon = Obj("NextStage").With<G6_NextStageAni>();
+            game.WinCon = Obj("TAwin").With<G6_TAwin>();
         }
     }
 }

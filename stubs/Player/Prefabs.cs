@@ -242,6 +242,13 @@ namespace Player
                 back.transform.localPosition = new Vector3(0, -200, -10);
                 return board;
             });
+            Prefab("G5_BG", () =>
+            {
+                var bg = Obj("G5_BG");
+                var trees = Obj("Alltree", bg);
+                for (int i = 0; i < 3; i++) Obj("Tree" + i, trees, -440 + 440 * i, -825 * i);
+                return bg;
+            });
             Prefab("UITecth", () =>
             {
                 var teach = Obj("UITecth").Add<UIGrid>().Add<UITeach>();

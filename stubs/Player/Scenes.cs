@@ -91,7 +91,9 @@ namespace Player
             Scene("Game_FakeMonkey", Games.FakeMonkey);
             Scene("Game_Valley", Games.Valley);
             Scene("Game_Boss", Games.Boss);
-            foreach (var game in new[] { "Game_Rescue", "Game_Combo", "Game_WaterBall" })
+            Scene("Game_Combo", Games.Combo);
+            Scene("Game_WaterBall", Games.WaterBall);
+            foreach (var game in new[] { "Game_Rescue" })
                 Scene(game, () => Camera());
         }
     }

@@ -15,14 +15,15 @@ namespace Game.Tests
             return (JsonNode)server.GetType().GetField("Data").GetValue(server);
         }
 
-        /// <summary>Taps the boards (named PREFIX0..4) while the mask is off: one wrong pick first, then right ones, until the score is posted.</summary>
+        /// <summary>Taps the boards (named PREFIX0..4) once the mask has been off a second, as a child would: one wrong pick first, then right ones, until the score is posted.</summary>
         internal static void PlayThrough(Play play, string board, string component, Func<object, bool> isRight, float seconds = 400, int wrongs = 1)
         {
-            int wrongDone = 0;
+            int wrongDone = 0, open = 0;
             for (float t = 0; t < seconds && Data(play)["scores"].AsArray().Count == 0; t += 0.5f)
             {
                 play.Do("wait 0.5");
-                if (play.Has("Mask")) continue;
+                open = play.Has("Mask") ? 0 : open + 1;
+                if (open < 3) continue;
                 var boards = Enumerable.Range(0, 5).Select(i => board + i).Where(n => play.Has(n) && Enabled(play.Component(n, "UnityEngine.Collider")))
                     .Select(n => (n, right: isRight(play.Component(n, component)))).ToList();
                 var pick = boards.FirstOrDefault(b => !b.right && wrongDone < wrongs);
@@ -132,6 +133,23 @@ namespace Game.Tests
                 }
                 Assert.Equal(3, Enumerable.Range(0, 5).Count(i => play.Has("GoodMonkeys/GM" + i)));
                 Assert.False(play.Has("Ans3"));
+            }
+        }
+    
+        [Theory]
+        [InlineData("Game_Combo", "G5_ansboard", "XQG20006", "Q601,Q602,Q603")]
+        [InlineData("Game_WaterBall", "G6_ansboard", "XQG20005", "Q501,Q502,Q503")]
+        public void G5AndG6ArePlayedThroughAndTheirScoresPosted(string scene, string board, string gameid, string qids)
+        {
+            using (var play = new Play(scene, null, "uid", "10001", "AccessToken", "token-10001", "cid", "37"))
+            {
+                PlayThrough(play, "Ans", board, b => Field(b, "rightorwrong"));
+                var score = Data(play)["scores"][0];
+                Assert.Equal(gameid, (string)score["gameid"]);
+                Assert.Equal(qids.Split(','), score["data"]["result"].AsArray().Select(r => (string)r["qid"]));
+                Assert.Equal(new[] { 0, 1, 1 }, score["data"]["result"].AsArray().Select(r => (int)r["correct"]));
+                play.Do("wait 3");
+                Assert.Contains("NowledgeBoard(Clone)/Knowledge0/Text: ＜", play.Output);
             }
         }
     }

@@ -1,6 +1,7 @@
 // Stand-in for the LWF animation plug-in. No animation data exists here, so every movie has 120 frames and
-// plays them at the LWF's frame rate (30 a second unless SetFrameRate), looping, calling its enterFrame
-// callback after each frame; load and postLoad run when a movie is attached, unload when it is detached.
+// plays them at the LWF's frame rate (30 a second unless SetFrameRate), looping, calling its per-frame
+// callback (gotoAndStopCallback) after each frame; load and postLoad run when a movie is attached, unload
+// when it is detached. Load asks the data loader that SetLoader gave for the file's bytes.
 // A movie attached at a depth that is taken replaces the one there; depth -1 is the top.
 using System;
 using System.Collections.Generic;
@@ -23,11 +24,11 @@ namespace LWF
 
         public Movie AttachMovie(string linkageName, string attachName, int attachDepth = -1, bool reorder = false,
             Action<Movie> load = null, Action<Movie> postLoad = null, Action<Movie> unload = null,
-            Action<Movie> enterFrame = null, Action<Movie> update = null, Action<Movie> render = null)
+            Action<Movie> gotoAndStopCallback = null, Action<Movie> update = null, Action<Movie> render = null)
         {
             if (attachDepth < 0) attachDepth = attached.Count == 0 ? 0 : attached.Max(m => m.depth) + 1;
             DetachMovie(attachDepth);
-            var movie = new Movie { name = linkageName, attachName = attachName, depth = attachDepth, enterFrame = enterFrame, unload = unload };
+            var movie = new Movie { name = linkageName, attachName = attachName, depth = attachDepth, enterFrame = gotoAndStopCallback, unload = unload };
             attached.Add(movie);
             load?.Invoke(movie);
             postLoad?.Invoke(movie);
@@ -75,15 +76,24 @@ public class LWFObject : MonoBehaviour
 {
     public LWF.LWF lwf;
 
-    /// <summary>The data and texture loaders; the code gives none, and no animation data is loaded here.</summary>
-    public static void SetLoader(params object[] loaders) { }
+    static Func<string, byte[]> dataLoader;
+
+    /// <summary>The loaders of the LWF data and its textures (no texture is named by data that does not exist).</summary>
+    public static void SetLoader(Func<string, byte[]> lwfDataLoader = null, Func<string, Texture2D> textureLoader = null, Action<Texture2D> textureUnloader = null)
+    {
+        dataLoader = lwfDataLoader;
+    }
 
     public bool Load(string path, string texturePrefix = "", string fontPrefix = "", float zOffset = 0, float zRate = 1,
         int renderQueueOffset = 0, Camera renderCamera = null, bool autoUpdate = true, params object[] callbacks)
     {
+        dataLoader?.Invoke(path);
         lwf = new LWF.LWF();
         return true;
     }
+
+    /// <summary>Starts the LWF anew, with no movie attached.</summary>
+    public void Init() { lwf = new LWF.LWF(); }
 
     void Update() { lwf?.Exec(Time.deltaTime); }
 }

@@ -156,6 +156,7 @@ namespace UnityEngine
         public static int Abs(int i) { return Math.Abs(i); }
         public static float Pow(float f, float p) { return (float)Math.Pow(f, p); }
         public static float Atan(float f) { return (float)Math.Atan(f); }
+        public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
         public static float Sin(float f) { return (float)Math.Sin(f); }
         public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
         public static int FloorToInt(float f) { return (int)Math.Floor(f); }

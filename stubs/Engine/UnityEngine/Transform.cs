@@ -71,6 +71,7 @@ namespace UnityEngine
 
         public void Translate(Vector3 v) { Translate(v, Space.Self); }
         public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
+        public void Translate(float x, float y, float z, Space space) { Translate(new Vector3(x, y, z), space); }
         public void Translate(Vector3 v, Space space) { position += space == Space.Self ? rotation * v : v; }
         public void Rotate(Vector3 euler) { localRotation = localRotation * Quaternion.Euler(euler); }
         public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
