@@ -92,9 +92,9 @@ namespace Player
         }
 
         /// <summary>Five answer boards tagged "ans", each with its picture and text under PicAll.</summary>
-        static GameObject[] Boards<T>(GameObject parent, Func<int, Vector3> place, Action<GameObject, T> more = null) where T : Component
+        static GameObject[] Boards<T>(GameObject parent, Func<int, Vector3> place, Action<GameObject, T> more = null, int count = 5) where T : Component
         {
-            return Enumerable.Range(0, 5).Select(i =>
+            return Enumerable.Range(0, count).Select(i =>
             {
                 var b = Box(Obj("Ans" + i, parent), 150, 150);
                 b.transform.localPosition = place(i);
@@ -391,6 +391,30 @@ namespace Player
             game.BGPic = Obj("BG").With<G6_BG>(b => b.G6_bundle = assets);
             game.NSAniCon = Obj("NextStage").With<G6_NextStageAni>();
             game.WinCon = Obj("TAwin").With<G6_TAwin>();
+        }
+    
+
+        public static void Rescue()
+        {
+            var main = Common("Startgame", out var bar, out var mask, out var camera);
+            var game = main.With<G4_MainGame>(g => g.Mask = mask);
+            var assets = main.With<G4_loadassetbundle>(l => l.loadbar = bar);
+            main.Add<G4_getques>().Add<QuizSendData>();
+            game.FeedBackControl = FeedBack(camera);
+            game.Assetcn = assets;
+            game.loadingbar = bar;
+            var sound = game.Soundcon = Sound<G4_soundcontrol>(main, out var voice);
+            sound.SBcon = voice.With<G4_soundboardani>();
+            main.With<G4_Btncontrol>(b => b.soundcon = sound);
+            game.Qcon = Question<G4_quescontrol>(sound, assets, voice);
+            game.ansboard_move = Obj("ansboard");
+            game.Anscon = Obj("Answers").With<G4_anscontrol>(a =>
+            {
+                a.allans = Enumerable.Range(0, 5).Select(i => Obj("Rock" + i, game.ansboard_move, -400 + 200 * i, i % 2 == 0 ? 0 : 150)).ToArray()
+                    .Select((rock, i) => { var b = Boards<G4_ansboard>(rock, j => Vector3.zero, null, 1)[0]; b.name = "Ans" + i; return b; }).ToArray();
+                a.Assetresource = assets;
+            });
+            game.TAwinCon = Obj("TAwin").With<G4_TAwin>();
         }
     }
 }

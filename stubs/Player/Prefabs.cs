@@ -249,6 +249,20 @@ namespace Player
                 for (int i = 0; i < 3; i++) Obj("Tree" + i, trees, -440 + 440 * i, -825 * i);
                 return bg;
             });
+            Prefab("bg", () =>
+            {
+                var bg = Obj("bg");
+                Obj("moutain_1", bg, 0, 30);
+                Obj("moutain_2", bg, 0, 850);
+                return bg;
+            });
+            Prefab("TA_Eagle", () =>
+            {
+                var eagle = Obj("TA_Eagle", null, -600, -300);
+                Obj("TA", eagle).Add<MovieClipBehaviour>();
+                return eagle;
+            });
+            foreach (var clip in new[] { "MonkeyAni", "RockBombAni", "Bombani" }) Prefab(clip, () => Obj(clip).Add<MovieClipBehaviour>());
             Prefab("UITecth", () =>
             {
                 var teach = Obj("UITecth").Add<UIGrid>().Add<UITeach>();

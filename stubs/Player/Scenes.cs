@@ -93,8 +93,7 @@ namespace Player
             Scene("Game_Boss", Games.Boss);
             Scene("Game_Combo", Games.Combo);
             Scene("Game_WaterBall", Games.WaterBall);
-            foreach (var game in new[] { "Game_Rescue" })
-                Scene(game, () => Camera());
+            Scene("Game_Rescue", Games.Rescue);
         }
     }
 }

@@ -152,5 +152,62 @@ namespace Game.Tests
                 Assert.Contains("NowledgeBoard(Clone)/Knowledge0/Text: ＜", play.Output);
             }
         }
+    
+        [Fact]
+        public void G4IsPlayedThroughEmptyRocksBreakingWithoutCounting()
+        {
+            using (var play = new Play("Game_Rescue", null, "uid", "10001", "AccessToken", "token-10001", "cid", "37"))
+            {
+                PlayThrough(play, "Ans", "G4_ansboard", b => (int)b.GetType().GetField("rightorwrong").GetValue(b) == 1);
+                var score = Data(play)["scores"][0];
+                Assert.Equal("XQG20004", (string)score["gameid"]);
+                Assert.Equal(new[] { "Q401", "Q402", "Q403" }, score["data"]["result"].AsArray().Select(r => (string)r["qid"]));
+                Assert.Equal(new[] { 0, 1, 1 }, score["data"]["result"].AsArray().Select(r => (int)r["correct"]));
+            }
+        }
+    
+        [Fact]
+        public void AnEmptyRockBreaksWithoutCountingAndTheRocksComeBackForTheNextStage()
+        {
+            using (var play = new Play("Game_Rescue", null, "uid", "10001", "AccessToken", "token-10001", "cid", "37"))
+            {
+                play.Do("wait 4");
+                int Kind(int i) => (int)play.Component("Ans" + i, "G4_ansboard").GetType().GetField("rightorwrong").GetValue(play.Component("Ans" + i, "G4_ansboard"));
+                Assert.Equal(new[] { 1, 2, 0, 0, 0 }, Enumerable.Range(0, 5).Select(Kind));
+                play.Do("tap Ans4", "wait 2");
+                Assert.False(play.Has("Rock4"));
+                Assert.DoesNotContain("Tarzan_motion_Fall", play.Output);
+                play.Do("tap Ans0", "wait 8");
+                Assert.True(play.Has("Rock4") && play.Has("Rock0"));
+            }
+        }
+
+        [Fact]
+        public void AG5TreeBelowTheScreenWrapsBackAbove()
+        {
+            using (var play = new Play("InitialTest"))
+            {
+                var tree = play.Add("G5_treecontrol", "Tree");
+                var t = tree.GetType().GetProperty("transform").GetValue(tree);
+                var v = play.Type("UnityEngine.Vector3");
+                t.GetType().GetProperty("position").SetValue(t, Activator.CreateInstance(v, 0f, -1300f, 0f));
+                play.Do("wait 0.1");
+                var p = t.GetType().GetProperty("position").GetValue(t);
+                Assert.Equal(1175f, (float)v.GetField("y").GetValue(p));
+            }
+        }
+
+        [Theory]
+        [InlineData("Game_Rescue")]
+        [InlineData("Game_Combo")]
+        [InlineData("Game_WaterBall")]
+        public void BackLeavesTheGameForTheLobby(string scene)
+        {
+            using (var play = new Play(scene, null, "uid", "10001", "AccessToken", "token-10001", "cid", "37"))
+            {
+                play.Do("wait 4", "tap btnback");
+                Assert.Equal("Lobby", play.Scene);
+            }
+        }
     }
 }
