@@ -437,8 +437,6 @@ public class G2_MainGame : MonoBehaviour {
 		{
 			if (QuizSaveData.NowPlayingQuizID == QuizSaveData.GameJsonArray.Count - 1)
 			{
-				GetComponent<QuizSendData >().postdata();
-
 				//play feedback
 				FeedBackControl.PlayFeedBack();
 				StartCoroutine(EndFeedBack());

@@ -1,8 +1,9 @@
 /*
  * The Lobby scene: shows the star balance from PlayerMoney and fills the menus with the lists of
- * lobby/GetParentDisplayListAll (kept in the memory cache). It records the child's activity on an item,
- * refreshes a menu after a purchase added items of its type, and opens the recharge flow; the songs' and
- * stories' add buttons lead to the store at the end of the page.
+ * lobby/GetParentDisplayListAll, the classroom after the child's pretests of lobby/GetPreTest (both kept
+ * in the memory cache). It records the child's activity on an item, refreshes a menu after a purchase
+ * added items of its type, and opens the recharge flow; the songs' and stories' add buttons lead to the
+ * store at the end of the page.
  */
 using System.Collections.Generic;
 using UnityEngine;
@@ -60,11 +61,33 @@ public class UILobby : MonoBehaviour
         }
         Dictionary<string, object> lists = MiniJSON.Json.Deserialize(text) as Dictionary<string, object>;
         List<object> deleted = List(lists, "DeletedSongAndStoryList") ?? new List<object>();
-        ClassroomMenu.RefreshItem(List(lists, "ClassroomList"));
+        List<object> classrooms = List(lists, "ClassroomList");
+        WwwTextLoader pretest = WwwTextLoader.Create();
+        pretest.Setup.BaseUrl = ServerDefine.GameServerHost + "lobby/GetPreTest";
+        pretest.Setup.Get.Add("ChildID", PlayerPrefs.GetString("cid"));
+        pretest.Setup.IsUsedMemoryCache = true;
+        pretest.AddExceptionHandler<UIWwwLoaderManualRetry>();
+        pretest.OnLoadedFinish += (string exams) => OnPreTestLoaded(exams, classrooms);
+        pretest.Load();
         AppMenu.RefreshItem(List(lists, "AppList"));
         SongsMenu.RefreshItem(List(lists, "SongList"), deleted);
         StoriesMenu.RefreshItem(List(lists, "StoryList"), deleted);
         StoreMenu.RefreshItem(List(lists, "PurchaseList"));
+    }
+
+    private void OnPreTestLoaded(string text, List<object> classrooms)
+    {
+        if (this == null)
+        {
+            return;
+        }
+        List<object> exams = new List<object>();
+        foreach (Dictionary<string, object> exam in (List<object>)MiniJSON.Json.Deserialize(text))
+        {
+            exams.Add(exam["ExamID"]);
+        }
+        ClassroomMenu.RefreshPreTestItem(exams);
+        ClassroomMenu.RefreshItem(classrooms);
     }
 
     public void ActRecord(GameObject item, string type)

@@ -1,6 +1,6 @@
 // The server stand-in's account pages and endpoints: the sign-in page (a fixed test account from
-// data.json), the child list, the add-child, modify-child and register pages, the parent centre, the
-// billing query (always unpaid) and the star point balance.
+// data.json, and a fast-login pretest), the child list, the add-child, modify-child and register pages,
+// the parent centre, the billing query (always unpaid) and the star point balance.
 using System.Linq;
 using System.Text.Json;
 using System.Text.Json.Nodes;
@@ -19,7 +19,12 @@ namespace GameServer
 
         void AccountRoutes()
         {
-            routes["appwebview/start"] = req => Reply.Html(Page("登录：" + (string)Account["name"], LoginSuccess(), "登录"));
+            routes["appwebview/start"] = req =>
+            {
+                var fast = Pretests.First(e => (bool)e["fastlogin"]);
+                return Reply.Html(Page("登录：" + (string)Account["name"], LoginSuccess(), "登录",
+                    "uniwebview://LobbyGame?" + Query("cid", (string)fast["ChildID"], "ExamID", (string)fast["ExamID"]), "体验测验"));
+            };
             routes["appwebview/home"] = req => Signed(req) ? Reply.Json(Children.DeepClone()) : new Reply { Status = 401 };
             routes["appwebview/setchildinfo"] = req => Reply.Html(Page("修改小孩资料",
                 "setchildinfo/save?" + Query("childid", req["childid"], "nickname", "小红", "sex", "F"), "保存", "uniwebview://close", "取消"));

@@ -1,6 +1,8 @@
 // The server stand-in's quiz host: each mini game's questions by gameid (from data.json, with answer serials
 // numbered in order), the QuizL{level} bundles of their pictures and sounds, and the score post, which is
-// recorded and answered with the knowledge of the stages answered right.
+// recorded and answered with the knowledge of the stages answered right; the child's pretests (chains of
+// games on one set of questions), their result post (a star point a right answer), report and parent
+// set-up pages.
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.Json.Nodes;
@@ -52,14 +54,73 @@ namespace GameServer
             {
                 var data = JsonNode.Parse(req["data"] ?? "{}");
                 Scores.Add(new JsonObject { ["gameid"] = req["gameid"], ["cid"] = req["cid"], ["sid"] = req["sid"], ["data"] = data?.DeepClone() });
-                var stages = Data["quiz"].AsObject().SelectMany(q => q.Value["stages"].AsArray());
-                var right = (data?["result"]?.AsArray() ?? new JsonArray()).Where(r => (int)r["correct"] == 1).Select(r => (string)r["qid"]).ToList();
-                return Reply.Json(new JsonObject
-                {
-                    ["status"] = 1,
-                    ["pass"] = new JsonArray(stages.Where(s => right.Contains((string)s["qid"])).Select(s => (JsonNode)(string)s["knowledge"]).ToArray())
-                });
+                return Reply.Json(new JsonObject { ["status"] = 1, ["pass"] = Knowledge(Right(data)) });
             };
+            routes["lobby/GetPreTest"] = req => Reply.Json(new JsonArray(Pretests.Where(e => (string)e["ChildID"] == req["ChildID"] && !(bool)e["taken"])
+                .Select(e => (JsonNode)Exam(e)).ToArray()));
+            routes["appwebview/SendScore"] = req =>
+            {
+                var exam = Pretests.FirstOrDefault(e => (string)e["ExamID"] == req["examid"] && Token(e) == req["access_token"] && !(bool)e["taken"]);
+                if (exam == null) return Reply.Json(new JsonObject { ["data"] = new JsonObject() });
+                var data = JsonNode.Parse(req["data"] ?? "{}");
+                exam["taken"] = true;
+                Scores.Add(new JsonObject { ["examid"] = req["examid"], ["cid"] = req["cid"], ["data"] = data?.DeepClone() });
+                int right = Right(data).Count;
+                Data["starPoint"] = (int)Data["starPoint"] + right;
+                return Reply.Json(new JsonObject { ["data"] = new JsonObject { ["Description"] = Result(exam, data), ["value"] = right } });
+            };
+            routes["appwebview/signup_parentsetup"] = req => Reply.Html(Page("家长设置：注册后保存测验 " + req["ExamID"] + " 的报告", LoginSuccess(), "注册并登录"));
+        }
+
+        JsonArray Pretests { get { return Data["pretests"].AsArray(); } }
+        static string Token(JsonNode exam) { return "exam-" + exam["ExamID"] + "-" + exam["ChildID"]; }
+
+        static List<string> Right(JsonNode data)
+        {
+            return (data?["result"]?.AsArray() ?? new JsonArray()).Where(r => (int)r["correct"] == 1).Select(r => (string)r["qid"]).ToList();
+        }
+
+        JsonArray Knowledge(List<string> right)
+        {
+            var stages = Data["quiz"].AsObject().SelectMany(q => q.Value["stages"].AsArray());
+            return new JsonArray(stages.Where(s => right.Contains((string)s["qid"])).Select(s => (JsonNode)(string)s["knowledge"]).ToArray());
+        }
+
+        static string Result(JsonNode exam, JsonNode data)
+        {
+            return "完成测验 " + exam["ExamID"] + "：答对 " + Right(data).Count + "/" + (int)exam["stage"] * exam["games"].AsArray().Count + " 题";
+        }
+
+        /// <summary>A pretest as the app plays it: its games' scenes in order and, of each game, its first stage questions.</summary>
+        JsonObject Exam(JsonNode exam)
+        {
+            int stage = (int)exam["stage"];
+            var games = exam["games"].AsArray();
+            return new JsonObject
+            {
+                ["ExamID"] = (string)exam["ExamID"],
+                ["status"] = 1,
+                ["stage"] = stage,
+                ["bundle"] = (string)exam["bundle"],
+                ["games"] = new JsonArray(games.Select(g => (JsonNode)(string)g["scene"]).ToArray()),
+                ["question"] = new JsonObject
+                {
+                    ["token"] = Token(exam),
+                    ["ques"] = new JsonArray(games.SelectMany(g => Data["quiz"][(string)g["gameid"]]["stages"].AsArray().Take(stage)
+                        .Select(s => (JsonNode)Question(s, (string)g["gameid"]))).ToArray())
+                }
+            };
+        }
+
+        /// <summary>The report page of a taken pretest: its result and the knowledge answered right; signing in leads on.</summary>
+        Reply PretestReport(Request req)
+        {
+            var examId = req.Path.Split('/').SkipWhile(p => p != "PretestReport").Skip(1).FirstOrDefault();
+            var exam = Pretests.FirstOrDefault(e => (string)e["ExamID"] == examId);
+            var score = Scores.LastOrDefault(s => (string)s["examid"] == examId);
+            if (exam == null) return new Reply { Status = 404 };
+            return Reply.Html(Page(score == null ? "测验 " + examId + " 还没有完成"
+                : "测验报告：" + Result(exam, score["data"]) + "，" + string.Join("、", Knowledge(Right(score["data"])).Select(k => (string)k)), LoginSuccess(), "登录"));
         }
 
         /// <summary>A QuizL{level} bundle: the pictures and sounds of the quizzes of that level.</summary>

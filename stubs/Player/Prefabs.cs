@@ -242,6 +242,25 @@ namespace Player
                 back.transform.localPosition = new Vector3(0, -200, -10);
                 return board;
             });
+            Prefab("SuccessBoard", () =>
+            {
+                var board = Obj("SuccessBoard");
+                board.transform.localPosition = new Vector3(0, 0, -80);
+                board.With<QuizSuccessBoard>(q =>
+                {
+                    q.Contenttext = Label(board, "Content");
+                    q.StarNum = Obj("StarNum", board).With<TextMesh>();
+                    q.StarPart = Obj("StarPart", board).With<ParticleSystem>();
+                });
+                Obj("gobackbtn", board, 0, -200).Add<BoxCollider>(c => c.size = new Vector3(200, 80, 1)).transform.localPosition = new Vector3(0, -200, -10);
+                return board;
+            });
+            Prefab("FreeGames/PretestTitle", () =>
+            {
+                var title = Obj("PretestTitle");
+                title.With<QuiizTitle>(q => q.Title = Label(title, "Title", "测验开始", -2000, 0).gameObject);
+                return title;
+            });
             Prefab("G5_BG", () =>
             {
                 var bg = Obj("G5_BG");

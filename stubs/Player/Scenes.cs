@@ -44,6 +44,7 @@ namespace Player
             ui.ClassroomMenu = Menu<UIClassroomMenu>(lobby, "ClassroomMenu", 0, true);
             ui.ClassroomMenu.PTag = Obj("PTag", ui.ClassroomMenu.gameObject).transform;
             ui.ClassroomMenu.Pword = Label(ui.ClassroomMenu.gameObject, "Pword", "没有测验").gameObject;
+            ui.ClassroomMenu.gameObject.Add<QuizManager>();
             ui.AppMenu = Menu<UIAppMenu>(lobby, "AppMenu", -600, true);
             ui.SongsMenu = Menu<UISongsMenu>(lobby, "SongsMenu", -1200, false);
             ui.StoriesMenu = Menu<UIStoriesMenu>(lobby, "StoriesMenu", -1800, false);

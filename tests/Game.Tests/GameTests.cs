@@ -15,9 +15,11 @@ namespace Game.Tests
             return (JsonNode)server.GetType().GetField("Data").GetValue(server);
         }
 
-        /// <summary>Taps the boards (named PREFIX0..4) once the mask has been off a second, as a child would: one wrong pick first, then right ones, until the score is posted.</summary>
+        /// <summary>Taps the boards (named PREFIX0..4) once the mask has been off a second, as a child would: one wrong pick first, then right ones, until the score is posted.
+        /// With no component given, the boards' component is the scene's game's.</summary>
         internal static void PlayThrough(Play play, string board, string component, Func<object, bool> isRight, float seconds = 400, int wrongs = 1)
         {
+            var scenes = new[] { "Game_FakeMonkey", "Game_Valley", "Game_Boss", "Game_Rescue", "Game_Combo", "Game_WaterBall" };
             int wrongDone = 0, open = 0;
             for (float t = 0; t < seconds && Data(play)["scores"].AsArray().Count == 0; t += 0.5f)
             {
@@ -25,7 +27,7 @@ namespace Game.Tests
                 open = play.Has("Mask") ? 0 : open + 1;
                 if (open < 3) continue;
                 var boards = Enumerable.Range(0, 5).Select(i => board + i).Where(n => play.Has(n) && Enabled(play.Component(n, "UnityEngine.Collider")))
-                    .Select(n => (n, right: isRight(play.Component(n, component)))).ToList();
+                    .Select(n => (n, right: isRight(play.Component(n, component ?? "G" + (Array.IndexOf(scenes, play.Scene) + 1) + "_ansboard")))).ToList();
                 var pick = boards.FirstOrDefault(b => !b.right && wrongDone < wrongs);
                 if (pick.n == null) pick = boards.FirstOrDefault(b => b.right);
                 if (pick.n == null) continue;

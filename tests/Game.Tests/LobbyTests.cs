@@ -27,11 +27,11 @@ namespace Game.Tests
                 Assert.Contains("Boy <37>", shown);
                 Assert.Equal("120", play.Label("Lobby/StarPoint"));
                 Assert.Contains("Banner <child_index>", shown);
-                foreach (var item in new[] { "ClassroomMenu/List/999_Game_Boss", "ClassroomMenu/List/997_Game_WaterBall", "AppMenu/List/993_App01",
+                foreach (var item in new[] { "ClassroomMenu/List/998_Game_Boss", "ClassroomMenu/List/996_Game_WaterBall", "AppMenu/List/993_App01",
                     "SongsMenu/List/997_S001", "StoriesMenu/List/997_T001", "StoreMenu/List/1000_P001" })
                     Assert.True(play.Has(item), item);
-                Assert.Contains("997_Game_WaterBall [tap]\n            ImageTexture <Game_XQG20005>", shown);
-                Assert.Equal(new[] { "6", "7", "2", "2", "4" }, new[] { "Classroom", "App", "Songs", "Stories", "Store" }.Select(m => play.Label("Tab" + m + "Menu/NewNumber/Label")));
+                Assert.Contains("996_Game_WaterBall [tap]\n            ImageTexture <Game_XQG20005>", shown);
+                Assert.Equal(new[] { "7", "7", "2", "2", "4" }, new[] { "Classroom", "App", "Songs", "Stories", "Store" }.Select(m => play.Label("Tab" + m + "Menu/NewNumber/Label")));
                 play.Do("tap 托克厨房");
                 Assert.Equal("6", play.Label("TabAppMenu/NewNumber/Label"));
                 play.Call("Teleportation", "Goto", "Lobby");
@@ -45,7 +45,7 @@ namespace Game.Tests
         {
             using (var play = Lobby())
             {
-                play.Do("tap 997_Game_WaterBall");
+                play.Do("tap 996_Game_WaterBall");
                 Assert.Equal("Game_WaterBall", play.Scene);
                 Assert.Single(Regex.Matches(play.Output, @"\[scene\] Game_"));
             }
@@ -111,7 +111,6 @@ namespace Game.Tests
                 play.Do("wait 0.1");
                 Assert.True(play.Has("SongsMenu/List/997_S002"));
                 Assert.False(play.Has("SongsMenu/List/996_S002"));
-                Assert.Contains("ClassroomMenu/List/999_Game_Boss", play.Do("show").Replace("\n", "") + "ClassroomMenu/List/999_Game_Boss");
             }
         }
 
