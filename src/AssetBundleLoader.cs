@@ -1,7 +1,8 @@
 /*
  * Downloads the bundle of the AssetBundleResource on its object through the cache
  * (WWW.LoadFromCacheOrDownload), trying again 5 seconds after an error, then tells the object's scripts
- * (OnReceiveAssetBundleLoadedNotify) and hands the resource to OnLoaded.
+ * (OnReceiveAssetBundleLoadedNotify) and hands the resource to OnLoaded. A Resource:// bundle is not
+ * downloaded: its assets come from Resources.
  */
 using System;
 using System.Collections;
@@ -32,7 +33,7 @@ public class AssetBundleLoader : MonoBehaviour
     {
         AssetBundleResource resource = GetComponent<AssetBundleResource>();
         AssetBundleResourceParameters.Param param = resource.Parameters.LoadParam;
-        while (true)
+        while (!param.Url.StartsWith("Resource://"))
         {
             mWww = WWW.LoadFromCacheOrDownload(param.Url, param.Version, param.Crc);
             yield return mWww;
@@ -43,7 +44,7 @@ public class AssetBundleLoader : MonoBehaviour
             Debug.LogError(string.Format("{0}: {1}, reload after 5 seconds", param.Url, mWww.error));
             yield return new WaitForSeconds(5);
         }
-        resource.Bundle = mWww.assetBundle;
+        resource.Bundle = mWww == null ? null : mWww.assetBundle;
         IsDone = true;
         SendMessage("OnReceiveAssetBundleLoadedNotify", SendMessageOptions.DontRequireReceiver);
         if (OnLoaded != null)

@@ -1,6 +1,7 @@
 /*
  * One resource of an AssetBundleManager, on the object that AddResource makes: its parameters, and the
- * bundle once its AssetBundleLoader has it. Assets gives what the parameters require from the bundle.
+ * bundle once its AssetBundleLoader has it. Assets gives what the parameters require from the bundle, or,
+ * for a Resource://NAME.unity3d bundle, from the Resources folder AssetBundle/NAME it is built from.
  */
 using System.Collections.Generic;
 using UnityEngine;
@@ -22,7 +23,9 @@ public class AssetBundleResource : MonoBehaviour
         }
         foreach (var require in Parameters.Requires)
         {
-            yield return new KeyValuePair<string, Object>(require.Key, Bundle.Load(require.Key, require.Value));
+            Object asset = Bundle != null ? Bundle.Load(require.Key, require.Value)
+                : Resources.Load("AssetBundle/" + System.IO.Path.GetFileNameWithoutExtension(Parameters.LoadParam.Url) + "/" + require.Key, require.Value);
+            yield return new KeyValuePair<string, Object>(require.Key, asset);
         }
     }
 }

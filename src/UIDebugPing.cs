@@ -7,6 +7,7 @@ public class UIDebugPing : MonoBehaviour {
 	void Awake() {
 		mContent = GetComponent<UILabel>();
 		mContent.text = string.Empty;
+		StartCoroutine(DoPing());
 	}
 	
 	IEnumerator DoPing() {

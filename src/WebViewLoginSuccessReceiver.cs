@@ -1,13 +1,20 @@
 /*
- * Takes the web page's LoginSuccess message: keeps the account's uid, access token and trial flag in
- * PlayerPrefs, where the rest of the app reads them, then raises AfterReceived.
+ * Takes the web page's LoginSuccess message (routed to OnReceiveLoginSuccessNotify): keeps the account's
+ * uid, access token and trial flag in PlayerPrefs, where the rest of the app reads them, then raises
+ * AfterReceived.
  */
 using System;
 using UnityEngine;
 
+[RequireComponent(typeof(UIWebBrowser))]
 public class WebViewLoginSuccessReceiver : MonoBehaviour
 {
     public event Action AfterReceived;
+
+    void Awake()
+    {
+        GetComponent<UIWebBrowser>().AddSendMessage("LoginSuccess", "OnReceiveLoginSuccessNotify");
+    }
 
     void OnReceiveLoginSuccessNotify(UniWebViewMessage message)
     {

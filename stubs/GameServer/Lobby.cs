@@ -20,13 +20,13 @@ namespace GameServer
                 .Select(p => p.DeepClone()).ToArray());
         }
 
-        /// <summary>A video of the lobby's items: movieSize bytes made from its name, the asked range of them.</summary>
+        /// <summary>A video of the lobby's items or a file of the download list: movieSize bytes made from its name, the asked range of them.</summary>
         Reply Movie(Request req)
         {
             var file = req.Path.Substring(req.Path.LastIndexOf('/') + 1);
             var name = file.Substring(file.IndexOf('_') + 1);
             bool known = Lobby["SongList"].AsArray().Concat(Lobby["StoryList"].AsArray()).Concat(Data["songs"].AsArray()).Concat(Data["stories"].AsArray())
-                .Any(i => ((string)i["URL"]).EndsWith("/" + name));
+                .Any(i => ((string)i["URL"]).EndsWith("/" + name)) || Data["downloads"].AsArray().Any(d => (string)d == req.Path);
             if (!known) return new Reply { Status = 404 };
             int size = (int)Data["movieSize"];
             var all = System.Text.Encoding.ASCII.GetBytes(string.Concat(Enumerable.Repeat(file + ";", size / (file.Length + 1) + 1))).Take(size).ToArray();

@@ -95,7 +95,7 @@ namespace GameServer
                 {
                     Log.Add(req);
                     var route = routes.Keys.Where(k => req.Path.EndsWith("/" + k)).OrderByDescending(k => k.Length).FirstOrDefault();
-                    reply = route != null ? routes[route](req) : req.Path.EndsWith(".unity3d") ? Bundle(req) : req.Path.Contains("/app/movie/") ? Movie(req) : req.Path.Contains("/PretestReport/") ? PretestReport(req)
+                    reply = route != null ? routes[route](req) : req.Path.EndsWith(".unity3d") ? Bundle(req) : req.Path.Contains("/app/movie/") || Data["downloads"].AsArray().Any(d => (string)d == req.Path) ? Movie(req) : req.Path.Contains("/PretestReport/") ? PretestReport(req)
                         : req.Path.EndsWith(".png") || req.Path.EndsWith(".jpg") ? new Reply { Type = "image/png", Body = Blank } : new Reply { Status = 404 };
                 }
             }

@@ -1,7 +1,8 @@
 // The host's part of the Unity player: starts the server stand-in, points the network at it (unless
 // GAME_SERVER already names a server), registers the scene and prefab set-ups, loads the first scene and
 // runs frames on the simulated clock for each typed command:
-//   tap NAME     press and release on the object with that name or path (or the button whose label reads NAME)
+//   tap NAME     press the GUI button with that caption, or press and release on the object with that name or
+//                path (or the button whose label reads NAME)
 //   swipe DX     drag across the screen by DX pixels
 //   key escape   the back key
 //   wait SECONDS let time pass
@@ -91,6 +92,7 @@ namespace Player
 
         static void Tap(string name)
         {
+            if (Engine.PressGui(name)) { Engine.Frame(); return; }
             var g = Find(name);
             if (g == null) { Engine.Print("host", "nothing to tap named " + name); return; }
             var at = ScreenPoint(g);

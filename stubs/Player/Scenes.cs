@@ -70,6 +70,20 @@ namespace Player
             {
                 Camera();
                 Obj("UIOpening").Add<UIOpening>();
+                var debug = Obj("UIDebug", null, -600, 340).Add<UIDebug>();
+                Label(debug, "FPS").gameObject.Add<UIDebugFPS>();
+                Label(debug, "Memory", "", 0, -20).gameObject.Add<UIDebugMemory>();
+                Label(debug, "Ping", "", 0, -40).gameObject.Add<UIDebugPing>();
+                Label(debug, "Version", "", 0, -60).gameObject.Add<UIDebugVersion>();
+            });
+            Scene("UnitTest", () =>
+            {
+                Camera();
+                var main = Obj("UIUnitTestMain").Add<UIUnitTestMain>();
+                foreach (var panel in new[] { typeof(UIUnitTestWWW), typeof(UIUnitTestAndroidHttpLoader), typeof(UIUnitTestAssetBundle), typeof(UIUnitTestMediaPlayer),
+                    typeof(UIUnitTestMessageBox), typeof(UIUnitTestScreen), typeof(UIUnitTestWebView), typeof(UIUnitTestAppFilter), typeof(UIUnitTestCamerist),
+                    typeof(UIUnitBDBinding), typeof(UIUnitTestRecharge) })
+                    main.AddComponent(panel);
             });
             Scene("InitialTest", () => Obj("InitialTest").Add<InitialTest>());
             Scene("AppInitial", () =>

@@ -1,6 +1,7 @@
-// Stand-ins for the devices the maker's Java plug-ins drive: the video player prints what it plays and then
-// tells the app (UnitySendMessage) which files it played; the photo taker stands in for camera and album
-// with a blank placeholder picture that becomes the user's lobby background, then calls the app back; the
+// Stand-ins for the devices the maker's Java plug-ins drive: the video player prints what it plays (or that
+// the file is missing) and then tells the app (UnitySendMessage), if it named an object, which files it
+// played; the photo taker stands in for camera and album with a blank placeholder picture that becomes the
+// user's lobby background, then calls the app back (the community's taker only makes the picture); the
 // Background class keeps that picture; UnityPlayer.currentActivity is the app's activity.
 using System.Collections.Generic;
 using System.IO;
@@ -46,10 +47,11 @@ namespace com.QualeZa.UnityPlugin.VideoPlayer
             int from = System.Math.Max(0, setup.list.IndexOf(setup.video));
             foreach (var v in setup.mode.EndsWith("single") ? new List<string> { setup.video } : setup.list.GetRange(from, setup.list.Count - from))
             {
-                Engine.Print("movie", v);
-                played.Add(Path.Combine(Common.Setup.md5FileSystemPathBase ?? "", v));
+                var file = Path.Combine(Common.Setup.md5FileSystemPathBase ?? "", v);
+                Engine.Print("movie", File.Exists(file) ? v : v + ": no such file");
+                played.Add(file);
             }
-            com.unity3d.player.UnityPlayer.UnitySendMessage(setup.gameObjectName, setup.functionName, string.Join(",", played));
+            if (setup.gameObjectName != null) com.unity3d.player.UnityPlayer.UnitySendMessage(setup.gameObjectName, setup.functionName, string.Join(",", played));
         }
     }
 }
@@ -94,6 +96,27 @@ namespace com.QualeZa.UnityPlugin.PhotoTaker
                 Main.Background.userDefined = Placeholder.Png(1280, 720);
             }
             if (setup.functionName != null) com.unity3d.player.UnityPlayer.UnitySendMessage(setup.gameObjectName, setup.functionName, source);
+        }
+    }
+}
+
+namespace com.QualeZa.UnityPlugin.CommunityPhotoTaker
+{
+    public class PhotoTakerSetup
+    {
+        internal int widthSize;
+        public void setWidthSize(int size) { widthSize = size; }
+    }
+
+    /// <summary>The community's photo taker: a blank picture of the set width, square.</summary>
+    public static class PhotoTakerActivity
+    {
+        public static void startCameristFlow(PhotoTakerSetup setup) { Take(setup, "camera"); }
+        public static void startAlbumFlow(PhotoTakerSetup setup) { Take(setup, "album"); }
+
+        static void Take(PhotoTakerSetup setup, string source)
+        {
+            Engine.Print("photo", source + " picture for the community, " + Placeholder.Png(setup.widthSize, setup.widthSize).Length + " bytes");
         }
     }
 }

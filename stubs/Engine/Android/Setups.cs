@@ -1,7 +1,7 @@
 // Stand-ins for the maker's Java plug-ins. The setup holders only keep what the app hands them (addresses,
 // modes, timeouts): the push service, the billing services (always unpaid) and the app filter are devices
-// or services that are not here. The network detector reports this machine's wifi; Md5File reaches files
-// under the folder the app set.
+// or services that are not here; the push binding and the app filter print what they are asked. The
+// network detector reports this machine's wifi; Md5File reaches files under the folder the app set.
 namespace com.QualeZa.UnityPlugin.Common
 {
     public static class Setup
@@ -31,15 +31,31 @@ namespace com.QualeZa.UnityPlugin.BaiduPush
     public static class Setup
     {
         public static string url;
-        public static void startBinding() { }
-        public static void stopBinding() { }
+        public static void startBinding() { UnityEngine.Hosting.Engine.Print("push", "binding to " + url); }
+        public static void stopBinding() { UnityEngine.Hosting.Engine.Print("push", "binding stopped"); }
     }
 }
 
 
 namespace com.QualeZa.UnityPlugin.AppFilter
 {
-    public static partial class Setup { public static string updateAppRecordUrl; }
+    public static partial class Setup
+    {
+        public static string updateAppRecordUrl;
+        static bool locked;
+        /// <summary>The device's child lock; a change is printed.</summary>
+        public static bool isLocked { get { return locked; } set { locked = value; UnityEngine.Hosting.Engine.Print("appfilter", value ? "child lock on" : "child lock off"); } }
+    }
+
+    public class AppFilterSetup { public string kid, password; public bool isPersonal; }
+
+    public static class AppFilterDialog
+    {
+        public static void open(AppFilterSetup setup)
+        {
+            UnityEngine.Hosting.Engine.Print("appfilter", "app filter for kid " + setup.kid + (setup.isPersonal ? ", personal" : ""));
+        }
+    }
 }
 
 namespace com.QualeZa.UnityPlugin.ChinaMobile

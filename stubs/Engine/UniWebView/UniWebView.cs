@@ -57,7 +57,7 @@ public class UniWebView : MonoBehaviour
     /// <summary>Follows a link: a uniwebview:// link is a message to the app, anything else a page to load.</summary>
     public void Navigate(string address)
     {
-        if (url != null && Uri.TryCreate(new Uri(url, UriKind.Absolute), address, out var abs) && !address.Contains("://")) address = abs.ToString();
+        if (!string.IsNullOrEmpty(url) && Uri.TryCreate(new Uri(url, UriKind.Absolute), address, out var abs) && !address.Contains("://")) address = abs.ToString();
         for (int hops = 0; hops < 10; hops++)
         {
             if (address.StartsWith("uniwebview://"))

@@ -1,5 +1,5 @@
-// Stand-in for Unity's assets and scene components: textures, audio, text assets, materials, renderers,
-// colliders, the camera and Physics.Raycast. Art is a blank placeholder named after its path; audio that
+// Stand-in for Unity's assets and scene components: textures, audio, text assets, materials, meshes,
+// renderers, colliders, the camera and Physics.Raycast. Art is a blank placeholder named after its path; audio that
 // plays is printed.
 using System;
 using System.Linq;
@@ -127,7 +127,26 @@ namespace UnityEngine
         public Material sharedMaterial { get { return material; } set { material = value; } }
     }
     public class MeshRenderer : Renderer { }
-    public class MeshFilter : Component { }
+    public class MeshFilter : Component { public Mesh mesh; }
+
+    /// <summary>A mesh keeps its arrays; nothing is drawn.</summary>
+    public class Mesh : Object
+    {
+        public Vector3[] vertices = new Vector3[0];
+        public Vector2[] uv = new Vector2[0];
+        public Color[] colors = new Color[0];
+        public int[] triangles = new int[0];
+        public void Clear() { vertices = new Vector3[0]; uv = new Vector2[0]; colors = new Color[0]; triangles = new int[0]; }
+        public void RecalculateBounds() { }
+        public void RecalculateNormals() { }
+    }
+
+    /// <summary>The editor's scene-view drawing: not shown here.</summary>
+    public static class Gizmos
+    {
+        public static Color color;
+        public static void DrawSphere(Vector3 center, float radius) { }
+    }
 
     public class Collider : Component
     {

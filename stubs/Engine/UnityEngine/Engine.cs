@@ -407,7 +407,7 @@ namespace UnityEngine.Hosting
             }
         }
 
-        /// <summary>Runs one frame: waits for the network requests in flight, then Start, Update, coroutines, Invoke, LateUpdate, destroys and a requested scene load.</summary>
+        /// <summary>Runs one frame: waits for the network requests in flight, then Start, Update, coroutines, Invoke, LateUpdate, OnGUI, destroys and a requested scene load.</summary>
         public static void Frame()
         {
             Task[] wait;
@@ -436,6 +436,8 @@ namespace UnityEngine.Hosting
             }
             invokes.RemoveAll(i => i.done);
             Each("LateUpdate");
+            Each("OnGUI");
+            GUILayout.EndFrame();
             foreach (var d in doomed.Where(d => Now >= d.Value - 1e-4f).ToList())
             {
                 doomed.Remove(d);
@@ -451,6 +453,9 @@ namespace UnityEngine.Hosting
                 if (op != null) op.isDone = true;
             }
         }
+
+        /// <summary>Presses the GUILayout button with this caption in the next frame, if the last frame drew one.</summary>
+        public static bool PressGui(string caption) { if (!GUILayout.Shows(caption)) return false; GUILayout.Press(caption); return true; }
 
         /// <summary>The host's input for the next frame: the pointer's place and whether it goes down or up.</summary>
         public static void Mouse(Vector3 at, bool press, bool release) { Input.Mouse(at, press, release); }

@@ -1,6 +1,7 @@
-// Stand-in for Unity's WWW, WWWForm and AssetBundle. Requests really go over HTTP, with every host the code
-// names pointed at the server stand-in (the GAME_SERVER setting), keeping path and query. An asset bundle is
-// the server's text list of "name type" lines; loading from it gives blank placeholders of those assets.
+// Stand-in for Unity's WWW, WWWForm, Ping and AssetBundle. Requests really go over HTTP, with every host
+// the code names pointed at the server stand-in (the GAME_SERVER setting), keeping path and query. An asset
+// bundle is the server's text list of "name type" lines; loading from it gives blank placeholders of those
+// assets.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -38,6 +39,22 @@ namespace UnityEngine
         }
     }
 
+    /// <summary>A round trip to the server stand-in (the network setting), never to the address given; time in milliseconds, -1 with no server.</summary>
+    public sealed class Ping
+    {
+        public bool isDone { get; private set; }
+        public int time { get; private set; } = -1;
+        public string ip { get; private set; }
+
+        public Ping(string address)
+        {
+            ip = address;
+            if (string.IsNullOrEmpty(Engine.ServerBase)) { isDone = true; return; }
+            var watch = System.Diagnostics.Stopwatch.StartNew();
+            Engine.Track(Network.Send(Engine.ServerBase, null, null).ContinueWith(t => { time = (int)watch.ElapsedMilliseconds; isDone = true; }));
+        }
+    }
+
     public class WWWForm
     {
         readonly List<string> fields = new List<string>();
@@ -68,7 +85,7 @@ namespace UnityEngine
         {
             try
             {
-                if (address.StartsWith("file://")) return File.ReadAllBytes(new Uri(address).LocalPath);
+                if (address.StartsWith("file://")) return File.ReadAllBytes(Uri.UnescapeDataString(address.Substring("file://".Length)));
                 using (var resp = await Network.Send(address, body, headers).ConfigureAwait(false))
                 {
                     var bytes = await resp.Content.ReadAsByteArrayAsync().ConfigureAwait(false);

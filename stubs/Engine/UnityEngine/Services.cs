@@ -1,6 +1,6 @@
 // Stand-in for Unity's static services: Time, Application, Debug, Screen, Input, PlayerPrefs (a file in
 // persistentDataPath), Resources (prefab set-ups, text files under Assets/Resources, blank art), SystemInfo,
-// Handheld, Caching and the yield instructions.
+// Handheld, Profiler, Caching and the yield instructions.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -198,6 +198,14 @@ namespace UnityEngine
             Engine.Print("movie", path);
             return true;
         }
+    }
+
+    /// <summary>Memory use as this process reports it.</summary>
+    public static class Profiler
+    {
+        public static bool enabled;
+        public static long usedHeapSize { get { return Environment.WorkingSet; } }
+        public static long GetMonoUsedSize() { return GC.GetTotalMemory(false); }
     }
 
     public static class Caching
