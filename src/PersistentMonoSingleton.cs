@@ -1,7 +1,7 @@
 /*
- * One instance of T for the whole run whose [Persistent] fields live in PlayerPrefs. A field's key is
- * the class's Persistent name (else the type's name), a dot, and the field's own Persistent name (else
- * the field's name): PlayerPreferences.ClassroomList is "YW.ClassroomList". Awake reads the stored
+ * One instance of T for the whole run (a Daemon) whose [Persistent] fields live in PlayerPrefs. A field's
+ * key is the class's Persistent name (else the type's name), a dot, and the field's own Persistent name
+ * (else the field's name): PlayerPreferences.ClassroomList is "YW.ClassroomList". Awake reads the stored
  * fields that update on instantiation (by their own flag or their class's); OnDestroy writes them all.
  * Each field type is stored through the strategy for that type.
  */
@@ -10,10 +10,8 @@ using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
 
-public class PersistentMonoSingleton<T> : MonoBehaviour where T : PersistentMonoSingleton<T>
+public class PersistentMonoSingleton<T> : Daemon<T> where T : PersistentMonoSingleton<T>
 {
-    private static T mInstance = null;
-
     private static readonly Dictionary<Type, PlayerPrefsContext> mContexts = new Dictionary<Type, PlayerPrefsContext>
     {
         { typeof(bool), new PlayerPrefsContext(new BoolPlayerPrefsStrategyImpl()) },
@@ -25,20 +23,6 @@ public class PersistentMonoSingleton<T> : MonoBehaviour where T : PersistentMono
         { typeof(Vector2), new PlayerPrefsContext(new Vector2PlayerPrefsStrategyImpl()) },
         { typeof(Vector3), new PlayerPrefsContext(new Vector3PlayerPrefsStrategyImpl()) },
     };
-
-    public static T Instance
-    {
-        get
-        {
-            if (mInstance == null)
-            {
-                GameObject go = new GameObject("#" + typeof(T).Name);
-                DontDestroyOnLoad(go);
-                mInstance = go.AddComponent<T>();
-            }
-            return mInstance;
-        }
-    }
 
     private IEnumerable<KeyValuePair<PlayerPrefEntry, bool>> Entries()
     {
