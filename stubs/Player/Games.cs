@@ -119,46 +119,19 @@ namespace Player
             game.Mask = mask;
             game.FeedBackControl = FeedBack(camera);
 
-            var sound = Obj("Sound").With<G1_soundcontrol>();
-            sound.UIsoundsource = Source(sound.gameObject, "UI");
-            sound.TAsoundsource = Source(sound.gameObject, "TA");
-            sound.Monsoundsource = Source(sound.gameObject, "Monkey");
-            sound.musicsource = Source(sound.gameObject, "Music");
-            sound.quessource = Source(sound.gameObject, "Question");
-            sound.questipsource = Source(sound.gameObject, "Tip");
-            sound.AllClip = Sounds.Select(Clip).ToArray();
+            var sound = Sound<G1_soundcontrol>(main, out var voice);
             sound.G1bgmusic = Clip("G1_bgmusic");
-            sound.btnred = At(Box(Obj("soundred", null, 560, 320), 80, 60), -60);
-            sound.btnyellow = Obj("soundyellow", null, 560, 320);
             main.With<G1_Btncontrol>(b => b.soundcon = sound);
-
-            var voice = At(Box(Obj("soundboard"), 120, 120), -10);
             sound.SBcon = voice.With<G1_Soundboardani>();
-            var quesbar = Obj("quesbar", null, 0, -600);
-            var ques = quesbar.With<G1_quescontrol>(q =>
-            {
-                q.quespic = Enumerable.Range(0, 3).Select(i => Obj("QuesPic" + i, quesbar).transform).ToArray();
-                q.quesren = q.quespic.Select(t => t.gameObject.With<MeshRenderer>()).ToArray<Renderer>();
-                q.questip = Label(quesbar, "QuesTip");
-                q.questxt = Label(quesbar, "QuesText");
-                q.Assetresource = assets;
-                q.Soundcon = sound;
-                q.voiceblock = voice;
-            });
-            game.quesbar = quesbar;
+            var ques = Question<G1_quescontrol>(sound, assets, voice);
+            game.quesbar = ques.questip.transform.parent.gameObject;
             game.Qcon = ques;
 
             var boards = Obj("ansboard", null, 0, 400);
             game.ansboard = boards;
             game.Anscon = Obj("Answers").With<G1_anscontrol>(a =>
             {
-                a.allans = Enumerable.Range(0, 5).Select(i =>
-                {
-                    var b = Box(Obj("Ans" + i, boards, -400 + 200 * i, 0), 150, 150);
-                    b.tag = "ans";
-                    b.With<G1_ansboard>(x => { x.boardid = i; x.pic = Picture(b, "Pic"); x.Anstext = Label(b, "Text"); });
-                    return b;
-                }).ToArray();
+                a.allans = Boards<G1_ansboard>(boards, i => new Vector3(-400 + 200 * i, 0, 0));
                 a.Assetresource = assets;
             });
             var doors = Obj("Doors");
@@ -198,53 +171,15 @@ namespace Player
             game.FeedBackControl = FeedBack(camera);
             game.Assetcn = assets;
 
-            var sound = Obj("Sound").With<G2_soundcontrol>();
-            sound.UIsoundsource = Source(sound.gameObject, "UI");
-            sound.TAsoundsource = Source(sound.gameObject, "TA");
-            sound.Monsoundsource = Source(sound.gameObject, "Monkey");
-            sound.soundsource = Source(sound.gameObject, "Sound");
-            sound.musicsource = Source(sound.gameObject, "Music");
-            sound.quessource = Source(sound.gameObject, "Question");
-            sound.questipsource = Source(sound.gameObject, "Tip");
-            sound.AllClip = Sounds.Select(Clip).ToArray();
-            sound.bgmusic = Clip("G2_bgmusic");
-            sound.btnred = At(Box(Obj("soundred", null, 560, 320), 80, 60), -60);
-            sound.btnyellow = Obj("soundyellow", null, 560, 320);
-            game.Soundcon = sound;
+            var sound = game.Soundcon = Sound<G2_soundcontrol>(main, out var voice);
             main.With<G2_Btncontrol>(b => b.soundcon = sound);
-
-            var voice = At(Box(Obj("soundboard"), 120, 120), -10);
             sound.SBcon = voice.With<G2_Soundboardani>();
-            var quesbar = Obj("quesbar", null, 0, -600);
-            game.Qcon = Obj("Question").With<G2_quescontrol>(q =>
-            {
-                q.quespic = Enumerable.Range(0, 3).Select(i => Obj("QuesPic" + i, quesbar).transform).ToArray();
-                q.quesren = q.quespic.Select(t => t.gameObject.With<MeshRenderer>()).ToArray<Renderer>();
-                q.questip = Label(quesbar, "QuesTip");
-                q.questxt = Label(quesbar, "QuesText");
-                q.quesbar = quesbar;
-                q.voiceblock = voice;
-                q.Soundcon = sound;
-                q.Assetresource = assets;
-            });
+            game.Qcon = Question<G2_quescontrol>(sound, assets, voice);
 
             var boards = Obj("ansboard");
             game.Anscon = Obj("Answers").With<G2_anscontrol>(a =>
             {
-                a.allans = Enumerable.Range(0, 5).Select(i =>
-                {
-                    var b = Box(Obj("Ans" + i, boards, -200 + 100 * i, 0), 150, 150);
-                    b.tag = "ans";
-                    b.With<G2_ansboard>(x =>
-                    {
-                        x.boardid = i;
-                        x.picall = Obj("PicAll", b);
-                        x.pic = Picture(x.picall, "Pic");
-                        x.Anstext = Label(x.picall, "Text");
-                        x.rope = Obj("Rope", b, 0, 150).transform;
-                    });
-                    return b;
-                }).ToArray();
+                a.allans = Boards<G2_ansboard>(boards, i => new Vector3(-200 + 100 * i, 0, 0), (b, x) => x.rope = Obj("Rope", b, 0, 150).transform);
                 a.Assetresource = assets;
                 a.wrongpic = Obj("WrongPic");
                 a.startrope = Obj("StartRope", null, -430, 150);
@@ -270,54 +205,22 @@ namespace Player
             game.FeedBackControl = FeedBack(camera);
             game.Assetcn = assets;
 
-            var sound = Obj("Sound").With<G3_soundcontrol>();
-            sound.BOsoundsource = Source(sound.gameObject, "Boss");
-            sound.UIsoundsource = Source(sound.gameObject, "UI");
+            var sound = game.Soundcon = Sound<G3_soundcontrol>(main, out var voice);
             sound.Monsoundsource = Enumerable.Range(0, 5).Select(i => Source(sound.gameObject, "Monkey" + i)).ToArray();
-            sound.soundsource = Source(sound.gameObject, "Sound");
-            sound.musicsource = Source(sound.gameObject, "Music");
-            sound.quessource = Source(sound.gameObject, "Question");
-            sound.questipsource = Source(sound.gameObject, "Tip");
             sound.AllClip = Sounds.Append("GoodMonkey_motion_Jump").Select(Clip).ToArray();
             sound.g3bgmusic = Clip("G3_bgmusic");
-            sound.btnred = At(Box(Obj("soundred", null, 560, 320), 80, 60), -60);
-            sound.btnyellow = Obj("soundyellow", null, 560, 320);
-            game.Soundcon = sound;
             main.With<G3_Btncontrol>(b => b.soundcon = sound);
-
-            var voice = At(Box(Obj("soundboard"), 120, 120), -10);
             sound.SBcon = voice.With<G3_Soundboardani>();
-            var quesbar = Obj("quesbar", null, 0, -600);
-            game.Qcon = Obj("Question").With<G3_quescontrol>(q =>
-            {
-                q.quespic = Enumerable.Range(0, 3).Select(i => Obj("QuesPic" + i, quesbar).transform).ToArray();
-                q.quesren = q.quespic.Select(t => t.gameObject.With<MeshRenderer>()).ToArray<Renderer>();
-                q.questip = Label(quesbar, "QuesTip");
-                q.questxt = Label(quesbar, "QuesText");
-                q.quesbar = quesbar;
-                q.voiceblock = voice;
-                q.Soundcon = sound;
-                q.Assetresource = assets;
-            });
+            game.Qcon = Question<G3_quescontrol>(sound, assets, voice);
 
             var wrong = Obj("WrongPic");
             var boards = Obj("ansboard");
-            game.allans = Enumerable.Range(0, 5).Select(i =>
+            game.allans = Boards<G3_ansboard>(boards, i => new Vector3(-500 + 250 * i, -500, 0), (b, x) =>
             {
-                var b = Box(Obj("Ans" + i, boards, -500 + 250 * i, -500), 150, 150);
-                b.tag = "ans";
-                b.With<G3_ansboard>(x =>
-                {
-                    x.boardid = i;
-                    x.picall = Obj("PicAll", b);
-                    x.pic = Picture(x.picall, "Pic");
-                    x.Anstext = Label(x.picall, "Text");
-                    x.thismon = Obj("Monkey", b).With<G3_monkeyani>();
-                    x.wrongpic = wrong;
-                });
-                b.With<G3_monjump>(j => { j.monkeyi = i; j.Soundcon = sound; });
-                return b;
-            }).ToArray();
+                x.thismon = Obj("Monkey", b).With<G3_monkeyani>();
+                x.wrongpic = wrong;
+                b.With<G3_monjump>(j => { j.monkeyi = x.boardid; j.Soundcon = sound; });
+            });
             var ui = Obj("UI");
             game.UIcon = ui.With<G3_UIcon>(u =>
             {
