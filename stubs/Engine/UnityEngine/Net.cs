@@ -44,11 +44,9 @@ namespace UnityEngine
     {
         public bool isDone { get; private set; }
         public int time { get; private set; } = -1;
-        public string ip { get; private set; }
 
         public Ping(string address)
         {
-            ip = address;
             if (string.IsNullOrEmpty(Engine.ServerBase)) { isDone = true; return; }
             var watch = System.Diagnostics.Stopwatch.StartNew();
             Engine.Track(Network.Send(Engine.ServerBase, null, null).ContinueWith(t => { time = (int)watch.ElapsedMilliseconds; isDone = true; }));
