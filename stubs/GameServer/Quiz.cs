@@ -1,6 +1,7 @@
 // The server stand-in's quiz host: each mini game's questions by gameid (from data.json, with answer serials
 // numbered in order), the QuizL{level} bundles of their pictures and sounds, and the score post, which is
-// recorded and answered with the knowledge of the stages answered right; the child's pretests (chains of
+// recorded and answered with the knowledge of the stages answered right that the child had not passed
+// before, each crediting 20 star points; the child's pretests (chains of
 // games on one set of questions), their result post (a star point a right answer), report and parent
 // set-up pages.
 using System.Collections.Generic;
@@ -53,8 +54,11 @@ namespace GameServer
             routes["ajax/MobileSendscore"] = req =>
             {
                 var data = JsonNode.Parse(req["data"] ?? "{}");
+                var before = Knowledge(Scores.Where(s => (string)s["cid"] == req["cid"]).SelectMany(s => Right(s["data"])).ToList());
+                var pass = Knowledge(Right(data)).Except(before).ToList();
                 Scores.Add(new JsonObject { ["gameid"] = req["gameid"], ["cid"] = req["cid"], ["sid"] = req["sid"], ["data"] = data?.DeepClone() });
-                return Reply.Json(new JsonObject { ["status"] = 1, ["pass"] = Knowledge(Right(data)) });
+                Data["starPoint"] = (int)Data["starPoint"] + 20 * pass.Count;
+                return Reply.Json(new JsonObject { ["status"] = 1, ["pass"] = new JsonArray(pass.Select(k => (JsonNode)k).ToArray()) });
             };
             routes["lobby/GetPreTest"] = req => Reply.Json(new JsonArray(Pretests.Where(e => (string)e["ChildID"] == req["ChildID"] && !(bool)e["taken"])
                 .Select(e => (JsonNode)Exam(e)).ToArray()));
@@ -80,10 +84,11 @@ namespace GameServer
             return (data?["result"]?.AsArray() ?? new JsonArray()).Where(r => (int)r["correct"] == 1).Select(r => (string)r["qid"]).ToList();
         }
 
-        JsonArray Knowledge(List<string> right)
+        /// <summary>The knowledge of the stages answered right, each once.</summary>
+        IEnumerable<string> Knowledge(List<string> right)
         {
             var stages = Data["quiz"].AsObject().SelectMany(q => q.Value["stages"].AsArray());
-            return new JsonArray(stages.Where(s => right.Contains((string)s["qid"])).Select(s => (JsonNode)(string)s["knowledge"]).ToArray());
+            return stages.Where(s => right.Contains((string)s["qid"])).Select(s => (string)s["knowledge"]).Distinct();
         }
 
         static string Result(JsonNode exam, JsonNode data)
@@ -120,7 +125,7 @@ namespace GameServer
             var score = Scores.LastOrDefault(s => (string)s["examid"] == examId);
             if (exam == null) return new Reply { Status = 404 };
             return Reply.Html(Page(score == null ? "测验 " + examId + " 还没有完成"
-                : "测验报告：" + Result(exam, score["data"]) + "，" + string.Join("、", Knowledge(Right(score["data"])).Select(k => (string)k)), LoginSuccess(), "登录"));
+                : "测验报告：" + Result(exam, score["data"]) + "，" + string.Join("、", Knowledge(Right(score["data"]))), LoginSuccess(), "登录"));
         }
 
         /// <summary>A QuizL{level} bundle: the pictures and sounds of the quizzes of that level.</summary>

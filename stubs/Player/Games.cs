@@ -26,10 +26,11 @@ namespace Player
         }
         static MeshRenderer Picture(GameObject parent, string name) { return Obj(name, parent).With<MeshRenderer>(); }
 
-        /// <summary>What every game has: the camera, the loading bar that starts the game, the score board, the mask, the back and replay buttons.</summary>
+        /// <summary>What every game has: the camera (behind what the games place nearest, -300, and within tap reach of the farthest, 1000), the loading bar that starts the game, the score board, the mask, the back and replay buttons.</summary>
         static GameObject Common(string start, out GameLoadbar bar, out GameObject mask, out GameObject camera)
         {
             camera = Camera();
+            camera.transform.position = new Vector3(0, 0, -500);
             var main = Obj("MainGame");
             var loading = Obj("Loading", camera, 0, 0);
             bar = Obj("loadingbar", loading).With<GameLoadbar>();
@@ -56,17 +57,16 @@ namespace Player
             return feedback;
         }
 
-        static readonly string[] Sounds = { "SFX_Click", "SFX_Wrong", "SFX_StarMove", "SFX_Qin", "SFX_Memory_321", "SFX_Combo", "BGM_Winner",
-            "Shampoo_motion_Attack", "Stone_motion_Hit", "Gun_motion_Attack", "Showerheads_motion_Attack", "Tarzan_motion_Jump", "Tarzan_motion_Fall" };
+        static readonly string[] Sounds = { "SFX_Click", "SFX_Wrong", "SFX_Qin", "BGM_Winner" };
 
         static void Set(object target, string field, object value) { target.GetType().GetField(field)?.SetValue(target, value); }
 
-        /// <summary>A game's sound control: its sources, the named clips, and the replay buttons (soundboard, soundred).</summary>
-        static T Sound<T>(GameObject main, out GameObject voice) where T : Component
+        /// <summary>A game's sound control: its sources, the clips that its game plays by name (the shared ones and those given), and the replay buttons (soundboard, soundred).</summary>
+        static T Sound<T>(GameObject main, out GameObject voice, params string[] clips) where T : Component
         {
             var sound = Obj("Sound").With<T>();
             foreach (var f in typeof(T).GetFields().Where(f => f.FieldType == typeof(AudioSource))) f.SetValue(sound, Source(sound.gameObject, f.Name));
-            Set(sound, "AllClip", Sounds.Select(Clip).ToArray());
+            Set(sound, "AllClip", Sounds.Concat(clips).Select(Clip).ToArray());
             Set(sound, "bgmusic", Clip("bgmusic"));
             Set(sound, "btnred", At(Box(Obj("soundred", null, 560, 320), 80, 60), -60));
             Set(sound, "btnyellow", Obj("soundyellow", null, 560, 320));
@@ -119,7 +119,7 @@ namespace Player
             game.Mask = mask;
             game.FeedBackControl = FeedBack(camera);
 
-            var sound = Sound<G1_soundcontrol>(main, out var voice);
+            var sound = Sound<G1_soundcontrol>(main, out var voice, "SFX_StarMove", "SFX_Memory_321", "Shampoo_motion_Attack", "Stone_motion_Hit", "Gun_motion_Attack", "Showerheads_motion_Attack");
             sound.G1bgmusic = Clip("G1_bgmusic");
             main.With<G1_Btncontrol>(b => b.soundcon = sound);
             sound.SBcon = voice.With<G1_Soundboardani>();
@@ -171,7 +171,7 @@ namespace Player
             game.FeedBackControl = FeedBack(camera);
             game.Assetcn = assets;
 
-            var sound = game.Soundcon = Sound<G2_soundcontrol>(main, out var voice);
+            var sound = game.Soundcon = Sound<G2_soundcontrol>(main, out var voice, "SFX_StarMove", "SFX_Combo", "Tarzan_motion_Jump", "Tarzan_motion_Fall");
             main.With<G2_Btncontrol>(b => b.soundcon = sound);
             sound.SBcon = voice.With<G2_Soundboardani>();
             game.Qcon = Question<G2_quescontrol>(sound, assets, voice);
@@ -205,15 +205,15 @@ namespace Player
             game.FeedBackControl = FeedBack(camera);
             game.Assetcn = assets;
 
-            var sound = game.Soundcon = Sound<G3_soundcontrol>(main, out var voice);
+            var sound = game.Soundcon = Sound<G3_soundcontrol>(main, out var voice, "GoodMonkey_motion_Jump");
             sound.Monsoundsource = Enumerable.Range(0, 5).Select(i => Source(sound.gameObject, "Monkey" + i)).ToArray();
-            sound.AllClip = Sounds.Append("GoodMonkey_motion_Jump").Select(Clip).ToArray();
             sound.g3bgmusic = Clip("G3_bgmusic");
             main.With<G3_Btncontrol>(b => b.soundcon = sound);
             sound.SBcon = voice.With<G3_Soundboardani>();
             game.Qcon = Question<G3_quescontrol>(sound, assets, voice);
 
             var wrong = Obj("WrongPic");
+            wrong.transform.localScale = new Vector3(0, 0, 1);
             var boards = Obj("ansboard");
             game.allans = Boards<G3_ansboard>(boards, i => new Vector3(-500 + 250 * i, -500, 0), (b, x) =>
             {
@@ -247,7 +247,7 @@ namespace Player
             game.FeedBackControl = FeedBack(camera);
             game.Assetcn = assets;
             game.Loadbar = bar;
-            var sound = game.Soundcon = Sound<G5_soundcontrol>(main, out var voice);
+            var sound = game.Soundcon = Sound<G5_soundcontrol>(main, out var voice, "SFX_Combo", "Bomb_motion_Bomb", "GoodMonkey_motion_Attack");
             sound.SBcon = voice.With<G5_Soundboardani>();
             main.With<G5_Btncontrol>(b => b.soundcon = sound);
             game.Qcon = Question<G5_quescontrol>(sound, assets, voice);
@@ -273,7 +273,7 @@ namespace Player
             game.FeedBackControl = FeedBack(camera);
             game.Assetcn = assets;
             game.Loadbar = bar;
-            var sound = game.Soundcon = Sound<G6_soundcontrol>(main, out var voice);
+            var sound = game.Soundcon = Sound<G6_soundcontrol>(main, out var voice, "SFX_Combo", "WaterBall_fill", "WaterBall_beatk", "Boss_motion_Attack");
             sound.SBcon = voice.With<G6_Soundboardani>();
             main.With<G6_Btncontrol>(b => b.soundcon = sound);
             game.Qcon = Question<G6_quescontrol>(sound, assets, voice);
@@ -306,7 +306,7 @@ namespace Player
             game.FeedBackControl = FeedBack(camera);
             game.Assetcn = assets;
             game.loadingbar = bar;
-            var sound = game.Soundcon = Sound<G4_soundcontrol>(main, out var voice);
+            var sound = game.Soundcon = Sound<G4_soundcontrol>(main, out var voice, "SFX_Combo", "Bomb_motion_Bomb", "Stone_motion_Broken", "Tarzan_motion_Fall");
             sound.SBcon = voice.With<G4_soundboardani>();
             main.With<G4_Btncontrol>(b => b.soundcon = sound);
             game.Qcon = Question<G4_quescontrol>(sound, assets, voice);

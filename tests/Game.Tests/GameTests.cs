@@ -20,8 +20,8 @@ namespace Game.Tests
         internal static void PlayThrough(Play play, string board, string component, Func<object, bool> isRight, float seconds = 400, int wrongs = 1)
         {
             var scenes = new[] { "Game_FakeMonkey", "Game_Valley", "Game_Boss", "Game_Rescue", "Game_Combo", "Game_WaterBall" };
-            int wrongDone = 0, open = 0;
-            for (float t = 0; t < seconds && Data(play)["scores"].AsArray().Count == 0; t += 0.5f)
+            int wrongDone = 0, open = 0, posted = Data(play)["scores"].AsArray().Count;
+            for (float t = 0; t < seconds && Data(play)["scores"].AsArray().Count == posted; t += 0.5f)
             {
                 play.Do("wait 0.5");
                 open = play.Has("Mask") ? 0 : open + 1;
@@ -73,18 +73,89 @@ namespace Game.Tests
             }
         }
     
+        static JsonNode Score(string cid, string qid) { return JsonNode.Parse("{\"cid\":\"" + cid + "\",\"data\":{\"result\":[{\"qid\":\"" + qid + "\",\"correct\":1}]}}"); }
+
+        /// <summary>The child passed Q302 before (another child Q303): only Q303's knowledge is new, and its 20 stars reach the lobby.</summary>
         [Fact]
-        public void G3IsPlayedThroughAndTheBossLoses()
+        public void G3IsPlayedThroughTheBossLosesAndOnlyNewKnowledgeIsCredited()
         {
-            using (var play = new Play("Game_Boss", null, "uid", "10001", "AccessToken", "token-10001", "cid", "37"))
+            using (var play = new Play("Game_Boss", d => { d["scores"].AsArray().Add(Score("37", "Q302")); d["scores"].AsArray().Add(Score("38", "Q303")); },
+                "uid", "10001", "AccessToken", "token-10001", "cid", "37"))
             {
                 PlayThrough(play, "Ans", "G3_ansboard", b => Field(b, "rightorwrong"));
-                var result = Data(play)["scores"][0]["data"]["result"].AsArray();
-                Assert.Equal("XQG20001", (string)Data(play)["scores"][0]["gameid"]);
+                var result = Data(play)["scores"][2]["data"]["result"].AsArray();
+                Assert.Equal("XQG20001", (string)Data(play)["scores"][2]["gameid"]);
                 Assert.Equal(new[] { "Q301", "Q302", "Q303" }, result.Select(r => (string)r["qid"]));
                 Assert.Equal(new[] { 0, 1, 1 }, result.Select(r => (int)r["correct"]));
                 Assert.Contains("PlayerBlood: 500\n", play.Output);
                 Assert.Contains("BossBlood: 0\n", play.Output);
+                play.Do("wait 3");
+                Assert.Contains("Knowledge0/Text: ＜认识天气＞", play.Output);
+                Assert.DoesNotContain("Knowledge1/Text: ＜", play.Output);
+                Assert.Equal(140, (int)Data(play)["starPoint"]);
+                play.Do("wait 3", "tap gobackbtn", "wait 2");
+                Assert.Equal("140", play.Label("Lobby/StarPoint"));
+            }
+        }
+
+        /// <summary>Takes Random.Range(min, max) as max - 1 while more than two values are left, else min: the shuffle swaps only the first two places.</summary>
+        sealed class SwapFirstTwo : Random
+        {
+            public override int Next(int min, int max) { return max - min > 2 ? max - 1 : min; }
+        }
+
+        static float X(Play play, string name)
+        {
+            var t = Play.Invoke(play.Call("Player.Host", "Find", name), "GetComponent", play.Type("UnityEngine.Transform"));
+            var p = t.GetType().GetProperty("position").GetValue(t);
+            return (float)p.GetType().GetField("x").GetValue(p);
+        }
+
+        /// <summary>Waits for the mask to come on (a stage's start, a strike, a stage's end) and to go off again.</summary>
+        static void WaitForBoards(Play play)
+        {
+            for (int i = 0; i < 40 && !play.Has("Mask"); i++) play.Do("wait 0.5");
+            for (int i = 0; i < 40 && play.Has("Mask"); i++) play.Do("wait 0.5");
+        }
+
+        [Fact]
+        public void G3ShufflesThePlacesTheMonkeysJumpFrom()
+        {
+            using (var play = new Play("InitialTest", null, "uid", "10001", "AccessToken", "token-10001", "cid", "37"))
+            {
+                play.Set("UnityEngine.Random", "rng", new SwapFirstTwo());
+                play.Call("Teleportation", "Goto", "Game_Boss");
+                WaitForBoards(play);
+                Assert.True(X(play, "Ans1") < X(play, "Ans0") && X(play, "Ans0") < X(play, "Ans2"));
+            }
+        }
+
+        /// <summary>Stages with two right answers: a wrong pick while a right monkey's rock flies still strikes and lifts the mask,
+        /// and two quick right picks both hit the boss before the stage ends.</summary>
+        [Fact]
+        public void InG3EveryRockAndEveryStrikeCounts()
+        {
+            Action<JsonNode> twoRight = d =>
+            {
+                foreach (var i in new[] { 0, 1 })
+                {
+                    var stage = d["quiz"]["XQG20001"]["stages"][i];
+                    stage["ans"].AsArray().Add((string)stage["wrans"][0]);
+                    stage["wrans"].AsArray().RemoveAt(0);
+                }
+            };
+            using (var play = new Play("Game_Boss", twoRight, "uid", "10001", "AccessToken", "token-10001", "cid", "37"))
+            {
+                WaitForBoards(play);
+                play.Do("tap Ans0", "tap Ans2");
+                WaitForBoards(play);
+                Assert.Contains("PlayerBlood: 500\n", play.Output);
+                Assert.Contains("BossBlood: 1200\n", play.Output);
+                play.Do("tap Ans1");
+                WaitForBoards(play);
+                Assert.Contains("BossBlood: 900\n", play.Output);
+                play.Do("tap Ans0", "tap Ans1", "wait 6");
+                Assert.Contains("BossBlood: 300\n", play.Output);
             }
         }
     

@@ -1,6 +1,8 @@
 // Stand-in for the iTween plug-in: MoveTo/MoveAdd (also along a path), ScaleTo, RotateTo, PunchRotation and
 // ValueTo tween a target over the simulated clock; keys are case-insensitive. When a tween ends (a loop
 // never ends) it sends oncomplete to oncompletetarget (default: the tweened object) with oncompleteparams.
+// A tween begins when its delay is over: it takes its start values then, sends onstart, and ends the tween of
+// the same kind that runs on its target.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -17,7 +19,7 @@ public class iTween : MonoBehaviour
     Hashtable args;
     Vector3[] points;
     Vector3 from, to;
-    bool local;
+    bool local, started, add;
     float time, delay, elapsed;
     EaseType ease = EaseType.easeOutQuad;
     LoopType loop;
@@ -45,7 +47,6 @@ public class iTween : MonoBehaviour
     {
         var args = new Hashtable();
         foreach (DictionaryEntry e in raw) args[e.Key.ToString().ToLowerInvariant()] = e.Value;
-        foreach (var old in target.GetComponents<iTween>().Where(o => o.kind == kind && kind != Kind.Value)) Destroy(old);
         var t = target.AddComponent<iTween>();
         t.kind = kind;
         t.args = args;
@@ -55,29 +56,38 @@ public class iTween : MonoBehaviour
         if (args["looptype"] is LoopType loop) t.loop = loop;
         t.tweenName = args["name"] as string;
         t.local = args["islocal"] is bool l && l;
-        var tr = target.transform;
-        if (kind == Kind.Value)
-        {
-            t.from = new Vector3(F(args["from"]), 0, 0);
-            t.to = new Vector3(F(args["to"]), 0, 0);
-            return;
-        }
-        t.from = kind == Kind.Move ? (t.local ? tr.localPosition : tr.position) : kind == Kind.Scale ? tr.localScale : tr.localEulerAngles;
-        Vector3 goal = add ? Vector3.zero : t.from;
-        if (args["position"] is Vector3 p) goal = p;
-        for (int i = 0; i < 3; i++)
-            if (args.ContainsKey("xyz".Substring(i, 1))) goal[i] = F(args["xyz".Substring(i, 1)]);
-        t.to = add ? (kind == Kind.Punch ? goal : t.from + goal) : goal;
-        if (kind == Kind.Move && args["path"] is IEnumerable path)
-            t.points = new[] { t.from }.Concat(path.Cast<object>().Select(o => o is Transform pt ? pt.position : (Vector3)o)).ToArray();
+        t.add = add;
     }
 
-    void Start() { Message("onstart", "onstarttarget", "onstartparams"); }
+    void Begin()
+    {
+        started = true;
+        if (kind == Kind.Value)
+        {
+            from = new Vector3(F(args["from"]), 0, 0);
+            to = new Vector3(F(args["to"]), 0, 0);
+        }
+        else
+        {
+            foreach (var old in GetComponents<iTween>().Where(o => o != this && o.started && o.kind == kind)) Destroy(old);
+            var tr = transform;
+            from = kind == Kind.Move ? (local ? tr.localPosition : tr.position) : kind == Kind.Scale ? tr.localScale : tr.localEulerAngles;
+            Vector3 goal = add ? Vector3.zero : from;
+            if (args["position"] is Vector3 p) goal = p;
+            for (int i = 0; i < 3; i++)
+                if (args.ContainsKey("xyz".Substring(i, 1))) goal[i] = F(args["xyz".Substring(i, 1)]);
+            to = add ? (kind == Kind.Punch ? goal : from + goal) : goal;
+            if (kind == Kind.Move && args["path"] is IEnumerable path)
+                points = new[] { from }.Concat(path.Cast<object>().Select(o => o is Transform pt ? pt.position : (Vector3)o)).ToArray();
+        }
+        Message("onstart", "onstarttarget", "onstartparams");
+    }
 
     void Update()
     {
         elapsed += Time.deltaTime;
         if (elapsed < delay) return;
+        if (!started) Begin();
         float span = elapsed - delay, u = time <= 0 ? 1 : span / time;
         if (loop != LoopType.none) { float k = u % 2; u = loop == LoopType.loop ? u % 1 : k > 1 ? 2 - k : k; }
         Apply(Math.Min(u, 1));
