@@ -38,7 +38,7 @@ public class CUIPackageDetailBox : MonoBehaviour
     Price.text = parameter.Attacher.ProductPrice;
     string[] InfoPics = parameter.Attacher.InfoPic.Split(',');
     int InfoPicTotal = InfoPics.Length;
-    CellWidth = InfoPicTotal > 1 ? 1f / (InfoPicTotal - 1) : 0;
+    CellWidth = 1f / (InfoPicTotal - 1);
     AddPont(InfoPicTotal);
     GameObject go = (GameObject)Resources.Load("AssetBundle/Prefab/PackageDetailPic");
     if (go)

@@ -30,7 +30,6 @@ public class PhotoManager : MonoBehaviour
 		ScreenOrientationController.LandscapeAndOnlyLandscape();
 		AndroidPhotoTaker taker = new AndroidPhotoTaker();
 		taker.SetGameObjectName(this.gameObject.name);
-		taker.SetFunctionName("OnFinish");
 		taker.SetBackgroundCutMode();
 		taker.StartAlbumFlow();
 	}
@@ -39,7 +38,6 @@ public class PhotoManager : MonoBehaviour
 		ScreenOrientationController.LandscapeAndOnlyLandscape();
 		AndroidPhotoTaker taker = new AndroidPhotoTaker();
 		taker.SetGameObjectName(this.gameObject.name);
-		taker.SetFunctionName("OnFinish");
 		taker.SetBackgroundCutMode();
 		taker.StartCameristFlow();
 	}

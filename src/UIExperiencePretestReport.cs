@@ -38,7 +38,6 @@ public class UIExperiencePretestReport : MonoBehaviour
 	void Start () 
 	{
 		webView.Setup.IsWebViewShouldClose = false;
-		webView.AddSendMessage("LoginSuccess", "OnReceiveLoginSuccessNotify");
 		ScreenOrientationController.PortraitAndOnlyPortrait();
 		loginReceiver.AfterReceived += AfterReceivedLoginSuccess;
 

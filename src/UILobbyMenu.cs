@@ -56,10 +56,18 @@ public abstract class UILobbyMenu : MonoBehaviour
     }
 
     /// <summary>
-    /// Fills the grid with placeholders up to whole rows, and to at least the given number of rows.
+    /// Fills the grid with placeholders up to whole rows, and to at least the given number of rows, in place of
+    /// the earlier refresh's.
     /// </summary>
     protected void AutoAddTempItem(ref int count, int rows, GameObject prefab, UIGrid grid)
     {
+        for (int i = grid.transform.childCount - 1; i >= 0; i--)
+        {
+            if (grid.transform.GetChild(i).name.EndsWith("_TempItem"))
+            {
+                DestroyImmediate(grid.transform.GetChild(i).gameObject);
+            }
+        }
         int perLine = Mathf.Max(1, grid.maxPerLine);
         int total = Mathf.Max(rows * perLine, (count + perLine - 1) / perLine * perLine);
         while (count < total)
@@ -70,11 +78,11 @@ public abstract class UILobbyMenu : MonoBehaviour
             item.transform.localScale = Vector3.one;
             item.transform.localPosition = Vector3.zero;
             item.GetComponent<BoxCollider>().enabled = false;
-            UINewTag tag = item.GetComponent<UINewTag>();
-            if (tag != null)
+            DestroyImmediate(item.GetComponent<UINewTag>());
+            Transform newTag = item.transform.FindChild("NewTag");
+            if (newTag != null)
             {
-                DestroyImmediate(tag);
-                item.transform.FindChild("NewTag").gameObject.SetActive(false);
+                newTag.gameObject.SetActive(false);
             }
             count++;
         }

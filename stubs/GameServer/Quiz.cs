@@ -73,7 +73,8 @@ namespace GameServer
                 Data["starPoint"] = (int)Data["starPoint"] + right;
                 return Reply.Json(new JsonObject { ["data"] = new JsonObject { ["Description"] = Result(exam, data), ["value"] = right } });
             };
-            routes["appwebview/signup_parentsetup"] = req => Reply.Html(Page("家长设置：注册后保存测验 " + req["ExamID"] + " 的报告", LoginSuccess(), "注册并登录"));
+            routes["appwebview/signup_parentsetup"] = req => Reply.Html(Page("家长设置：注册后保存测验 " + req["ExamID"] + " 的报告",
+                LoginSuccess(AccountOfChild((string)Pretests.FirstOrDefault(e => (string)e["ExamID"] == req["ExamID"])?["ChildID"])), "注册并登录"));
         }
 
         JsonArray Pretests { get { return Data["pretests"].AsArray(); } }
@@ -125,7 +126,7 @@ namespace GameServer
             var score = Scores.LastOrDefault(s => (string)s["examid"] == examId);
             if (exam == null) return new Reply { Status = 404 };
             return Reply.Html(Page(score == null ? "测验 " + examId + " 还没有完成"
-                : "测验报告：" + Result(exam, score["data"]) + "，" + string.Join("、", Knowledge(Right(score["data"]))), LoginSuccess(), "登录"));
+                : "测验报告：" + Result(exam, score["data"]) + "，" + string.Join("、", Knowledge(Right(score["data"]))), LoginSuccess(AccountOfChild((string)exam["ChildID"])), "登录"));
         }
 
         /// <summary>A QuizL{level} bundle: the pictures and sounds of the quizzes of that level.</summary>

@@ -35,6 +35,8 @@ namespace GameServer
             routes["appwebview/how_to_earn"] = req => Reply.Html(Page("在乐学堂中完成知识点，就能赚取星点。", "uniwebview://close", "关闭"));
             routes["appwebview/starpoints_buy"] = req => Reply.Html(Page("购买星点（付款服务不在此，订单不会付款）",
                 "uniwebview://OnReceiveRechargeFinishNotify?" + Query("orderId", (string)Data["billingOrder"]), "完成订单",
+                "uniwebview://OnReceiveVIPFinishNotify?" + Query("star", "1"), "开通会员完成",
+                "uniwebview://OnReceiveRechargeErrorNotify?" + Query("message", "支付失败，请稍后再试"), "支付出错",
                 "uniwebview://close", "关闭"));
         }
     }

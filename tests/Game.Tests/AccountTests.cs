@@ -62,6 +62,9 @@ namespace Game.Tests
             {
                 play.Do("tap 修改小孩");
                 Assert.Contains("GET /appwebview/setchildinfo?childid=38", play.Requests);
+                play.Do("web setchildinfo/save?childid=38&sex=F");
+                Assert.Contains("请填写昵称", play.Output);
+                Assert.Equal("Default", (string)GameTests.Data(play)["accounts"][0]["children"][1]["nickname"]);
                 play.Do("web setchildinfo/save?childid=38&nickname=小红&sex=F");
                 Assert.Equal("AccountSelect", play.Scene);
                 Assert.Contains("[label] UIAccountSelect/ChildList/Child(Clone)/Card/Label: 小红", play.Output);
@@ -69,17 +72,28 @@ namespace Game.Tests
             }
         }
 
+        /// <summary>The login page's trial account has its own children; it registers before adding one, and a child without a nickname is refused.</summary>
         [Fact]
-        public void ATrialAccountRegistersBeforeAddingAChild()
+        public void ATrialAccountFromTheLoginPageRegistersBeforeAddingAChild()
         {
-            using (var play = Account("1"))
+            using (var play = new Play("Opening", null, "UITeach_Readed", 1))
             {
+                play.Do("tap Dev");
+                const string trial = "uniwebview://LoginSuccess?uid=10002&AccessToken=token-10002&IsInTrial=1";
+                Assert.Contains("[web] link " + trial, play.Output);
+                play.Do("web " + trial);
+                Assert.Equal("乐乐", play.Label("ChildList/Child(Clone)/Card/Label"));
                 play.Do("tap 添加小孩");
                 Unlock(play);
-                play.Do("tap 注册", "web bindaccount/save?account=p");
+                play.Do("tap 注册", "web bindaccount/save?uid=10002&account=p");
                 Assert.Equal("0", play.Pref("IsInTrial"));
-                play.Do("web signup_childdata/save?nickname=小华&sex=F");
+                Assert.Contains("GET /appwebview/signup_childdata?uid=10002", string.Join("\n", play.Requests));
+                play.Do("web signup_childdata/save?uid=10002&nickname=&sex=F");
+                Assert.Contains("请填写昵称", play.Output);
+                Assert.Single(GameTests.Data(play)["accounts"][1]["children"].AsArray());
+                play.Do("web signup_childdata/save?uid=10002&nickname=小华&sex=F");
                 Assert.Contains("[label] UIAccountSelect/ChildList/Child(Clone)/Card/Label: 小华", play.Output);
+                Assert.Equal(2, GameTests.Data(play)["accounts"][1]["children"].AsArray().Count);
             }
         }
 
@@ -123,6 +137,13 @@ namespace Game.Tests
                 Assert.Contains("GET /appwebview/menu", play.Requests);
                 play.Do("web uniwebview://refresh");
                 Assert.Contains("POST /lobby/GetStarPoint MemberID=10001", play.Requests);
+                string Follow(string message) { return play.Do("web " + Regex.Match(play.Output, @"\[web\] link (uniwebview://" + message + @"\?\S*)").Groups[1].Value); }
+                Assert.Contains("[appfilter] app filter for kid 37, personal", Follow("OnReceivehomelockNotify"));
+                Follow("DownloadAndPlay");
+                Assert.Contains("[movie] s_10001_S001.mp4", play.Do("wait 60"));
+                Assert.Contains("[web] script showFileList([])", Follow("OnReceiveFileListNotify"));
+                Assert.Contains("[web] script showVersion('1','1.0')", Follow("OnReceiveVersionNotify"));
+                Assert.Contains("[billing] order 20261218001 not paid", Follow("OnReceiveCMBillingNotify"));
                 play.Do("web uniwebview://OnReceiveParentSettingNotify?data=" + Uri.EscapeDataString("{\"WifiOnly\":\"1\",\"ClientCommonSetting\":\"{\\\"ClientPlayTimeLimit\\\":\\\"15\\\"}\"}"));
                 Assert.True((bool)play.Call("ParentSetting", "IsWifiOnly"));
                 Assert.Equal("15", play.Call("ParentSetting", "LimitTime"));

@@ -17,6 +17,9 @@ namespace Game.Tests
             return play;
         }
 
+        /// <summary>The placeholders in the menu's grid (each menu is refreshed twice on entry).</summary>
+        internal static int Placeholders(Play play, string menu) { return play.Laid(menu + "/List").Count(n => n.EndsWith("_TempItem")); }
+
         [Fact]
         public void TheLobbyShowsTheChildTheBalanceAndEveryMenuWithIconsAndNewTags()
         {
@@ -27,11 +30,13 @@ namespace Game.Tests
                 Assert.Contains("Boy <37>", shown);
                 Assert.Equal("120", play.Label("Lobby/StarPoint"));
                 Assert.Contains("Banner <child_index>", shown);
-                foreach (var item in new[] { "ClassroomMenu/List/998_Game_Boss", "ClassroomMenu/List/996_Game_WaterBall", "AppMenu/List/993_App01",
+                foreach (var item in new[] { "ClassroomMenu/List/998_Game_Boss", "ClassroomMenu/List/997_Game_WaterBall", "AppMenu/List/993_App01",
                     "SongsMenu/List/997_S001", "StoriesMenu/List/997_T001", "StoreMenu/List/1000_P001" })
                     Assert.True(play.Has(item), item);
-                Assert.Contains("996_Game_WaterBall [tap]\n            ImageTexture <Game_XQG20005>", shown);
-                Assert.Equal(new[] { "7", "7", "2", "2", "4" }, new[] { "Classroom", "App", "Songs", "Stories", "Store" }.Select(m => play.Label("Tab" + m + "Menu/NewNumber/Label")));
+                Assert.Contains("997_Game_WaterBall [tap]\n            ImageTexture <Game_XQG20005>", shown);
+                Assert.Equal(new[] { 2, 6, 4 }, new[] { "App", "Songs", "Stories" }.Select(m => Placeholders(play, m + "Menu")));
+                Assert.False(play.Has("AppMenu/List/992_TempItem/NewTag"));
+                Assert.Equal(new[] { "6", "7", "2", "2", "5" }, new[] { "Classroom", "App", "Songs", "Stories", "Store" }.Select(m => play.Label("Tab" + m + "Menu/NewNumber/Label")));
                 play.Do("tap 托克厨房");
                 Assert.Equal("6", play.Label("TabAppMenu/NewNumber/Label"));
                 play.Call("Teleportation", "Goto", "Lobby");
@@ -45,7 +50,7 @@ namespace Game.Tests
         {
             using (var play = Lobby())
             {
-                play.Do("tap 996_Game_WaterBall");
+                play.Do("tap 997_Game_WaterBall");
                 Assert.Equal("Game_WaterBall", play.Scene);
                 Assert.Single(Regex.Matches(play.Output, @"\[scene\] Game_"));
             }

@@ -21,8 +21,27 @@ namespace Game.Tests
                 Assert.Contains("Label: 购买成功", play.Output);
                 play.Do("tap UIMessageBox(Clone)/Close");
                 Assert.True(play.Has("SongsMenu/List/995_S003"));
+                Assert.Equal(5, LobbyTests.Placeholders(play, "SongsMenu"));
                 Assert.False(play.Has("StoreMenu/List/1000_P001"));
                 Assert.Equal("90", play.Label("Lobby/StarPoint"));
+            }
+        }
+
+        [Fact]
+        public void AGameFromTheStoreJoinsTheClassroomWhereItStarts()
+        {
+            using (var play = LobbyTests.Lobby())
+            {
+                Assert.False(play.Has("ClassroomMenu/List/997_Game_Combo"));
+                play.Do("tap 3004_P005");
+                Assert.Contains("2Message: 这是免费的内容，确定要领取吗？", play.Output);
+                play.Do("tap 确定");
+                Assert.Contains(play.Requests, r => r.StartsWith("POST /lobby/UpdateParentDisplayList") && r.Contains("\"ClassroomListID\"") && r.Contains("Game_Combo") && r.Contains("\"BuyType\":\"game\""));
+                play.Do("tap UIMessageBox(Clone)/Close");
+                Assert.False(play.Has("StoreMenu/List/3004_P005"));
+                Assert.Equal("7", play.Label("TabClassroomMenu/NewNumber/Label"));
+                play.Do("tap 997_Game_Combo");
+                Assert.Equal("Game_Combo", play.Scene);
             }
         }
 
@@ -85,6 +104,15 @@ namespace Game.Tests
                 int before = play.Requests.Count(r => r.StartsWith("POST /lobby/GetStarPoint"));
                 play.Do("tap UIMessageBox(Clone)/Close");
                 Assert.Equal(before + 1, play.Requests.Count(r => r.StartsWith("POST /lobby/GetStarPoint")));
+                play.Do("tap Recharge");
+                AccountTests.Unlock(play);
+                play.Do("web uniwebview://OnReceiveVIPFinishNotify?star=1");
+                Assert.Equal(before + 2, play.Requests.Count(r => r.StartsWith("POST /lobby/GetStarPoint")));
+                play.Do("tap Recharge");
+                AccountTests.Unlock(play);
+                Assert.Contains("[web] link uniwebview://OnReceiveRechargeErrorNotify?message=", play.Output);
+                play.Do("web uniwebview://OnReceiveRechargeErrorNotify?message=" + Uri.EscapeDataString("支付失败"));
+                Assert.Equal("支付失败", play.Label("UIMessageBox(Clone)/MessageBox/2Message"));
             }
         }
 
@@ -116,7 +144,8 @@ namespace Game.Tests
                 Assert.Equal(new[] { "1-1000_P001_y", "1-1000_P001_z", "1000_P001", "1002_P003" }, list.Take(4));
                 int At(string n) => Array.IndexOf(list, n);
                 Assert.True(At("1002_P003") < At("2-2001_P002_y") && At("2-2001_P002_y") < At("2001_P002") && At("2001_P002") < At("2003_P004"));
-                Assert.Equal(2, list.Count(n => n.EndsWith("_y")));
+                Assert.True(At("2003_P004") < At("3-3004_P005_y") && At("3-3004_P005_y") < At("3004_P005"));
+                Assert.Equal(3, list.Count(n => n.EndsWith("_y")));
             }
         }
 

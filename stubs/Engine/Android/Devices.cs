@@ -1,8 +1,9 @@
 // Stand-ins for the devices the maker's Java plug-ins drive: the video player prints what it plays (or that
 // the file is missing) and then tells the app (UnitySendMessage), if it named an object, which files it
 // played; the photo taker stands in for camera and album with a blank placeholder picture that becomes the
-// user's lobby background, then calls the app back (the community's taker only makes the picture); the
-// Background class keeps that picture; UnityPlayer.currentActivity is the app's activity.
+// user's lobby background, then calls the app back, by the function name it was given or else OnFinish (the
+// community's taker only makes the picture); the Background class keeps that picture in the data folder, so
+// it outlasts a restart; UnityPlayer.currentActivity is the app's activity.
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
@@ -61,11 +62,12 @@ namespace com.QualeZa.UnityPlugin.Main
     public class Background
     {
         public static string defaultName;
-        public static bool isUserDefined;
-        internal static byte[] userDefined;
+        static string Kept { get { return Path.Combine(Application.persistentDataPath, "background.png"); } }
+        public static bool isUserDefined { get { return File.Exists(Kept); } }
+        internal static void Keep(byte[] picture) { File.WriteAllBytes(Kept, picture); }
         public Background(object activity) { }
-        public static void setDefault() { isUserDefined = false; userDefined = null; }
-        public byte[] getUserDefineBytes() { return userDefined; }
+        public static void setDefault() { File.Delete(Kept); }
+        public byte[] getUserDefineBytes() { return isUserDefined ? File.ReadAllBytes(Kept) : null; }
     }
 }
 
@@ -90,12 +92,8 @@ namespace com.QualeZa.UnityPlugin.PhotoTaker
         static void Take(PhotoTakerSetup setup, string source)
         {
             Engine.Print("photo", source + " picture for the " + setup.cut);
-            if (setup.cut == "background")
-            {
-                Main.Background.isUserDefined = true;
-                Main.Background.userDefined = Placeholder.Png(1280, 720);
-            }
-            if (setup.functionName != null) com.unity3d.player.UnityPlayer.UnitySendMessage(setup.gameObjectName, setup.functionName, source);
+            if (setup.cut == "background") Main.Background.Keep(Placeholder.Png(1280, 720));
+            com.unity3d.player.UnityPlayer.UnitySendMessage(setup.gameObjectName, setup.functionName ?? "OnFinish", source);
         }
     }
 }

@@ -65,7 +65,7 @@ namespace com.QualeZa.UnityPlugin.ChinaMobile
         public static string requestLogUrl, responseLogUrl;
         public static void initial() { }
         /// <summary>The billing stand-in: no payment ever succeeds here.</summary>
-        public static bool pay(string orderId) { return false; }
+        public static bool pay(string orderId) { UnityEngine.Hosting.Engine.Print("billing", "order " + orderId + " not paid"); return false; }
     }
 }
 
