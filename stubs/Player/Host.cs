@@ -3,7 +3,7 @@
 // runs frames on the simulated clock for each typed command:
 //   tap NAME     press the GUI button with that caption, or press and release on the object with that name or
 //                path (or the button whose label reads NAME)
-//   swipe DX     drag across the screen by DX pixels
+//   swipe DX     drag across the screen by DX pixels (a web page that is shown takes it)
 //   key escape   the back key
 //   wait SECONDS let time pass
 //   web URL      follow a link in the web page shown
@@ -105,8 +105,10 @@ namespace Player
             Engine.Frame();
         }
 
+        /// <summary>A drag across the screen; a web page that is shown takes it, as a native web view takes the touches.</summary>
         static void Swipe(float dx)
         {
+            if (UniWebView.Current != null) { Engine.Print("host", "the web page takes the swipe"); return; }
             var from = new Vector3(Screen.width / 2f, Screen.height / 2f, 0);
             Engine.Mouse(from, true, false);
             Engine.Frame();

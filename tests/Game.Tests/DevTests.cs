@@ -19,6 +19,12 @@ namespace Game.Tests
                 Assert.Equal("1.0", play.Label("UIDebug/Version"));
                 Assert.Matches(@"^Ping : \d+$", play.Label("UIDebug/Ping"));
                 Assert.True(play.Requests.Count(r => r == "GET /") >= 2);
+                play.Set("UnityEngine.Hosting.Engine", "ServerBase", "http://127.0.0.1:9/");
+                play.Do("wait 6");
+                var ping = play.Component("UIDebug/Ping", "UILabel");
+                ping.GetType().GetProperty("text").SetValue(ping, "before");
+                play.Do("wait 11");
+                Assert.Equal("before", play.Label("UIDebug/Ping"));
             }
         }
 

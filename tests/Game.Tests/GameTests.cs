@@ -175,16 +175,26 @@ namespace Game.Tests
             }
         }
 
-        [Fact]
-        public void TheReplayButtonsPlayTheQuestionAndTheTipAndBackLeavesForTheLobby()
+        /// <summary>With the game's sound question first: the replay buttons play its tip and its sound, and back leaves for the lobby.</summary>
+        [Theory]
+        [InlineData("Game_Valley", "XQG20003", "tip_Q202", "dog")]
+        [InlineData("Game_Combo", "XQG20006", "tip_Q602", "drum")]
+        [InlineData("Game_WaterBall", "XQG20005", "tip_Q502", "bird")]
+        public void TheReplayButtonsPlayTheQuestionAndTheTipAndBackLeavesForTheLobby(string scene, string gameid, string tip, string question)
         {
-            using (var play = new Play("Game_Valley", null, "uid", "10001", "AccessToken", "token-10001", "cid", "37"))
+            Action<JsonNode> soundFirst = d =>
             {
-                play.Do("wait 4");
-                Assert.Contains("[audio] tip_Q201", play.Do("tap soundred"));
-                var sound = play.Component("MainGame", "G2_Btncontrol").GetType().GetField("soundcon").GetValue(play.Component("MainGame", "G2_Btncontrol"));
-                sound.GetType().GetField("quessound").SetValue(sound, play.Call("UnityEngine.Placeholder", "Make", play.Type("UnityEngine.AudioClip"), "circle"));
-                Assert.Contains("[audio] circle", play.Do("tap soundboard"));
+                var stages = d["quiz"][gameid]["stages"].AsArray();
+                var sound = stages[1];
+                stages.RemoveAt(1);
+                stages.Insert(0, sound);
+            };
+            using (var play = new Play(scene, soundFirst, "uid", "10001", "AccessToken", "token-10001", "cid", "37"))
+            {
+                WaitForBoards(play);
+                play.Do("wait 2");
+                Assert.Contains("[audio] " + tip, play.Do("tap soundred"));
+                Assert.Contains("[audio] " + question, play.Do("tap soundboard"));
                 play.Do("tap btnback");
                 Assert.Equal("Lobby", play.Scene);
             }
@@ -231,11 +241,15 @@ namespace Game.Tests
         {
             using (var play = new Play("Game_Rescue", null, "uid", "10001", "AccessToken", "token-10001", "cid", "37"))
             {
+                WaitForBoards(play);
+                Assert.Equal(0, (int)play.Component("Ans2", "G4_ansboard").GetType().GetField("rightorwrong").GetValue(play.Component("Ans2", "G4_ansboard")));
+                play.Do("tap Ans2");
                 PlayThrough(play, "Ans", "G4_ansboard", b => (int)b.GetType().GetField("rightorwrong").GetValue(b) == 1);
                 var score = Data(play)["scores"][0];
                 Assert.Equal("XQG20004", (string)score["gameid"]);
                 Assert.Equal(new[] { "Q401", "Q402", "Q403" }, score["data"]["result"].AsArray().Select(r => (string)r["qid"]));
                 Assert.Equal(new[] { 0, 1, 1 }, score["data"]["result"].AsArray().Select(r => (int)r["correct"]));
+                Assert.Equal(2, score["data"]["result"][0]["ans_serials"].AsArray().Count);
             }
         }
     

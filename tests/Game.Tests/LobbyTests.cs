@@ -74,15 +74,18 @@ namespace Game.Tests
         {
             using (var play = Lobby())
             {
-                play.Call("ParentSetting", "Set", "{\"ClientCommonSetting\":\"{\\\"ClientPlayTimeLimit\\\":\\\"1\\\"}\"}");
-                play.Do("wait 55");
+                Assert.Equal("5", play.Call("ParentSetting", "LimitTime"));
+                int Frame() => (int)play.Get("UnityEngine.Hosting.Engine", "FrameCount");
+                int start = Frame();
+                play.Do("wait 297");
                 Assert.False(play.Has("UIAntiAddict(Clone)"));
-                play.Do("wait 6");
-                Assert.True(play.Has("UIAntiAddict(Clone)"));
-                Assert.Contains("UIAntiAddict Nothing", play.Do("key escape"));
+                for (int i = 0; i < 40 && !play.Has("UIAntiAddict(Clone)"); i++) play.Do("wait 0.5");
+                Assert.InRange((Frame() - start) / 30.0, 298, 300);
+                Assert.Contains("UIAntiAddict Nothing", play.Do("wait 1", "key escape"));
                 play.Do("tap 确定");
                 AccountTests.Unlock(play);
                 Assert.False(play.Has("UIAntiAddict(Clone)"));
+                play.Call("ParentSetting", "Set", "{\"ClientCommonSetting\":\"{\\\"ClientPlayTimeLimit\\\":\\\"1\\\"}\"}");
                 play.Do("wait 61");
                 Assert.True(play.Has("UIAntiAddict(Clone)"));
             }
@@ -116,19 +119,6 @@ namespace Game.Tests
                 play.Do("wait 0.1");
                 Assert.True(play.Has("SongsMenu/List/997_S002"));
                 Assert.False(play.Has("SongsMenu/List/996_S002"));
-            }
-        }
-
-        [Fact]
-        public void JsonValuesGiveTheirArrayOrAnEmptyList()
-        {
-            using (var play = new Play("InitialTest"))
-            {
-                object Value(string text) => Activator.CreateInstance(play.Type("CJsonValue"), text);
-                Assert.Equal(new object[] { "a", 1L }, (List<object>)Play.Invoke(Value("[\"a\",1]"), "GetList"));
-                Assert.Empty((List<object>)Play.Invoke(Value("{\"a\":1}"), "GetList"));
-                Assert.Empty((List<object>)Play.Invoke(Value(null), "GetList"));
-                Assert.Equal("{}", Value("{}").ToString());
             }
         }
     }

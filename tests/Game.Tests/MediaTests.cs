@@ -48,6 +48,7 @@ namespace Game.Tests
             {
                 play.Do("tap 997_S001", "wait 2", "tap 996_S002", "wait 2");
                 var said = play.Do("tap SongsMenu/List/0_PlayAll");
+                Assert.Contains("[movie] s_10001_S001.mp4", said);
                 Assert.True(said.IndexOf("[movie] s_10001_S001.mp4") < said.IndexOf("[movie] s_10001_S002.mp4"));
                 said = play.Do("tap StoriesMenu/List/0_PlayAll");
                 Assert.DoesNotContain("[movie]", said);

@@ -142,7 +142,7 @@ namespace Game.Tests
             {
                 var list = play.Laid("StoreMenu/List");
                 Assert.Equal(new[] { "1-1000_P001_y", "1-1000_P001_z", "1000_P001", "1002_P003" }, list.Take(4));
-                int At(string n) => Array.IndexOf(list, n);
+                int At(string n) { Assert.Contains(n, list); return Array.IndexOf(list, n); }
                 Assert.True(At("1002_P003") < At("2-2001_P002_y") && At("2-2001_P002_y") < At("2001_P002") && At("2001_P002") < At("2003_P004"));
                 Assert.True(At("2003_P004") < At("3-3004_P005_y") && At("3-3004_P005_y") < At("3004_P005"));
                 Assert.Equal(3, list.Count(n => n.EndsWith("_y")));

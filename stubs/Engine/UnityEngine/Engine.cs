@@ -37,7 +37,8 @@ namespace UnityEngine.Hosting
         public static string LoadedScene = "";
         public static int LoadedIndex;
         public static int FrameCount;
-        public static float Now;
+        /// <summary>The simulated clock: the frame count over 30, exact however long the run.</summary>
+        public static float Now { get { return (float)(FrameCount / 30.0); } }
 
         static string FindAssets()
         {
@@ -414,7 +415,6 @@ namespace UnityEngine.Hosting
             lock (pending) { wait = pending.ToArray(); pending.Clear(); }
             try { Task.WaitAll(wait, TimeSpan.FromSeconds(30)); } catch (AggregateException) { }
             FrameCount++;
-            Now += FrameTime;
             var now = posted.ToList();
             posted.Clear();
             foreach (var a in now) a();
@@ -461,6 +461,6 @@ namespace UnityEngine.Hosting
         public static void Mouse(Vector3 at, bool press, bool release) { Input.Mouse(at, press, release); }
         public static void Key(KeyCode key) { Input.Key(key); }
 
-        public static void Run(float seconds) { for (float t = 0; t < seconds - 1e-4f; t += FrameTime) Frame(); }
+        public static void Run(float seconds) { for (int i = (int)Math.Ceiling(seconds * 30 - 1e-3); i > 0; i--) Frame(); }
     }
 }

@@ -39,7 +39,8 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>A round trip to the server stand-in (the network setting), never to the address given; time in milliseconds, -1 with no server.</summary>
+    /// <summary>A round trip to the server stand-in (the network setting), never to the address given; time in milliseconds. A ping that
+    /// fails (no server, or none answering) never completes: isDone stays false and time -1.</summary>
     public sealed class Ping
     {
         public bool isDone { get; private set; }
@@ -47,9 +48,14 @@ namespace UnityEngine
 
         public Ping(string address)
         {
-            if (string.IsNullOrEmpty(Engine.ServerBase)) { isDone = true; return; }
+            if (string.IsNullOrEmpty(Engine.ServerBase)) return;
             var watch = System.Diagnostics.Stopwatch.StartNew();
-            Engine.Track(Network.Send(Engine.ServerBase, null, null).ContinueWith(t => { time = (int)watch.ElapsedMilliseconds; isDone = true; }));
+            Engine.Track(Network.Send(Engine.ServerBase, null, null).ContinueWith(t =>
+            {
+                if (!t.IsCompletedSuccessfully) return;
+                time = (int)watch.ElapsedMilliseconds;
+                isDone = true;
+            }));
         }
     }
 
