@@ -78,7 +78,11 @@ public abstract class UILobbyMenu : MonoBehaviour
             item.transform.localScale = Vector3.one;
             item.transform.localPosition = Vector3.zero;
             item.GetComponent<BoxCollider>().enabled = false;
-            DestroyImmediate(item.GetComponent<UINewTag>());
+            UINewTag tag = item.GetComponent<UINewTag>();
+            if (tag != null)
+            {
+                DestroyImmediate(tag);
+            }
             Transform newTag = item.transform.FindChild("NewTag");
             if (newTag != null)
             {

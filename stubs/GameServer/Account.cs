@@ -74,13 +74,13 @@ namespace GameServer
             routes["appwebview/menu"] = req =>
             {
                 var account = signedIn ?? Accounts[0];
-                var song = Lobby["SongList"].AsArray().FirstOrDefault();
+                var song = Lobby["SongList"][0];
                 return Reply.Html(Page("家长中心：" + account["name"], new[] {
                     "uniwebview://refresh", "刷新星点",
                     "uniwebview://OnReceiveChildPhotoChangeNotify", "修改照片",
                     "uniwebview://OnReceiveParentSettingNotify?" + Query("data", Data["parentSetting"].ToJsonString()), "保存设置",
-                    "uniwebview://OnReceivehomelockNotify?" + Query("kid", (string)account["children"][0]?["id"], "password", "1234", "personal", "1"), "儿童锁屏",
-                    "uniwebview://DownloadAndPlay?" + Query("itemId", (string)song?["ItemID"], "url", (string)song?["URL"], "type", "song"), "下载并播放",
+                    "uniwebview://OnReceivehomelockNotify?" + Query("kid", (string)account["children"][0]["id"], "password", "1234", "personal", "1"), "儿童锁屏",
+                    "uniwebview://DownloadAndPlay?" + Query("itemId", (string)song["ItemID"], "url", (string)song["URL"], "type", "song"), "下载并播放",
                     "uniwebview://OnReceiveFileListNotify?" + Query("callback", "showFileList"), "下载中的文件",
                     "uniwebview://OnReceiveVersionNotify?" + Query("callback", "showVersion"), "版本",
                     "uniwebview://OnReceiveBillingFinishNotify?" + Query("orderId", (string)Data["billingOrder"]), "充值完成",
