@@ -19,8 +19,9 @@ namespace Game.Tests
         internal static void Unlock(Play play, bool right = true)
         {
             var m = Regex.Match(play.Label("ChildLock(Clone)/Question"), @"(\d+) × (\d+)");
-            int answer = int.Parse(m.Groups[1].Value) * int.Parse(m.Groups[2].Value) + (right ? 0 : 1);
-            foreach (var digit in answer.ToString()) play.Do("tap Digit" + digit);
+            var answer = (int.Parse(m.Groups[1].Value) * int.Parse(m.Groups[2].Value)).ToString();
+            if (!right) answer = answer.Substring(0, answer.Length - 1) + (answer[answer.Length - 1] - '0' + 1) % 10;
+            foreach (var digit in answer) play.Do("tap Digit" + digit);
         }
 
         [Fact]
