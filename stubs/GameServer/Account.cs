@@ -1,8 +1,9 @@
 // The server stand-in's account pages and endpoints: the sign-in page (the accounts of data.json, one of
 // them in trial, and a fast-login pretest), each account's child list, the add-child, modify-child and
-// register pages (whose forms carry the account and refuse a child without a nickname), the parent centre
-// of the account signed in last (with a link for each message its app side takes), the billing query
-// (always unpaid) and the star point balance.
+// register pages (whose forms carry the account and refuse a child without a nickname or an account without
+// its name), the parent centre of the account signed in last (with a link for each message its app side
+// takes; refused when the last child list was), the billing query (always unpaid) and each account's star
+// point balance.
 using System.Linq;
 using System.Text.Json;
 using System.Text.Json.Nodes;
@@ -14,13 +15,18 @@ namespace GameServer
         JsonArray Accounts { get { return Data["accounts"].AsArray(); } }
         JsonNode signedIn;
         JsonNode AccountOf(string uid) { return Accounts.FirstOrDefault(a => (string)a["uid"] == uid); }
-        JsonNode AccountOfChild(string cid) { return Accounts.FirstOrDefault(a => a["children"].AsArray().Any(c => (string)c["id"] == cid)) ?? Accounts[0]; }
+        JsonNode AccountOfChild(string cid) { return Accounts.FirstOrDefault(a => a["children"].AsArray().Any(c => (string)c["id"] == cid)); }
         static string LoginSuccess(JsonNode account)
         {
             return "uniwebview://LoginSuccess?" + Query("uid", (string)account["uid"], "AccessToken", (string)account["AccessToken"], "IsInTrial", (string)account["IsInTrial"]);
         }
         /// <summary>A sign-in link for each account.</summary>
         string[] LoginLinks() { return Accounts.SelectMany(a => new[] { LoginSuccess(a), "登录：" + a["name"] }).ToArray(); }
+        /// <summary>The link that starts the exam as a fast-login pretest, none without an exam.</summary>
+        static string[] PretestLink(JsonNode exam, string text)
+        {
+            return exam == null ? new string[0] : new[] { "uniwebview://LobbyGame?" + Query("cid", (string)exam["ChildID"], "ExamID", (string)exam["ExamID"]), text };
+        }
         JsonNode Signed(Request req)
         {
             var account = AccountOf(req["uid"]);
@@ -29,12 +35,7 @@ namespace GameServer
 
         void AccountRoutes()
         {
-            routes["appwebview/start"] = req =>
-            {
-                var fast = Pretests.First(e => (bool)e["fastlogin"]);
-                return Reply.Html(Page("登录", LoginLinks().Concat(new[] {
-                    "uniwebview://LobbyGame?" + Query("cid", (string)fast["ChildID"], "ExamID", (string)fast["ExamID"]), "体验测验" }).ToArray()));
-            };
+            routes["appwebview/start"] = req => Reply.Html(Page("登录", LoginLinks().Concat(PretestLink(Pretests.First(e => (bool)e["fastlogin"]), "体验测验")).ToArray()));
             routes["appwebview/home"] = req =>
             {
                 signedIn = Signed(req);
@@ -63,18 +64,21 @@ namespace GameServer
                 account["children"].AsArray().Add(new JsonObject { ["id"] = id.ToString(), ["nickname"] = req["nickname"], ["sex"] = req["sex"], ["state"] = "N", ["photo"] = "" });
                 return Redirect("uniwebview://close");
             };
-            routes["appwebview/bindaccount"] = req => Reply.Html(Page("注册家长帐号", "bindaccount/save?" + Query("uid", req["uid"], "account", "parent@example"), "注册"));
+            routes["appwebview/bindaccount"] = req => Reply.Html(Page("注册家长帐号" + req["note"], "bindaccount/save?" + Query("uid", req["uid"], "account", "parent@example"), "注册"));
             routes["appwebview/bindaccount/save"] = req =>
             {
                 var account = AccountOf(req["uid"]);
                 if (account == null) return new Reply { Status = 404 };
+                if (string.IsNullOrEmpty(req["account"])) return Redirect("/appwebview/bindaccount?" + Query("uid", req["uid"], "note", "：请填写帐号"));
                 account["IsInTrial"] = "0";
                 return Redirect("uniwebview://RegisterSuccess");
             };
             routes["appwebview/menu"] = req =>
             {
-                var account = signedIn ?? Accounts[0];
-                var song = Lobby["SongList"][0];
+                var account = signedIn;
+                if (account == null) return new Reply { Status = 401 };
+                var song = account["lobby"]["SongList"][0];
+                var exam = Pretests.FirstOrDefault(e => !(bool)e["taken"] && account["children"].AsArray().Any(c => (string)c["id"] == (string)e["ChildID"]));
                 return Reply.Html(Page("家长中心：" + account["name"], new[] {
                     "uniwebview://refresh", "刷新星点",
                     "uniwebview://OnReceiveChildPhotoChangeNotify", "修改照片",
@@ -86,10 +90,15 @@ namespace GameServer
                     "uniwebview://OnReceiveBillingFinishNotify?" + Query("orderId", (string)Data["billingOrder"]), "充值完成",
                     "uniwebview://OnReceiveCMBillingNotify?" + Query("orderId", (string)Data["billingOrder"]), "移动支付",
                     "uniwebview://OnReceiveLogoutSuccessNotify", "注销",
-                    "uniwebview://close", "关闭" }.Concat(LoginLinks()).ToArray()));
+                    "uniwebview://OnReceiveQuitNotify", "退出",
+                    "uniwebview://close", "关闭" }.Concat(PretestLink(exam, "测验")).Concat(LoginLinks()).ToArray()));
             };
             routes["appbilling/query"] = req => Reply.Text("订单 " + req["orderId"] + " 未支付");
-            routes["lobby/GetStarPoint"] = req => Reply.Json(new JsonObject { ["StarPoint"] = (int)Data["starPoint"], ["Ucoin"] = (int)Data["ucoin"] });
+            routes["lobby/GetStarPoint"] = req =>
+            {
+                var account = AccountOf(req["MemberID"]);
+                return account == null ? new Reply { Status = 404 } : Reply.Json(new JsonObject { ["StarPoint"] = (int)account["starPoint"], ["Ucoin"] = (int)account["ucoin"] });
+            };
         }
     }
 }

@@ -1,6 +1,6 @@
-// The server stand-in's lobby: the display lists of the parent's account (games, apps, owned songs and
-// stories, products still for sale, deleted items), one column of them by ColumnName, and the child's
-// activity record.
+// The server stand-in's lobby: the display lists of the parent's account, found by its MemberID (games,
+// apps, owned songs and stories, products still for sale, deleted items), one column of them by ColumnName,
+// and the child's activity record.
 using System;
 using System.Linq;
 using System.Text.Json.Nodes;
@@ -9,13 +9,12 @@ namespace GameServer
 {
     public partial class Server
     {
-        JsonObject Lobby { get { return Data["lobby"].AsObject(); } }
-        public JsonArray Activity = new JsonArray();
+        public JsonArray Activity { get { return Data["activity"].AsArray(); } }
 
         /// <summary>The products whose items the account does not own yet.</summary>
-        JsonArray ForSale()
+        JsonArray ForSale(JsonNode lobby)
         {
-            var owned = Lobby["SongList"].AsArray().Concat(Lobby["StoryList"].AsArray()).Concat(Lobby["ClassroomList"].AsArray()).Select(i => (string)i["ItemID"]).ToList();
+            var owned = lobby["SongList"].AsArray().Concat(lobby["StoryList"].AsArray()).Concat(lobby["ClassroomList"].AsArray()).Select(i => (string)i["ItemID"]).ToList();
             return new JsonArray(Data["products"].AsArray().Where(p => !((string)p["ItemID"] + "," + (string)p["ItemIDList"]).Split(',').Where(i => i.Length > 0).All(owned.Contains))
                 .Select(p => p.DeepClone()).ToArray());
         }
@@ -25,7 +24,7 @@ namespace GameServer
         {
             var file = req.Path.Substring(req.Path.LastIndexOf('/') + 1);
             var name = file.Substring(file.IndexOf('_') + 1);
-            bool known = Lobby["SongList"].AsArray().Concat(Lobby["StoryList"].AsArray()).Concat(Data["songs"].AsArray()).Concat(Data["stories"].AsArray())
+            bool known = Accounts.SelectMany(a => a["lobby"]["SongList"].AsArray().Concat(a["lobby"]["StoryList"].AsArray())).Concat(Data["songs"].AsArray()).Concat(Data["stories"].AsArray())
                 .Any(i => ((string)i["URL"]).EndsWith("/" + name)) || Data["downloads"].AsArray().Any(d => (string)d == req.Path);
             if (!known) return new Reply { Status = 404 };
             int size = (int)Data["movieSize"];
@@ -40,22 +39,30 @@ namespace GameServer
         {
             routes["lobby/RemoveDeletedList"] = req =>
             {
-                var item = (string)JsonNode.Parse(req["params"] ?? "{}")["ItemID"];
-                var deleted = Lobby["DeletedSongAndStoryList"].AsArray();
+                var param = JsonNode.Parse(req["params"] ?? "{}");
+                var account = AccountOf((string)param["MemberID"]);
+                if (account == null) return new Reply { Status = 404 };
+                var item = (string)param["ItemID"];
+                var deleted = account["lobby"]["DeletedSongAndStoryList"].AsArray();
                 foreach (var d in deleted.Where(d => (string)d == item).ToList()) deleted.Remove(d);
                 return Reply.Json(new JsonObject { ["result"] = 1 });
             };
             routes["lobby/GetParentDisplayListAll"] = req =>
             {
-                var all = Lobby.DeepClone().AsObject();
-                all["PurchaseList"] = ForSale();
+                var account = AccountOf(req["MemberID"]);
+                if (account == null) return new Reply { Status = 404 };
+                var all = account["lobby"].DeepClone().AsObject();
+                all["PurchaseList"] = ForSale(account["lobby"]);
                 return Reply.Json(all);
             };
             routes["lobby/GetParentDisplayList"] = req =>
             {
-                var column = JsonNode.Parse(req["json"] ?? "{}")["ColumnName"]?.ToString();
+                var json = JsonNode.Parse(req["json"] ?? "{}");
+                var account = AccountOf((string)json["MemberID"]);
+                if (account == null) return new Reply { Status = 404 };
+                var column = json["ColumnName"]?.ToString();
                 var key = column == "AppListID" ? "AppList" : column == "QuizGameListID" ? "ClassroomList" : column == "SongListID" ? "SongList" : column == "StoryListID" ? "StoryList" : null;
-                return key == null ? Reply.Json(new JsonArray()) : Reply.Json(Lobby[key].DeepClone());
+                return key == null ? Reply.Json(new JsonArray()) : Reply.Json(account["lobby"][key].DeepClone());
             };
             routes["lobby/ActRecord"] = req =>
             {

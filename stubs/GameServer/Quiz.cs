@@ -1,9 +1,9 @@
 // The server stand-in's quiz host: each mini game's questions by gameid (from data.json, with answer serials
 // numbered in order), the QuizL{level} bundles of their pictures and sounds, and the score post, which is
 // recorded and answered with the knowledge of the stages answered right that the child had not passed
-// before, each crediting 20 star points; the child's pretests (chains of
-// games on one set of questions), their result post (a star point a right answer), report and parent
-// set-up pages.
+// before, each crediting 20 star points to the child's account; the child's pretests (chains of
+// games on one set of questions), their result post (a star point a right answer, to the child's
+// account), report and parent set-up pages.
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.Json.Nodes;
@@ -57,7 +57,8 @@ namespace GameServer
                 var before = Knowledge(Scores.Where(s => (string)s["cid"] == req["cid"]).SelectMany(s => Right(s["data"])).ToList());
                 var pass = Knowledge(Right(data)).Except(before).ToList();
                 Scores.Add(new JsonObject { ["gameid"] = req["gameid"], ["cid"] = req["cid"], ["sid"] = req["sid"], ["data"] = data?.DeepClone() });
-                Data["starPoint"] = (int)Data["starPoint"] + 20 * pass.Count;
+                var account = AccountOfChild(req["cid"]);
+                account["starPoint"] = (int)account["starPoint"] + 20 * pass.Count;
                 return Reply.Json(new JsonObject { ["status"] = 1, ["pass"] = new JsonArray(pass.Select(k => (JsonNode)k).ToArray()) });
             };
             routes["lobby/GetPreTest"] = req => Reply.Json(new JsonArray(Pretests.Where(e => (string)e["ChildID"] == req["ChildID"] && !(bool)e["taken"])
@@ -70,11 +71,12 @@ namespace GameServer
                 exam["taken"] = true;
                 Scores.Add(new JsonObject { ["examid"] = req["examid"], ["cid"] = req["cid"], ["data"] = data?.DeepClone() });
                 int right = Right(data).Count;
-                Data["starPoint"] = (int)Data["starPoint"] + right;
+                var account = AccountOfChild((string)exam["ChildID"]);
+                account["starPoint"] = (int)account["starPoint"] + right;
                 return Reply.Json(new JsonObject { ["data"] = new JsonObject { ["Description"] = Result(exam, data), ["value"] = right } });
             };
             routes["appwebview/signup_parentsetup"] = req => Reply.Html(Page("家长设置：注册后保存测验 " + req["ExamID"] + " 的报告",
-                LoginSuccess(AccountOfChild((string)Pretests.FirstOrDefault(e => (string)e["ExamID"] == req["ExamID"])?["ChildID"])), "注册并登录"));
+                LoginSuccess(AccountOfChild((string)Pretests.First(e => (string)e["ExamID"] == req["ExamID"])["ChildID"])), "注册并登录"));
         }
 
         JsonArray Pretests { get { return Data["pretests"].AsArray(); } }

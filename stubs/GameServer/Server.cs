@@ -1,6 +1,7 @@
 // Stand-in for the game's web, game, quiz, asset-bundle, download and picture hosts: one HttpListener on
 // 127.0.0.1 that answers the endpoints the app calls from the state in data.json, and keeps a log of the
-// requests it was sent.
+// requests it was sent. Given a state file, it starts from that file when it is there and writes its state
+// to it after each endpoint's answer.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -43,9 +44,12 @@ namespace GameServer
 
         public static string DefaultData { get { return Path.Combine(AppContext.BaseDirectory, "data.json"); } }
 
-        public Server(string dataFile = null)
+        readonly string stateFile;
+
+        public Server(string dataFile = null, string stateFile = null)
         {
-            Data = JsonNode.Parse(File.ReadAllText(dataFile ?? DefaultData));
+            this.stateFile = stateFile;
+            Data = JsonNode.Parse(File.ReadAllText(File.Exists(stateFile) ? stateFile : dataFile ?? DefaultData));
             Routes();
         }
 
@@ -97,6 +101,7 @@ namespace GameServer
                     var route = routes.Keys.Where(k => req.Path.EndsWith("/" + k)).OrderByDescending(k => k.Length).FirstOrDefault();
                     reply = route != null ? routes[route](req) : req.Path.EndsWith(".unity3d") ? Bundle(req) : req.Path.Contains("/app/movie/") || Data["downloads"].AsArray().Any(d => (string)d == req.Path) ? Movie(req) : req.Path.Contains("/PretestReport/") ? PretestReport(req)
                         : req.Path.EndsWith(".png") || req.Path.EndsWith(".jpg") ? new Reply { Type = "image/png", Body = Blank } : new Reply { Status = 404 };
+                    if (route != null && stateFile != null) File.WriteAllText(stateFile, Data.ToJsonString());
                 }
             }
             catch (Exception e) { reply = new Reply { Status = 500, Body = Encoding.UTF8.GetBytes(e.Message) }; }

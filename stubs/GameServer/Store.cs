@@ -1,6 +1,6 @@
-// The server stand-in's store: a purchase checks the balance against the product's price (star points, or
-// the account's coins when the star price is 0), takes it off, adds the product's items to the owned list
-// of their type and answers that list; the recharge page stands in for the billing service, whose orders
+// The server stand-in's store: a purchase by the account of its MemberID checks that account's balance
+// against the product's price (star points, or its coins when the star price is 0), takes it off, adds the
+// product's items to the account's owned list of their type and answers that list; the recharge page stands in for the billing service, whose orders
 // are never paid here.
 using System.Linq;
 using System.Text.Json.Nodes;
@@ -17,20 +17,22 @@ namespace GameServer
             {
                 var json = JsonNode.Parse(req["json"] ?? "{}");
                 var product = Data["products"].AsArray().FirstOrDefault(p => (string)p["ProductID"] == (string)json["ProductID"]);
-                if (product == null) return new Reply { Status = 404 };
+                var account = AccountOf((string)json["MemberID"]);
+                if (product == null || account == null) return new Reply { Status = 404 };
+                var lobby = account["lobby"];
                 bool stars = (string)product["StartPrice"] != "0";
                 string purse = stars ? "starPoint" : "ucoin";
                 int price = int.Parse((string)product[stars ? "StartPrice" : "ProductPrice"]);
-                if ((int)Data[purse] < price) return Reply.Text("Not Enough StartPoint");
-                Data[purse] = (int)Data[purse] - price;
+                if ((int)account[purse] < price) return Reply.Text("Not Enough StartPoint");
+                account[purse] = (int)account[purse] - price;
                 string type = (string)product["ItemType"];
                 string owned = type == "song" ? "SongList" : type == "story" ? "StoryList" : "ClassroomList";
                 var catalog = Data[type == "song" ? "songs" : type == "story" ? "stories" : "games"]?.AsArray() ?? new JsonArray();
                 foreach (var id in ((string)product["ItemID"] + "," + (string)product["ItemIDList"]).Split(',').Where(i => i.Length > 0))
-                    if (!Lobby[owned].AsArray().Any(i => (string)i["ItemID"] == id))
-                        Lobby[owned].AsArray().Add(catalog.First(i => (string)i["ItemID"] == id).DeepClone());
+                    if (!lobby[owned].AsArray().Any(i => (string)i["ItemID"] == id))
+                        lobby[owned].AsArray().Add(catalog.First(i => (string)i["ItemID"] == id).DeepClone());
                 Purchases.Add(new JsonObject { ["MemberID"] = (string)json["MemberID"], ["ProductID"] = (string)product["ProductID"], ["Price"] = price, ["Purse"] = purse });
-                return Reply.Json(Lobby[owned].DeepClone());
+                return Reply.Json(lobby[owned].DeepClone());
             };
             routes["appwebview/how_to_earn"] = req => Reply.Html(Page("在乐学堂中完成知识点，就能赚取星点。", "uniwebview://close", "关闭"));
             routes["appwebview/starpoints_buy"] = req => Reply.Html(Page("购买星点（付款服务不在此，订单不会付款）",

@@ -1,6 +1,6 @@
-// The host's part of the Unity player: starts the server stand-in, points the network at it (unless
-// GAME_SERVER already names a server), registers the scene and prefab set-ups, loads the first scene and
-// runs frames on the simulated clock for each typed command:
+// The host's part of the Unity player: starts the server stand-in on its state in the data folder, points
+// the network at it (unless GAME_SERVER already names a server), registers the scene and prefab set-ups,
+// loads the first scene and runs frames on the simulated clock for each typed command:
 //   tap NAME     press the GUI button with that caption, or press and release on the object with that name or
 //                path (or the button whose label reads NAME)
 //   swipe DX     drag across the screen by DX pixels (a web page that is shown takes it)
@@ -29,7 +29,7 @@ namespace Player
         {
             if (string.IsNullOrEmpty(Engine.ServerBase))
             {
-                Server = new GameServer.Server();
+                Server = new GameServer.Server(null, Path.Combine(Application.persistentDataPath, "server.json"));
                 Server.Start();
                 Engine.ServerBase = Server.BaseUrl;
             }

@@ -92,7 +92,7 @@ namespace Game.Tests
                 play.Do("wait 3");
                 Assert.Contains("Knowledge0/Text: ＜认识天气＞", play.Output);
                 Assert.DoesNotContain("Knowledge1/Text: ＜", play.Output);
-                Assert.Equal(140, (int)Data(play)["starPoint"]);
+                Assert.Equal(140, (int)Data(play)["accounts"][0]["starPoint"]);
                 play.Do("wait 3", "tap gobackbtn", "wait 2");
                 Assert.Equal("140", play.Label("Lobby/StarPoint"));
             }
@@ -130,19 +130,16 @@ namespace Game.Tests
             }
         }
 
-        /// <summary>Stages with two right answers: a wrong pick while a right monkey's rock flies still strikes and lifts the mask,
-        /// and two quick right picks both hit the boss before the stage ends.</summary>
+        /// <summary>Stages with two right answers (the first one by the test's data, the second as served): a wrong pick while a right
+        /// monkey's rock flies still strikes and lifts the mask, and two quick right picks both hit the boss before the stage ends.</summary>
         [Fact]
         public void InG3EveryRockAndEveryStrikeCounts()
         {
             Action<JsonNode> twoRight = d =>
             {
-                foreach (var i in new[] { 0, 1 })
-                {
-                    var stage = d["quiz"]["XQG20001"]["stages"][i];
-                    stage["ans"].AsArray().Add((string)stage["wrans"][0]);
-                    stage["wrans"].AsArray().RemoveAt(0);
-                }
+                var stage = d["quiz"]["XQG20001"]["stages"][0];
+                stage["ans"].AsArray().Add((string)stage["wrans"][0]);
+                stage["wrans"].AsArray().RemoveAt(0);
             };
             using (var play = new Play("Game_Boss", twoRight, "uid", "10001", "AccessToken", "token-10001", "cid", "37"))
             {

@@ -45,6 +45,20 @@ namespace Game.Tests
             }
         }
 
+        /// <summary>The trial account's child sees that account's own balance and songs, not the other account's.</summary>
+        [Fact]
+        public void EachAccountHasItsOwnBalanceAndLists()
+        {
+            using (var play = new Play("Opening", null, "UITeach_Readed", 1))
+            {
+                play.Do("tap Dev", "web uniwebview://LoginSuccess?uid=10002&AccessToken=token-10002&IsInTrial=1", "tap 乐乐");
+                Assert.Equal("20", play.Label("Lobby/StarPoint"));
+                var songs = play.Laid("SongsMenu/List");
+                Assert.Contains(songs, n => n.EndsWith("_S001"));
+                Assert.DoesNotContain(songs, n => n.EndsWith("_S002"));
+            }
+        }
+
         [Fact]
         public void AClassroomGameItemLoadsItsSceneOnce()
         {

@@ -38,7 +38,7 @@ namespace Game.Tests
             Set("UnityEngine.Hosting.Engine", "DataPath", Data);
             Set("UnityEngine.Hosting.Engine", "Out", TextWriter.Synchronized(output));
             Set("UnityEngine.Hosting.Engine", "ServerBase", null);
-            var server = Activator.CreateInstance(Type("GameServer.Server"), new object[] { null });
+            var server = Activator.CreateInstance(Type("GameServer.Server"), new object[] { null, Path.Combine(Data, "server.json") });
             data?.Invoke((JsonNode)server.GetType().GetField("Data").GetValue(server));
             server.GetType().GetMethod("Start").Invoke(server, null);
             Set("Player.Host", "Server", server);
