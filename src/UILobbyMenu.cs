@@ -83,11 +83,7 @@ public abstract class UILobbyMenu : MonoBehaviour
             {
                 DestroyImmediate(tag);
             }
-            Transform newTag = item.transform.FindChild("NewTag");
-            if (newTag != null)
-            {
-                newTag.gameObject.SetActive(false);
-            }
+            item.transform.FindChild("NewTag").gameObject.SetActive(false);
             count++;
         }
     }

@@ -26,10 +26,11 @@ namespace Player
         }
         static MeshRenderer Picture(GameObject parent, string name) { return Obj(name, parent).With<MeshRenderer>(); }
 
-        /// <summary>What every game has: the camera (behind what the games place nearest, -300, and within tap reach of the farthest, 1000), the loading bar that starts the game, the score board, the mask, the back and replay buttons.</summary>
+        /// <summary>What every game has: the camera, the loading bar that starts the game, the score board, the mask, the back and replay buttons.</summary>
         static GameObject Common(string start, out GameLoadbar bar, out GameObject mask, out GameObject camera)
         {
             camera = Camera();
+            // Behind what the games place nearest (-300), and within tap reach of the farthest (1000).
             camera.transform.position = new Vector3(0, 0, -500);
             var main = Obj("MainGame");
             var loading = Obj("Loading", camera, 0, 0);

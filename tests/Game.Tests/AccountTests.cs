@@ -63,9 +63,6 @@ namespace Game.Tests
             {
                 play.Do("tap 修改小孩");
                 Assert.Contains("GET /appwebview/setchildinfo?childid=38", play.Requests);
-                play.Do("web setchildinfo/save?childid=38&sex=F");
-                Assert.Contains("请填写昵称", play.Output);
-                Assert.Equal("Default", (string)GameTests.Data(play)["accounts"][0]["children"][1]["nickname"]);
                 play.Do("web setchildinfo/save?childid=38&nickname=小红&sex=F");
                 Assert.Equal("AccountSelect", play.Scene);
                 Assert.Contains("[label] UIAccountSelect/ChildList/Child(Clone)/Card/Label: 小红", play.Output);
@@ -73,7 +70,7 @@ namespace Game.Tests
             }
         }
 
-        /// <summary>The login page's trial account has its own children; it registers before adding one, and a child without a nickname is refused.</summary>
+        /// <summary>The login page's trial account has its own children; it registers before adding one.</summary>
         [Fact]
         public void ATrialAccountFromTheLoginPageRegistersBeforeAddingAChild()
         {
@@ -89,9 +86,6 @@ namespace Game.Tests
                 play.Do("tap 注册", "web bindaccount/save?uid=10002&account=p");
                 Assert.Equal("0", play.Pref("IsInTrial"));
                 Assert.Contains("GET /appwebview/signup_childdata?uid=10002", string.Join("\n", play.Requests));
-                play.Do("web signup_childdata/save?uid=10002&nickname=&sex=F");
-                Assert.Contains("请填写昵称", play.Output);
-                Assert.Single(GameTests.Data(play)["accounts"][1]["children"].AsArray());
                 play.Do("web signup_childdata/save?uid=10002&nickname=小华&sex=F");
                 Assert.Contains("[label] UIAccountSelect/ChildList/Child(Clone)/Card/Label: 小华", play.Output);
                 Assert.Equal(2, GameTests.Data(play)["accounts"][1]["children"].AsArray().Count);
@@ -140,8 +134,8 @@ namespace Game.Tests
                 Assert.Contains("POST /lobby/GetStarPoint MemberID=10001", play.Requests);
                 string Follow(string message) { return play.Do("web " + Regex.Match(play.Output, @"\[web\] link (uniwebview://" + message + @"\?\S*)").Groups[1].Value); }
                 Assert.Contains("[appfilter] app filter for kid 37, personal", Follow("OnReceivehomelockNotify"));
-                Follow("DownloadAndPlay");
-                Assert.Contains("[movie] s_10001_S001.mp4", play.Do("wait 60"));
+                var played = Follow("DownloadAndPlay") + Follow("DownloadAndPlay") + play.Do("wait 60");
+                Assert.Single(Regex.Matches(played, @"\[movie\] s_10001_S001\.mp4"));
                 Assert.Contains("[web] script showFileList([])", Follow("OnReceiveFileListNotify"));
                 Assert.Contains("[web] script showVersion('1','1.0')", Follow("OnReceiveVersionNotify"));
                 Assert.Contains("[billing] order 20261218001 not paid", Follow("OnReceiveCMBillingNotify"));

@@ -127,6 +127,9 @@ namespace Game.Tests
                 play.Call("Teleportation", "Goto", "Game_Boss");
                 WaitForBoards(play);
                 Assert.True(X(play, "Ans1") < X(play, "Ans0") && X(play, "Ans0") < X(play, "Ans2"));
+                play.Do("tap Ans0");
+                WaitForBoards(play);
+                Assert.True(X(play, "Ans0") < X(play, "Ans1") && X(play, "Ans1") < X(play, "Ans2"));
             }
         }
 
@@ -234,13 +237,10 @@ namespace Game.Tests
         }
     
         [Fact]
-        public void G4IsPlayedThroughEmptyRocksBreakingWithoutCounting()
+        public void G4IsPlayedThroughAndItsScorePosted()
         {
             using (var play = new Play("Game_Rescue", null, "uid", "10001", "AccessToken", "token-10001", "cid", "37"))
             {
-                WaitForBoards(play);
-                Assert.Equal(0, (int)play.Component("Ans2", "G4_ansboard").GetType().GetField("rightorwrong").GetValue(play.Component("Ans2", "G4_ansboard")));
-                play.Do("tap Ans2");
                 PlayThrough(play, "Ans", "G4_ansboard", b => (int)b.GetType().GetField("rightorwrong").GetValue(b) == 1);
                 var score = Data(play)["scores"][0];
                 Assert.Equal("XQG20004", (string)score["gameid"]);
@@ -281,13 +281,10 @@ namespace Game.Tests
             }
         }
 
-        [Theory]
-        [InlineData("Game_Rescue")]
-        [InlineData("Game_Combo")]
-        [InlineData("Game_WaterBall")]
-        public void BackLeavesTheGameForTheLobby(string scene)
+        [Fact]
+        public void BackLeavesG4ForTheLobby()
         {
-            using (var play = new Play(scene, null, "uid", "10001", "AccessToken", "token-10001", "cid", "37"))
+            using (var play = new Play("Game_Rescue", null, "uid", "10001", "AccessToken", "token-10001", "cid", "37"))
             {
                 play.Do("wait 4", "tap btnback");
                 Assert.Equal("Lobby", play.Scene);

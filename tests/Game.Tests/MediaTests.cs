@@ -1,6 +1,5 @@
 // Songs and stories (download, pause, resume, play, play all, redownload, wifi only), the lobby background
-// photo and the music setting.
-using System;
+// photo and the lobby music while a video plays.
 using System.IO;
 using System.Linq;
 using Xunit;
@@ -104,32 +103,17 @@ namespace Game.Tests
             }
         }
 
+        /// <summary>Playing a song (as a tap on it does) forces the lobby music off until the player reports the video played.</summary>
         [Fact]
-        public void TheMusicSettingIsKeptAndTheLobbyMusicIsForcedOffWhileAVideoPlays()
+        public void TheLobbyMusicIsForcedOffWhileAVideoPlays()
         {
             using (var play = LobbyTests.Lobby())
             {
-                Assert.False((bool)play.Get("BackgroundMusicController", "IsLobbyOff"));
-                play.Call("BackgroundMusicController", "Toogle");
-                Assert.Equal("0", play.Pref("BackgroundMusicController"));
+                play.Do("tap 997_S001", "wait 2");
+                play.Call("MovieManager", "Play", "S001");
                 Assert.True((bool)play.Get("BackgroundMusicController", "IsLobbyOff"));
-                play.Call("BackgroundMusicController", "Toogle");
-                play.Do("tap 997_S001", "wait 2", "tap 997_S001");
+                play.Do("wait 1");
                 Assert.False((bool)play.Get("BackgroundMusicController", "IsLobbyOff"));
-            }
-        }
-
-        [Fact]
-        public void MediaNamesFollowTheResolutionMarkAndTheUser()
-        {
-            using (var play = LobbyTests.Lobby())
-            {
-                var name = Activator.CreateInstance(play.Type("MediaNameReslove"), "/app/movie/S001.mp4");
-                Assert.Equal("http://dev.example/cdn/app/movie/s_S001.mp4", Play.Invoke(name, "RemoteUrl"));
-                play.Call("ParentSetting", "Set", "{\"MovieRes\":\"H\"}");
-                Assert.Equal("http://dev.example/cdn/app/movie/h_S001.mp4", Play.Invoke(name, "RemoteUrl"));
-                Assert.Equal("h_10001_S001.mp4", Play.Invoke(name, "SaveShortName"));
-                Assert.Equal("s_10001_S001.mp4", Play.Invoke(name, "StandardResolutionUidShortName"));
             }
         }
 

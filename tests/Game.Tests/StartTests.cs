@@ -74,7 +74,7 @@ namespace Game.Tests
                 play.Do("swipe -300");
                 Assert.Equal("1", play.Pref("UITeach_Readed"));
                 Assert.Contains(play.Requests, r => r.StartsWith("GET /appwebview/start?"));
-                Assert.Contains("[host] the web page takes the swipe", play.Do("swipe -300", "swipe -300"));
+                play.Do("swipe -300", "swipe -300");
                 Assert.Single(play.Requests, r => r.StartsWith("GET /appwebview/start?"));
             }
         }

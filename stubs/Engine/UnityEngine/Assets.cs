@@ -124,7 +124,6 @@ namespace UnityEngine
     {
         public bool enabled = true;
         public Material material = new Material();
-        public Material sharedMaterial { get { return material; } set { material = value; } }
     }
     public class MeshRenderer : Renderer { }
     public class MeshFilter : Component { public Mesh mesh; }
@@ -192,7 +191,6 @@ namespace UnityEngine
             var c = transform.position;
             return new Vector3((p.x - c.x) / Unit + Screen.width / 2f, (p.y - c.y) / Unit + Screen.height / 2f, p.z - c.z);
         }
-        public Ray ScreenPointToRay(Vector3 p) { return new Ray(ScreenToWorldPoint(new Vector3(p.x, p.y, 0)), Vector3.forward); }
     }
 
     public static class Physics
@@ -266,6 +264,5 @@ namespace UnityEngine
             if (clip != null && !mute) Engine.Print("audio", clip.name + (loop ? " (loop)" : ""));
         }
         public void Stop() { playing = false; }
-        public void PlayOneShot(AudioClip c) { if (c != null && !mute) Engine.Print("audio", c.name); }
     }
 }

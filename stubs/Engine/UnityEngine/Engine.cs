@@ -228,10 +228,9 @@ namespace UnityEngine.Hosting
         }
 
         // ---- Invoke ----
-        class Invocation { public MonoBehaviour owner; public string method; public float at, rate; public bool done; }
-        internal static void AddInvoke(MonoBehaviour mb, string method, float time, float rate) { invokes.Add(new Invocation { owner = mb, method = method, at = Now + time, rate = rate }); }
+        class Invocation { public MonoBehaviour owner; public string method; public float at; public bool done; }
+        internal static void AddInvoke(MonoBehaviour mb, string method, float time) { invokes.Add(new Invocation { owner = mb, method = method, at = Now + time }); }
         internal static void CancelInvoke(MonoBehaviour mb, string method) { foreach (var i in invokes.Where(i => i.owner == mb && (method == null || i.method == method))) i.done = true; }
-        internal static bool IsInvoking(MonoBehaviour mb, string method) { return invokes.Any(i => !i.done && i.owner == mb && i.method == method); }
 
         // ---- destroy ----
         internal static void ScheduleDestroy(Object o, float t) { doomed.Add(new KeyValuePair<Object, float>(o, Now + t)); }
@@ -431,7 +430,7 @@ namespace UnityEngine.Hosting
             {
                 if (i.done || Now < i.at - 1e-4f) continue;
                 if (i.owner == null) { i.done = true; continue; }
-                if (i.rate > 0) i.at += i.rate; else i.done = true;
+                i.done = true;
                 Call(i.owner, i.method, null, false, false);
             }
             invokes.RemoveAll(i => i.done);

@@ -169,6 +169,5 @@ namespace UnityEngine
         {
             return asked != typeof(Object) ? asked : typeof(Object).Assembly.GetTypes().FirstOrDefault(t => t.Name == assetType && typeof(Object).IsAssignableFrom(t)) ?? typeof(Object);
         }
-        public void Unload(bool unloadAllLoadedObjects) { }
     }
 }

@@ -16,7 +16,6 @@ namespace UnityEngine
         string objectName = "";
 
         public virtual string name { get { return objectName; } set { objectName = value; } }
-        public int GetInstanceID() { return id; }
         public override string ToString() { return name + " (" + GetType().Name + ")"; }
         public override bool Equals(object other) { return other is Object o ? this == o : other == null && destroyed; }
         public override int GetHashCode() { return id; }
@@ -82,8 +81,6 @@ namespace UnityEngine
             self = value;
             Engine.ActiveChanged(this, was);
         }
-        public void SetActiveRecursively(bool value) { foreach (var t in transform.All()) t.gameObject.SetActive(value); }
-        public bool CompareTag(string t) { return tag == t; }
 
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
         public Component AddComponent(Type type)
@@ -143,9 +140,6 @@ namespace UnityEngine
             }
             return name.Contains("/") ? null : Engine.Live().FirstOrDefault(g => g.activeInHierarchy && g.name == name);
         }
-        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-        public static GameObject FindGameObjectWithTag(string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }
-        public static GameObject[] FindGameObjectsWithTag(string tag) { return Engine.Live().Where(g => g.activeInHierarchy && g.tag == tag).ToArray(); }
 
         public Camera camera { get { return GetComponent<Camera>(); } }
         public Renderer renderer { get { return GetComponent<Renderer>(); } }
@@ -161,7 +155,6 @@ namespace UnityEngine
         public Transform transform { get { return go.transform; } }
         public override string name { get { return go.name; } set { go.name = value; } }
         public string tag { get { return go.tag; } set { go.tag = value; } }
-        public bool CompareTag(string t) { return go.tag == t; }
 
         public Component GetComponent(Type type) { return go.GetComponent(type); }
         public Component GetComponent(string type) { return go.GetComponent(type); }
@@ -200,7 +193,6 @@ namespace UnityEngine
 
     public class MonoBehaviour : Behaviour
     {
-        public bool useGUILayout = true;
         public static void print(object message) { Debug.Log(message); }
 
         public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine, null); }
@@ -212,13 +204,10 @@ namespace UnityEngine
         public void StopCoroutine(string methodName) { Engine.StopCoroutines(this, r => r.method == methodName); }
         public void StopCoroutine(IEnumerator routine) { Engine.StopCoroutines(this, r => r.Has(routine)); }
         public void StopCoroutine(Coroutine routine) { Engine.StopCoroutines(this, r => r.handle == routine); }
-        public void StopAllCoroutines() { Engine.StopCoroutines(this, r => true); }
 
-        public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time, -1); }
-        public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.AddInvoke(this, methodName, time, repeatRate); }
+        public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time); }
         public void CancelInvoke() { Engine.CancelInvoke(this, null); }
         public void CancelInvoke(string methodName) { Engine.CancelInvoke(this, methodName); }
-        public bool IsInvoking(string methodName) { return Engine.IsInvoking(this, methodName); }
     }
 
     public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }

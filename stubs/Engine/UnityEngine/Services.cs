@@ -40,7 +40,6 @@ namespace UnityEngine
         public static RuntimePlatform platform = Enum.TryParse(Environment.GetEnvironmentVariable("GAME_PLATFORM"), out RuntimePlatform p) ? p : RuntimePlatform.Android;
         public static bool isEditor { get { return false; } }
         public static string loadedLevelName { get { return Engine.LoadedScene; } }
-        public static int loadedLevel { get { return Engine.LoadedIndex; } }
         public static string dataPath { get { return Engine.AssetsPath; } }
         public static string streamingAssetsPath { get { return Path.Combine(Engine.AssetsPath, "StreamingAssets"); } }
         public static string persistentDataPath { get { Directory.CreateDirectory(Engine.DataPath); return Engine.DataPath; } }
@@ -100,24 +99,20 @@ namespace UnityEngine
 
     public static class Input
     {
-        static bool down, held, up;
+        static bool down, up;
         static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>();
         public static Vector3 mousePosition { get; private set; }
         public static DeviceOrientation deviceOrientation { get { return Screen.width > Screen.height ? DeviceOrientation.LandscapeLeft : DeviceOrientation.Portrait; } }
         public static bool GetMouseButtonDown(int button) { return button == 0 && down; }
         public static bool GetMouseButtonUp(int button) { return button == 0 && up; }
-        public static bool GetMouseButton(int button) { return button == 0 && held; }
-        public static bool GetButtonDown(string name) { return name == "Fire1" && down; }
         public static bool GetButtonUp(string name) { return name == "Fire1" && up; }
         public static bool GetKeyUp(KeyCode key) { return keys.Contains(key); }
-        public static bool GetKeyDown(KeyCode key) { return keys.Contains(key); }
 
         internal static void Mouse(Vector3 at, bool press, bool release)
         {
             mousePosition = at;
             down |= press;
             up |= release;
-            held = press || (held && !release);
         }
         internal static void Key(KeyCode key) { keys.Add(key); }
         internal static void EndFrame() { down = up = false; keys.Clear(); }

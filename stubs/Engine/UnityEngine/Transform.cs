@@ -33,13 +33,11 @@ namespace UnityEngine
                 Engine.ActiveChanged(gameObject, was);
             }
         }
-        public void SetParent(Transform p) { parent = p; }
         internal void Attach(Transform p) { up = p; p.children.Add(this); }
         public Transform root { get { return up == null ? this : up.root; } }
         public int childCount { get { return children.Count; } }
         public Transform GetChild(int index) { return children[index]; }
         public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
-        public void DetachChildren() { foreach (var c in children.ToList()) c.parent = null; }
         internal IEnumerable<Transform> All() { return new[] { this }.Concat(children.ToList().SelectMany(c => c.All())); }
 
         public Transform Find(string name)
@@ -67,7 +65,6 @@ namespace UnityEngine
 
         public Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(lossyScale, p); }
         public Vector3 InverseTransformPoint(Vector3 p) { return Div(Quaternion.Inverse(rotation) * (p - position), lossyScale); }
-        public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
 
         public void Translate(Vector3 v) { Translate(v, Space.Self); }
         public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
