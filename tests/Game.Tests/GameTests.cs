@@ -166,7 +166,7 @@ namespace Game.Tests
             {
                 PlayThrough(play, "Ans", "G3_ansboard", b => Field(b, "rightorwrong"), 400, 99);
                 Assert.Contains("PlayerBlood: 0\n", play.Output);
-                Assert.Contains("BossBlood: 500\n", play.Output);
+                Assert.Contains("BossBlood: 300\n", play.Output);
                 Assert.DoesNotContain("BossBlood: 0\n", play.Output);
                 var result = Data(play)["scores"][0]["data"]["result"].AsArray();
                 Assert.Equal(new[] { "Q301", "Q302", "Q303" }, result.Select(r => (string)r["qid"]));
