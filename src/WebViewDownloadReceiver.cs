@@ -3,13 +3,10 @@
  * song or story): plays the video when it is on the device, else downloads it and plays it then, once
  * however often the message comes while the download is under way.
  */
-using System.Collections.Generic;
 using UnityEngine;
 
 public class WebViewDownloadReceiver : MonoBehaviour
 {
-    private static readonly HashSet<string> waiting = new HashSet<string>();
-
     void OnReceiveDownloadNotify(UniWebViewMessage message)
     {
         string itemId = message.args["itemId"];
@@ -28,13 +25,12 @@ public class WebViewDownloadReceiver : MonoBehaviour
             MovieManager.Play(itemId);
             return;
         }
-        if (!waiting.Add(itemId))
+        if (MediaLoaderStorage.GetLoader(itemId) != null)
         {
             return;
         }
         AndroidHttpMediaLoader loader = MediaLoaderStorage.CreateLoader(itemId, url);
-        loader.OnLoadedFinish += (AndroidJavaObject obj) => { waiting.Remove(itemId); MovieManager.Play(itemId); };
-        loader.OnExceptionHappen += (System.Exception e) => waiting.Remove(itemId);
+        loader.OnLoadedFinish += (AndroidJavaObject obj) => MovieManager.Play(itemId);
         loader.Load();
     }
 }

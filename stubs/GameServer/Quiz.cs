@@ -1,9 +1,9 @@
 // The server stand-in's quiz host: each mini game's questions by gameid (from data.json, with answer serials
 // numbered in order), the QuizL{level} bundles of their pictures and sounds, and the score post, which is
 // recorded and answered with the knowledge of the stages answered right that the child had not passed
-// before, each crediting 20 star points to the child's account; the child's pretests (chains of
-// games on one set of questions), their result post (a star point a right answer, to the child's
-// account), report and parent set-up pages.
+// before, each crediting 20 star points to the child's account; the child's pretests (chains of games on
+// one set of questions), their result post (a star point a right answer, to the child's account), report
+// and parent set-up pages.
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.Json.Nodes;

@@ -1,7 +1,7 @@
 // The server stand-in's store: a purchase by the account of its MemberID checks that account's balance
 // against the product's price (star points, or its coins when the star price is 0), takes it off, adds the
-// product's items to the account's owned list of their type and answers that list; the recharge page stands in for the billing service, whose orders
-// are never paid here.
+// product's items to the account's owned list of their type and answers that list; the recharge page
+// stands in for the billing service, whose orders are never paid here.
 using System.Linq;
 using System.Text.Json.Nodes;
 
