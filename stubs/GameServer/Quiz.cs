@@ -1,9 +1,9 @@
 // The server stand-in's quiz host: each mini game's questions by gameid (from data.json, with answer serials
 // numbered in order), the QuizL{level} bundles of their pictures and sounds, and the score post, which is
 // recorded and answered with the knowledge of the stages answered right that the child had not passed
-// before, each crediting 20 star points to the child's account; the child's pretests (chains of games on
-// one set of questions), their result post (a star point a right answer, to the child's account), report
-// and parent set-up pages.
+// before, each crediting 20 star points to the child's account (refused, status 0, for a child no account
+// holds); the child's pretests (chains of games on one set of questions), their result post (a star point a
+// right answer, to the child's account), report and parent set-up pages.
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.Json.Nodes;
@@ -53,11 +53,12 @@ namespace GameServer
             };
             routes["ajax/MobileSendscore"] = req =>
             {
+                var account = AccountOfChild(req["cid"]);
+                if (account == null) return Reply.Json(new JsonObject { ["status"] = 0 });
                 var data = JsonNode.Parse(req["data"] ?? "{}");
                 var before = Knowledge(Scores.Where(s => (string)s["cid"] == req["cid"]).SelectMany(s => Right(s["data"])).ToList());
                 var pass = Knowledge(Right(data)).Except(before).ToList();
                 Scores.Add(new JsonObject { ["gameid"] = req["gameid"], ["cid"] = req["cid"], ["sid"] = req["sid"], ["data"] = data?.DeepClone() });
-                var account = AccountOfChild(req["cid"]);
                 account["starPoint"] = (int)account["starPoint"] + 20 * pass.Count;
                 return Reply.Json(new JsonObject { ["status"] = 1, ["pass"] = new JsonArray(pass.Select(k => (JsonNode)k).ToArray()) });
             };

@@ -15,13 +15,13 @@ namespace Game.Tests
             return (JsonNode)server.GetType().GetField("Data").GetValue(server);
         }
 
-        /// <summary>Taps the boards (named PREFIX0..4) once the mask has been off a second, as a child would: one wrong pick first, then right ones, until the score is posted.
+        /// <summary>Taps the boards (named PREFIX0..4) once the mask has been off a second, as a child would: one wrong pick first, then right ones, until the score is posted or the game leaves for the lobby.
         /// With no component given, the boards' component is the scene's game's.</summary>
         internal static void PlayThrough(Play play, string board, string component, Func<object, bool> isRight, float seconds = 400, int wrongs = 1)
         {
             var scenes = new[] { "Game_FakeMonkey", "Game_Valley", "Game_Boss", "Game_Rescue", "Game_Combo", "Game_WaterBall" };
             int wrongDone = 0, open = 0, posted = Data(play)["scores"].AsArray().Count;
-            for (float t = 0; t < seconds && Data(play)["scores"].AsArray().Count == posted; t += 0.5f)
+            for (float t = 0; t < seconds && Data(play)["scores"].AsArray().Count == posted && play.Scene != "Lobby"; t += 0.5f)
             {
                 play.Do("wait 0.5");
                 open = play.Has("Mask") ? 0 : open + 1;
@@ -60,6 +60,18 @@ namespace Game.Tests
             }
         }
     
+        /// <summary>Started with nobody signed in, the game posts its own default child, which no account holds.</summary>
+        [Fact]
+        public void AScoreOfAChildNoAccountHoldsIsRefusedAndTheGameGoesToTheLobby()
+        {
+            using (var play = new Play("Game_FakeMonkey"))
+            {
+                PlayThrough(play, "Ans", "G1_ansboard", b => Field(b, "rightorwrong"), wrongs: 0);
+                Assert.Equal("Lobby", play.Scene);
+                Assert.Empty(Data(play)["scores"].AsArray());
+            }
+        }
+
         [Fact]
         public void G2IsPlayedThroughAndItsScorePosted()
         {
