@@ -115,7 +115,7 @@ public class CUIPackageDetailBox : MonoBehaviour
     {
       GameObject item = PointList.transform.GetChild(i).gameObject;
       UISprite Sprite = item.GetComponent<UISprite>();
-      if (item.name.Substring(0, 1) == p.ToString())
+      if (item.name == p + "_Point")
         Sprite.spriteName = "Page_1";
       else
         Sprite.spriteName = "Page_0";

@@ -121,7 +121,7 @@ public class CWebCommon {
 
 			foreach (var itr in querySplits) {
 	
-				var param = itr.Split (new char[]{'='});
+				var param = itr.Split (new char[]{'='}, 2);
 	
 				if (param.Length == 2) {
 	

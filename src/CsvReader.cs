@@ -13,6 +13,10 @@ public class CsvReader
         List<List<string>> lines = ToList(csvContent);
         Dictionary<int, List<string>> Itemset = new Dictionary<int, List<string>>();
         foreach (List<string> line in lines) {
+            // An empty line, such as the one after a final newline, holds no row.
+            if (line.Count == 0) {
+                continue;
+            }
             // Convert.ToInt32 throws on a non-numeric first field, and Add throws on a repeated
             // key.
             Itemset.Add(Convert.ToInt32(line[0]), line);

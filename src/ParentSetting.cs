@@ -89,7 +89,7 @@ public class ParentSetting
 
     static public Dictionary<string, object> ClientCommonSetting()
     {
-        if (Setup.ContainsKey("clientcommonsetting"))
+        if (Setup.ContainsKey("clientcommonsetting") && !string.IsNullOrEmpty(Setup["clientcommonsetting"]))
         {
             return MiniJSON.Json.Deserialize(Setup["clientcommonsetting"]) as Dictionary<string, object>;
         }
@@ -99,7 +99,7 @@ public class ParentSetting
 
     static public Dictionary<string, object> ClientPersonalSettings(string cid)
     {
-        if (Setup.ContainsKey("clientpersonalsettings"))
+        if (Setup.ContainsKey("clientpersonalsettings") && !string.IsNullOrEmpty(Setup["clientpersonalsettings"]))
         {
             var jsonDeserializedData = MiniJSON.Json.Deserialize(Setup["clientpersonalsettings"]) as List<object>;
 

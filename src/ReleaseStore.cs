@@ -38,10 +38,12 @@ public class ReleaseStore
         var path = Path.Combine(Application.streamingAssetsPath, "Store.txt");
         if (path.Contains("://"))
         {
-            WWW www = new WWW(path);
-            while (!www.isDone)
-                ;
-            return www.text;
+            using (WWW www = new WWW(path))
+            {
+                while (!www.isDone)
+                    ;
+                return www.text;
+            }
         }
         else
         {

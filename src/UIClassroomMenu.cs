@@ -232,7 +232,7 @@ public class UIClassroomMenu : UILobbyMenu {
 			ajustIndex += ItemCount/list.maxPerLine;
 
 			Transform bg = gameObject.transform.FindChild("Background");
-			bg.localScale = new Vector3(bg.localScale.x,430 + 170*ajustIndex);
+			bg.localScale = new Vector3(bg.localScale.x,430 + 170*ajustIndex, bg.localScale.z);
 		}
 		
 	}

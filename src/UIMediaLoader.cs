@@ -211,20 +211,25 @@ public class UIMediaLoader : MonoBehaviour {
 		deleteObject.SetActive(false);
 		
 		string response = WwwLoaderMemoryCache<string>.Get(ServerDefine.GameServerHost+"lobby/GetParentDisplayListAll");
-		Dictionary<string,object> responseObj = MiniJSON.Json.Deserialize(response) as Dictionary<string,object>;
-		List<object> deleteList = (List<object>) responseObj["DeletedSongAndStoryList"];
-		
-		foreach(object del in deleteList)
+		// A list no longer cached (a VIP recharge drops it) is fetched anew by the next lobby, so only a
+		// cached one is patched.
+		if(response != null)
 		{
-			if(del.ToString() == ItemId)
+			Dictionary<string,object> responseObj = MiniJSON.Json.Deserialize(response) as Dictionary<string,object>;
+			List<object> deleteList = (List<object>) responseObj["DeletedSongAndStoryList"];
+			
+			foreach(object del in deleteList)
 			{
-				deleteList.Remove(del);
-				break;
+				if(del.ToString() == ItemId)
+				{
+					deleteList.Remove(del);
+					break;
+				}
 			}
+			
+			string responseNew = MiniJSON.Json.Serialize(responseObj);
+			WwwLoaderMemoryCache<string>.Set(ServerDefine.GameServerHost+"lobby/GetParentDisplayListAll",responseNew);
 		}
-		
-		string responseNew = MiniJSON.Json.Serialize(responseObj);
-		WwwLoaderMemoryCache<string>.Set(ServerDefine.GameServerHost+"lobby/GetParentDisplayListAll",responseNew);
 
 		Download();
 

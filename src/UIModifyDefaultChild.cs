@@ -28,6 +28,9 @@ public class UIModifyDefaultChild : MonoBehaviour
         UIAccountSelect uias = FindObjectOfType<UIAccountSelect>();
 
         WwwLoaderMemoryCache<string>.Remove(ServerDefine.QueryChildListUrl);
-        uias.SendMessage("OnReceiveRestartNotifty");
+        if (uias != null)
+        {
+            uias.SendMessage("OnReceiveRestartNotifty");
+        }
     }
 }

@@ -279,7 +279,7 @@ public class UIStoreMenu : UILobbyMenu
 			// A reply of exactly this text means the price could not be paid. A StartPrice other
 			// than 0 marks a star-priced product, so the star-shortage box offers a help page;
 			// otherwise a balance box offers recharge.
-			if (UpdateResult.jsonValue.ToString() == "Not Enough StartPoint") {
+			if (UpdateResult != null && UpdateResult.jsonValue.ToString() == "Not Enough StartPoint") {
 				if(attacher.StartPrice != "0")
                 {
                     UIMessageBox box = UIAlert.AddUIMessageBox("WWW/UIMessageBox");
@@ -330,28 +330,31 @@ public class UIStoreMenu : UILobbyMenu
                     // refetching.
                     string cachedJson = WwwLoaderMemoryCache<string>.Get(ServerDefine.GameServerHost + "lobby/GetParentDisplayListAll");
                     Dictionary<string, object> displayList = Json.Deserialize(cachedJson) as Dictionary<string, object>;
-                    // The reply list replaces the owned songs or stories; a game purchase changes
-                    // neither.
-                    switch (ItemType) {
-                    case "song":
-                        displayList["SongList"] = UpdateResult.jsonValue.GetList();
-                        break;
-                    case "story":
-                        displayList["StoryList"] = UpdateResult.jsonValue.GetList();
-                        break;
-                    }
-                    List<object> purchaseList = (List<object>)displayList["PurchaseList"];
-                    foreach (object purchase in purchaseList) {
-                        Dictionary<string, object> purchaseItem = (Dictionary<string, object>)purchase;
-                        if (purchaseItem["ProductID"].ToString() == ProductID) {
-                            // Breaking right after Remove is required, because continuing a
-                            // foreach over a modified list throws.
-                            purchaseList.Remove(purchase);
+                    // A list no longer cached (a VIP recharge drops it) is fetched anew by the next lobby.
+                    if (displayList != null) {
+                        // The reply list replaces the owned songs or stories; a game purchase changes
+                        // neither.
+                        switch (ItemType) {
+                        case "song":
+                            displayList["SongList"] = UpdateResult.jsonValue.GetList();
+                            break;
+                        case "story":
+                            displayList["StoryList"] = UpdateResult.jsonValue.GetList();
                             break;
                         }
+                        List<object> purchaseList = (List<object>)displayList["PurchaseList"];
+                        foreach (object purchase in purchaseList) {
+                            Dictionary<string, object> purchaseItem = (Dictionary<string, object>)purchase;
+                            if (purchaseItem["ProductID"].ToString() == ProductID) {
+                                // Breaking right after Remove is required, because continuing a
+                                // foreach over a modified list throws.
+                                purchaseList.Remove(purchase);
+                                break;
+                            }
+                        }
+                        string newDisplayJson = Json.Serialize(displayList);
+                        WwwLoaderMemoryCache<string>.Set(ServerDefine.GameServerHost + "lobby/GetParentDisplayListAll", newDisplayJson);
                     }
-                    string newDisplayJson = Json.Serialize(displayList);
-                    WwwLoaderMemoryCache<string>.Set(ServerDefine.GameServerHost + "lobby/GetParentDisplayListAll", newDisplayJson);
                     Lobby.SetItemForStore(UpdateResult.jsonValue.GetList(), ItemType);
                     Lobby.Money.Reload();
                     // Destroyed immediately so that the following Reposition no longer lays it

@@ -74,6 +74,8 @@ public class UITeach : MonoBehaviour
 			// 开始登陆流程
 			GameObject go = new GameObject("LoginFlow");
 			UILoginFlow flow = go.AddComponent<UILoginFlow>();
+			// 登陆流程只开始一次
+			enabled = false;
 		}
 	}
 

@@ -163,6 +163,8 @@ namespace Game.Tests
             {
                 Assert.Equal("5", play.Call("ParentSetting", "LimitTime"));
                 Assert.Equal("s", play.Call("ParentSetting", "MovieResolutionMark"));
+                play.Call("ParentSetting", "Set", "{\"ClientPersonalize\":\"1\",\"ClientPersonalSettings\":\"\",\"ClientCommonSetting\":null}");
+                Assert.Equal("5", play.Call("ParentSetting", "LimitTime"));
                 play.Call("ParentSetting", "Set", "{\"ClientPersonalize\":\"1\",\"MovieRes\":\"H\",\"ClientCommonSetting\":\"{\\\"ClientPlayTimeLimit\\\":\\\"30\\\",\\\"ClientBuyLock\\\":\\\"0\\\"}\","
                     + "\"ClientPersonalSettings\":\"[{\\\"MemberID\\\":\\\"37\\\",\\\"PersonalSetting\\\":{\\\"ClientPlayTimeLimit\\\":\\\"10\\\",\\\"ClientBuyLock\\\":\\\"1\\\"}}]\"}");
                 play.Call("UnityEngine.PlayerPrefs", "SetString", "cid", "37");

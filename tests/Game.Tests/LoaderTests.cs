@@ -76,7 +76,7 @@ namespace Game.Tests
         {
             using (var play = new Play("InitialTest"))
             {
-                var rows = (Dictionary<int, List<string>>)play.Call("CsvReader", "ToDictionary", "1,\"x,y\",z\n2,a\\nb");
+                var rows = (Dictionary<int, List<string>>)play.Call("CsvReader", "ToDictionary", "1,\"x,y\",z\n2,a\\nb\n");
                 Assert.Equal(new[] { "1", "x,y", "z" }, rows[1]);
                 Assert.Equal("a\nb", rows[2][1]);
                 Assert.Throws<System.Reflection.TargetInvocationException>(() => play.Call("CsvReader", "ToDictionary", "1,a\n1,b"));

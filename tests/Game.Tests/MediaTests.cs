@@ -61,6 +61,9 @@ namespace Game.Tests
             using (var play = LobbyTests.Lobby())
             {
                 Assert.True(play.Has("996_T004/Deleted"));
+                play.Do("tap Recharge");
+                AccountTests.Unlock(play);
+                play.Do("web uniwebview://OnReceiveVIPFinishNotify?star=0");
                 play.Do("tap 丑小鸭");
                 Assert.Contains("这个内容已删除，要重新下载吗？", play.Output);
                 play.Do("tap 确定");

@@ -74,7 +74,7 @@ namespace Game.Tests
                 play.Do("swipe -300");
                 Assert.Equal("1", play.Pref("UITeach_Readed"));
                 Assert.Contains(play.Requests, r => r.StartsWith("GET /appwebview/start?"));
-                play.Do("swipe -300", "swipe -300");
+                play.Do("swipe -300", "tap Page4", "tap Page4");
                 Assert.Single(play.Requests, r => r.StartsWith("GET /appwebview/start?"));
             }
         }

@@ -33,6 +33,9 @@ namespace Game.Tests
             using (var play = LobbyTests.Lobby())
             {
                 Assert.False(play.Has("ClassroomMenu/List/997_Game_Combo"));
+                play.Do("tap Recharge");
+                AccountTests.Unlock(play);
+                play.Do("web uniwebview://OnReceiveVIPFinishNotify?star=0");
                 play.Do("tap 3004_P005");
                 Assert.Contains("2Message: 这是免费的内容，确定要领取吗？", play.Output);
                 play.Do("tap 确定");
