@@ -132,8 +132,6 @@ public class G1_MainGame : MonoBehaviour
 	{
 		Starttime = Time.time;
 		setallinit ();
-		getthisstagedata (nowlevel);
-		roundset (nowlevel);
 		TAanimation.runout ();
 		TArunout ();
 	}
@@ -165,7 +163,7 @@ public class G1_MainGame : MonoBehaviour
 			}
 		} else {
 			SoundCon.playUIsound ("SFX_Wrong");
-			allansresult ["ans_serials"].Add (boardid.GetComponent<G1_ansboard> ().ansid);
+			allansresult ["wrans_serials"].Add (boardid.GetComponent<G1_ansboard> ().ansid);
 			rwdata = 0;
 			boardid.SetActive (false);
 			Gmcon [monkeyid].GMattack (nowweapon);
@@ -574,6 +572,11 @@ public class G1_MainGame : MonoBehaviour
 	void WaitResponse_Sendapppurchase (string content)
 	{
 		int Contentheadindex = content.IndexOf ("{");
+		// A reply with no JSON object is taken as a refused one.
+		if (Contentheadindex < 0) {
+			Teleportation.Goto ("Lobby");
+			return;
+		}
 		int Contentlength = content.Length;
 		JsonData jsonData = JsonMapper.ToObject (content.Substring (Contentheadindex));
 		Debug.Log ("WWW connect success: " + content);

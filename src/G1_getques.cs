@@ -55,6 +55,11 @@ public class G1_getques : MonoBehaviour {
 		}else{
 		
 		int header_end=content.IndexOf("{");
+		// A reply with no JSON object holds no questions: back to the lobby.
+		if(header_end<0){
+			Teleportation.Goto("Lobby");
+			return;
+		}
 		JsonData jsonData=JsonMapper.ToObject(content.Substring(header_end));
 
 		

@@ -155,7 +155,7 @@ public class G2_MainGame : MonoBehaviour {
 		}else{
 			rwdata = 0;
 
-			allansresult["ans_serials"].Add(boardob.GetComponent<G2_ansboard>().ansid);
+			allansresult["wrans_serials"].Add(boardob.GetComponent<G2_ansboard>().ansid);
 		}
 
 

@@ -58,6 +58,11 @@ public class G2_getques : MonoBehaviour {
 		}
 		else {
 			int begin = content.IndexOf("{");
+			// A reply with no JSON object holds no questions: back to the lobby.
+			if(begin < 0) {
+				Teleportation.Goto("Lobby");
+				return;
+			}
 			JsonData jd = JsonMapper.ToObject(content.Substring(begin));
 	   		Debug.Log("WWW connect success: " + content);
 			parseJsonData(jd);

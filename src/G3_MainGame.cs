@@ -217,7 +217,7 @@ public class G3_MainGame : MonoBehaviour
 	public void Anstest(bool rightorwrong, GameObject board, float targetpos)
 	{
 		G3_ansboard ans = board.GetComponent<G3_ansboard>();
-		allansresult["ans_serials"].Add(ans.ansid);
+		allansresult[rightorwrong ? "ans_serials" : "wrans_serials"].Add(ans.ansid);
 		board.GetComponent<G3_monjump>().stoptween();
 		jumping--;
 		if (rightorwrong)
@@ -392,6 +392,12 @@ public class G3_MainGame : MonoBehaviour
 
 	private void WaitResponse_Sendscore(string content)
 	{
+		// A reply with no JSON object is taken as a refused one.
+		if (content.IndexOf("{") < 0)
+		{
+			Teleportation.Goto("Lobby");
+			return;
+		}
 		parseSuccessJsonData(JsonMapper.ToObject(content.Substring(content.IndexOf("{"))));
 	}
 

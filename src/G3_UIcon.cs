@@ -18,7 +18,7 @@ public class G3_UIcon : MonoBehaviour {
         screenwh = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width, Screen.height, 0));
 
         leftone.position = new Vector3(0 - screenwh.x + 100, leftone.position.y, leftone.position.z);
-        rightone.position = new Vector3(screenwh.x - 400, leftone.position.y, leftone.position.z);
+        rightone.position = new Vector3(screenwh.x - 400, rightone.position.y, rightone.position.z);
 	}
 
 

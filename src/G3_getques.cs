@@ -51,6 +51,12 @@ public class G3_getques : MonoBehaviour {
         else
         {
             int firefoxnumberindex = content.IndexOf("{");
+            // A reply with no JSON object holds no questions: back to the lobby.
+            if (firefoxnumberindex < 0)
+            {
+                Teleportation.Goto("Lobby");
+                return;
+            }
             int len = content.Length;
 
             var Jsdata = LitJson.JsonMapper.ToObject(content.Substring(firefoxnumberindex));

@@ -231,7 +231,7 @@ public class G4_MainGame : MonoBehaviour
 		else
 		{
 			rwdata=0;
-			allansresult["ans_serials"].Add(thisansOB.GetComponent<G4_ansboard>().ansid);
+			allansresult["wrans_serials"].Add(thisansOB.GetComponent<G4_ansboard>().ansid);
 			//BombBoom
 			BombAni.transform.position=thisansOB.transform.position;
 			BombAni.transform.Translate(-10,-20,-10);

@@ -58,6 +58,12 @@ public class G4_getques : MonoBehaviour
 			return;
 		}
 		int conf = content.IndexOf("{");
+		// A reply with no JSON object holds no questions: back to the lobby.
+		if (conf < 0)
+		{
+			Teleportation.Goto("Lobby");
+			return;
+		}
 		int l = content.Length;
 		JsonData jsonData1 = JsonMapper.ToObject(content.Substring(conf));
 		Debug.Log("WWW connect success: " + content);

@@ -41,6 +41,7 @@ public class G4_loadassetbundle : Flow {
 		memarr = string.Empty;
 		alldata = G4_MainGame.alldata;
 		mResources.Clear ();
+		bundleDefine = new Dictionary<string, System.Type>();
 				
 		foreach(AssetBundleLoader loader in mLoader.GetComponentsInChildren<AssetBundleLoader>()) {
 			Destroy(loader.gameObject);

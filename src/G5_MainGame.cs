@@ -260,7 +260,7 @@ public class G5_MainGame : MonoBehaviour {
 
 			rwdata = 0;
 
-			allansresult["ans_serials"].Add( thisansOB.GetComponent<G5_ansboard>().ansid );
+			allansresult["wrans_serials"].Add( thisansOB.GetComponent<G5_ansboard>().ansid );
 
 			if (Taizan.transform.position.x < thisansOB.transform.position.x)
 			{
@@ -573,6 +573,12 @@ public class G5_MainGame : MonoBehaviour {
 		Debug.Log("WWW connect success: " + content);
 		
 		int tempposition = content.IndexOf("{");
+		// A reply with no JSON object is taken as a refused one.
+		if (tempposition < 0)
+		{
+			Teleportation.Goto("Lobby");
+			return;
+		}
 		
 		int tempposition2 = content.Length;
 		

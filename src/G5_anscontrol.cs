@@ -76,7 +76,7 @@ public class G5_anscontrol : MonoBehaviour {
 		for (int i = a.Length-1; i > 0; i--)
 		{
 			// Randomize a number between 0 and i (so that the range decreases each time)
-			int rnd = Random.Range(0,i);
+			int rnd = Random.Range(0,i + 1);
 			
 			// Save the value of the current i, otherwise it'll overright when we swap the values
 			Vector3 temp = a[i];

@@ -53,6 +53,12 @@ public class G5_getques : MonoBehaviour {
 		}
 		else{
 			int jsonindex = content.IndexOf("{");
+			// A reply with no JSON object holds no questions: back to the lobby.
+			if (jsonindex < 0)
+			{
+				Teleportation.Goto("Lobby");
+				return;
+			}
 			int contentlength = content.Length;
 			JsonData resultdata = JsonMapper.ToObject(content.Substring(jsonindex));
 			Debug.Log ("WWW connect success: " + content);

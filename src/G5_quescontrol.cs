@@ -37,6 +37,8 @@ public class G5_quescontrol : MonoBehaviour {
 		int qds = qd.IndexOf (".mp3");
 		if (qds > 0) {
 			Soundcon.questip = Assetresource.mResources[qd.Substring(0,qd.IndexOf (".mp3"))] as AudioClip;
+		} else {
+			Soundcon.questip = null;
 		}
 		questip.text = "题目说明:"+G5_MainGame.questip;
 	}
@@ -53,7 +55,7 @@ public class G5_quescontrol : MonoBehaviour {
 		Soundcon.playquestip();
 		if (G5_MainGame.qtype == "S") {
 			Soundcon.canplay = false;
-			iTween.RotateTo(gameObject,iTween.Hash("time",Soundcon.questip.length,"oncomplete","playques","oncompletetarget",this.gameObject));
+			iTween.RotateTo(gameObject,iTween.Hash("time",Soundcon.questip != null ? Soundcon.questip.length : 0f,"oncomplete","playques","oncompletetarget",this.gameObject));
 		}
 	}
 	void playques(){

@@ -245,7 +245,7 @@ public class G6_MainGame : MonoBehaviour
             Soundcon.playTAsound("SFX_Wrong");
             Soundcon.playUIsound("WaterBall_beatk");
             rwdata = 0;
-            allansresult["ans_serials"].Add(thisansOB.GetComponent<G6_ansboard>().ansid);
+            allansresult["wrans_serials"].Add(thisansOB.GetComponent<G6_ansboard>().ansid);
 
             thisansAni.MonsterAnsWrong();
             TaAniCon.TAWrong1();

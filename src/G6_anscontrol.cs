@@ -96,7 +96,7 @@ public class G6_anscontrol : MonoBehaviour
 	{
 		for (int i = a.Length - 1; i > 0; i--)
 		{
-			int num = UnityEngine.Random.Range(0, i);
+			int num = UnityEngine.Random.Range(0, i + 1);
 			Vector3 vector = a[i];
 			a[i] = a[num];
 			a[num] = vector;

@@ -60,6 +60,12 @@ public class G6_getques : MonoBehaviour
 		else
 		{
 			int num = content.IndexOf("{");
+			// A reply with no JSON object holds no questions: back to the lobby.
+			if (num < 0)
+			{
+				Teleportation.Goto("Lobby");
+				return;
+			}
 			JsonData jsonData2 = JsonMapper.ToObject(content.Substring(num));
 			UnityEngine.Debug.Log("WWW connect success: " + content);
 			this.parseJsonData(jsonData2);

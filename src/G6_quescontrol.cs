@@ -55,6 +55,10 @@ public class G6_quescontrol : MonoBehaviour
 		{
 			this.Soundcon.questip = (this.Assetresource.mResources[text.Substring(0, num)] as AudioClip);
 		}
+		else
+		{
+			this.Soundcon.questip = null;
+		}
 		this.questip.text = "题目说明:" + G6_MainGame.questip;
 	}
 
@@ -99,7 +103,7 @@ public class G6_quescontrol : MonoBehaviour
 			iTween.RotateTo(base.gameObject, iTween.Hash(new object[]
 			{
 				"time",
-				this.Soundcon.questip.length,
+				(this.Soundcon.questip != null) ? this.Soundcon.questip.length : 0f,
 				"oncomplete",
 				"playques",
 				"oncompletetarget",

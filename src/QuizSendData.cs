@@ -60,7 +60,8 @@ public class QuizSendData : MonoBehaviour
 
         int size1 = content.IndexOf("{");
         int len = content.Length;
-        JsonData jsonData = JsonMapper.ToObject(content.Substring(size1));
+        // A reply with no JSON object is taken as one with no data.
+        JsonData jsonData = size1 < 0 ? null : JsonMapper.ToObject(content.Substring(size1));
         Debug.Log("WWW connect success: " + content);
         QuizSaveData.InitialAll();
         Resources.UnloadUnusedAssets();
@@ -80,7 +81,7 @@ public class QuizSendData : MonoBehaviour
         QuizSaveData.InitialAll();
         Resources.UnloadUnusedAssets();
 
-        if (jsonData["data"].Count == 0)
+        if (jsonData == null || jsonData["data"].Count == 0)
         {
             Teleportation.Goto("Lobby");
         }

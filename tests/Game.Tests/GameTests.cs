@@ -52,7 +52,8 @@ namespace Game.Tests
                 var result = score["data"]["result"].AsArray();
                 Assert.Equal(new[] { "Q101", "Q102", "Q103", "Q104" }, result.Select(r => (string)r["qid"]));
                 Assert.Equal(new[] { 0, 1, 1, 1 }, result.Select(r => (int)r["correct"]));
-                Assert.Equal(2, result[0]["ans_serials"].AsArray().Count);
+                Assert.Single(result[0]["ans_serials"].AsArray());
+                Assert.Single(result[0]["wrans_serials"].AsArray());
                 play.Do("wait 3");
                 Assert.Contains("NowledgeBoard(Clone)/Knowledge0/Text: ＜认识动物＞", play.Output);
                 play.Do("wait 2", "tap gobackbtn");
@@ -73,6 +74,17 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AQuestionReplyWithoutJsonLeadsBackToTheLobby()
+        {
+            using (var play = new Play("Game_FakeMonkey"))
+            {
+                Play.Invoke(play.Call("UnityEngine.Object", "FindObjectOfType", play.Type("G1_getques")), "WaitResponse_Sendapppurchase", "");
+                play.Do("wait 1");
+                Assert.Equal("Lobby", play.Scene);
+            }
+        }
+
+        [Fact]
         public void G2IsPlayedThroughAndItsScorePosted()
         {
             using (var play = new Play("Game_Valley", null, "uid", "10001", "AccessToken", "token-10001", "cid", "37"))
@@ -82,6 +94,7 @@ namespace Game.Tests
                 Assert.Equal("XQG20003", (string)Data(play)["scores"][0]["gameid"]);
                 Assert.Equal(new[] { "Q201", "Q202", "Q203" }, result.Select(r => (string)r["qid"]));
                 Assert.Equal(new[] { 0, 1, 1 }, result.Select(r => (int)r["correct"]));
+                Assert.Single(result[0]["wrans_serials"].AsArray());
             }
         }
     
@@ -99,6 +112,7 @@ namespace Game.Tests
                 Assert.Equal("XQG20001", (string)Data(play)["scores"][2]["gameid"]);
                 Assert.Equal(new[] { "Q301", "Q302", "Q303" }, result.Select(r => (string)r["qid"]));
                 Assert.Equal(new[] { 0, 1, 1 }, result.Select(r => (int)r["correct"]));
+                Assert.Single(result[0]["wrans_serials"].AsArray());
                 Assert.Contains("PlayerBlood: 500\n", play.Output);
                 Assert.Contains("BossBlood: 0\n", play.Output);
                 play.Do("wait 3");
@@ -236,13 +250,15 @@ namespace Game.Tests
         [InlineData("Game_WaterBall", "G6_ansboard", "XQG20005", "Q501,Q502,Q503")]
         public void G5AndG6ArePlayedThroughAndTheirScoresPosted(string scene, string board, string gameid, string qids)
         {
-            using (var play = new Play(scene, null, "uid", "10001", "AccessToken", "token-10001", "cid", "37"))
+            using (var play = new Play(scene, d => d["quiz"][gameid]["stages"][1]["qdsound"] = "", "uid", "10001", "AccessToken", "token-10001", "cid", "37"))
             {
                 PlayThrough(play, "Ans", board, b => Field(b, "rightorwrong"));
+                Assert.Single(System.Text.RegularExpressions.Regex.Matches(play.Output, @"\[audio\] tip_" + qids.Substring(0, 4) + "\n"));
                 var score = Data(play)["scores"][0];
                 Assert.Equal(gameid, (string)score["gameid"]);
                 Assert.Equal(qids.Split(','), score["data"]["result"].AsArray().Select(r => (string)r["qid"]));
                 Assert.Equal(new[] { 0, 1, 1 }, score["data"]["result"].AsArray().Select(r => (int)r["correct"]));
+                Assert.Single(score["data"]["result"][0]["wrans_serials"].AsArray());
                 play.Do("wait 3");
                 Assert.Contains("NowledgeBoard(Clone)/Knowledge0/Text: ＜", play.Output);
             }
@@ -258,7 +274,8 @@ namespace Game.Tests
                 Assert.Equal("XQG20004", (string)score["gameid"]);
                 Assert.Equal(new[] { "Q401", "Q402", "Q403" }, score["data"]["result"].AsArray().Select(r => (string)r["qid"]));
                 Assert.Equal(new[] { 0, 1, 1 }, score["data"]["result"].AsArray().Select(r => (int)r["correct"]));
-                Assert.Equal(2, score["data"]["result"][0]["ans_serials"].AsArray().Count);
+                Assert.Single(score["data"]["result"][0]["ans_serials"].AsArray());
+                Assert.Single(score["data"]["result"][0]["wrans_serials"].AsArray());
             }
         }
     
