@@ -54,14 +54,6 @@ public class CUIMessageBox : MonoBehaviour
         m_sOK = sOK;
         m_sCancel = sCancel;
         m_objData = objData;
-        if (!string.IsNullOrEmpty(m_sOK))
-        {
-            m_goOK.GetComponentInChildren<UILabel>().text = m_sOK;
-        }
-        if (!string.IsNullOrEmpty(m_sCancel))
-        {
-            m_goCancel.GetComponentInChildren<UILabel>().text = m_sCancel;
-        }
 
         if ((buttonKind & CUIMessageBox.IDOK) == CUIMessageBox.IDOK)
         {
