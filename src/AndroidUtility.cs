@@ -36,15 +36,13 @@ public class AndroidVersion
 	{
 		// A new Java class handle is created on every call; nothing is cached.
 		AndroidJavaClass ajc = new AndroidJavaClass("com.QualeZa.UnityPlugin.Common.Version");
-		var result = ajc.CallStatic<int>("code");
-		return result;
+		return ajc.CallStatic<int>("code");
 	}
 
 	public static string Name()
 	{
 		AndroidJavaClass ajc = new AndroidJavaClass("com.QualeZa.UnityPlugin.Common.Version");
-		var result = ajc.CallStatic<string>("name");
-		return result;
+		return ajc.CallStatic<string>("name");
 	}
 }
 
@@ -175,26 +173,22 @@ public abstract class AndroidHttpLoader<TDerived, TResult> : MonoBehaviour
 
 	private bool IsDown()
 	{
-		var result = facade.Call<bool>("isDown");
-		return result;
+		return facade.Call<bool>("isDown");
 	}
 
 	private TResult Get()
 	{
-		var result = facade.Call<TResult>("get");
-		return result;
+		return facade.Call<TResult>("get");
 	}
 
 	public float Progress()
 	{
-		var result = facade.Call<float>("progress");
-		return result;
+		return facade.Call<float>("progress");
 	}
 
 	public bool IsResponsed()
 	{
-		var result = facade.Call<bool>("isResponsed");
-		return result;
+		return facade.Call<bool>("isResponsed");
 	}
 
 	public void Cancel()

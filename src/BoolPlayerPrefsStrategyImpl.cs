@@ -14,6 +14,6 @@ public class BoolPlayerPrefsStrategyImpl : PlayerPrefsStrategyInterface
     public object readFromPlayerPrefs(string key)
     {
         int intData = PlayerPrefs.GetInt(key);
-        return (intData == 1) ? true : false;
+        return intData == 1;
     }
 }

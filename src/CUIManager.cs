@@ -143,7 +143,7 @@ public class CUIManager : Daemon<CUIManager>
 
     public CUIMessageBox UIMessage(Transform parent, string text, GameObject goEventReceiver, string callWhenClose)
     {
-        return UIMessage(parent, text, string.Empty, goEventReceiver, callWhenClose); ;
+        return UIMessage(parent, text, string.Empty, goEventReceiver, callWhenClose);
     }
 
     public CUIMessageBox UIMessage(Transform parent, string text, string sOK, GameObject goEventReceiver, string callWhenClose)

@@ -10,22 +10,22 @@ public class Logger
     public static void v(String message)
     {
         if (ReleaseStore.IsDev()) {
-            Debug.Log((object)message);
+            Debug.Log(message);
         }
     }
 
     public static void d(String message)
     {
-        Debug.Log((object)message);
+        Debug.Log(message);
     }
 
     public static void w(String message)
     {
-        Debug.LogWarning((object)message);
+        Debug.LogWarning(message);
     }
 
     public static void e(String message)
     {
-        Debug.LogError((object)message);
+        Debug.LogError(message);
     }
 }

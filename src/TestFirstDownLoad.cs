@@ -4,11 +4,11 @@ using UnityEngine;
 
 public class TestFirstDownLoad : MonoBehaviour
 {
-    bool flag = false;
+    bool isAssetBundleLoaded = false;
 
     public void OnReceiveAssetBundleLoadedNotify()
     {
-        flag = true;
+        isAssetBundleLoaded = true;
     }
 
     public void startCounting()
@@ -19,7 +19,7 @@ public class TestFirstDownLoad : MonoBehaviour
     IEnumerator waitcacheorwww()
     {
         yield return new WaitForSeconds(1.7f);
-        if (!flag)
+        if (!isAssetBundleLoaded)
         {
             GameObject.Find("loadingbar").SendMessage("ControlFirstTimeLabel", true);
         }

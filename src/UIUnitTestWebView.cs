@@ -52,7 +52,7 @@ public class UIUnitTestWebView : UIUnitTestBase
         // The handler closes over go, so once a login success is received the whole object is
         // destroyed, browser and receiver alike.
         receiver.AfterReceived += () => {
-            UnityEngine.Object.Destroy(go);
+            Destroy(go);
         };
         web.OpenUrl("http://dev.webapp.example/appwebview/start");
     }

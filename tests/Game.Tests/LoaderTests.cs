@@ -116,7 +116,7 @@ namespace Game.Tests
                 Assert.Equal(1f, Play.Invoke(manager, "Progress"));
                 Assert.Equal(new[] { "song_S001:Texture2D", "Game_XQG20001:Texture2D" }, loaded.Take(2));
                 Assert.Equal(1 + ((System.Text.Json.Nodes.JsonNode)play.Get("Player.Host", "Server").GetType().GetField("Data").GetValue(play.Get("Player.Host", "Server")))["bundles"]["ItemIcon.unity3d"].AsArray().Count, loaded.Count);
-                Assert.True((bool)first.GetType().GetField("flag", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(first));
+                Assert.True((bool)first.GetType().GetField("isAssetBundleLoaded", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(first));
             }
         }
 
