@@ -17,23 +17,21 @@ public class G6_TaAni : LWFObject
 	public void SetAni()
 	{
 		SetLoader();
-		base.Load("WaterBall_TA");
-		this.TAIdle();
+		Load("WaterBall_TA");
+		TAIdle();
 	}
 
 	public void TAIdle()
 	{
-		this.cleanall();
-		base.lwf.rootMovie.AttachMovie("Tarzan_Standby", "Tarzan_Standby", 0, false, null, null, null, null, null, null);
-		base.lwf.SetFrameRate(20);
+		cleanall();
+		lwf.rootMovie.AttachMovie("Tarzan_Standby", "Tarzan_Standby", 0, false, null, null, null, null, null, null);
+		lwf.SetFrameRate(20);
 	}
 
 	public void TAReady()
 	{
-		this.cleanall();
-		Movie rootMovie = base.lwf.rootMovie;
-		Action<Movie> eventListener = new Action<Movie>(this.testready);
-		rootMovie.AttachMovie("Tarzan_Ready", "Tarzan_Ready", 1, false, null, null, null, eventListener, null, null);
+		cleanall();
+		lwf.rootMovie.AttachMovie("Tarzan_Ready", "Tarzan_Ready", 1, false, null, null, null, testready, null, null);
 	}
 
 	private void testready(Movie movie)
@@ -41,56 +39,56 @@ public class G6_TaAni : LWFObject
 		if (movie.currentFrame == movie.totalFrames)
 		{
 			movie.Stop();
-			base.lwf.rootMovie.DetachMovie(movie);
-			this.TAIdle();
+			lwf.rootMovie.DetachMovie(movie);
+			TAIdle();
 		}
 	}
 
 	public void TAFire()
 	{
-		this.cleanall();
-		Movie movie = base.lwf.rootMovie.AttachMovie("Tarzan_Launch", "Tarzan_Launch", 2, false, null, null, null, null, null, null);
+		cleanall();
+		Movie movie = lwf.rootMovie.AttachMovie("Tarzan_Launch", "Tarzan_Launch", 2, false, null, null, null, null, null, null);
 		movie.GotoAndPlay(2);
 	}
 
 	public void TARight()
 	{
-		this.cleanall();
-		base.lwf.rootMovie.AttachMovie("Tarzan_Answer", "Tarzan_Answer", 2, false, null, null, null, null, null, null);
+		cleanall();
+		lwf.rootMovie.AttachMovie("Tarzan_Answer", "Tarzan_Answer", 2, false, null, null, null, null, null, null);
 	}
 
 	public void TAWrong1()
 	{
-		this.cleanall();
-		base.lwf.rootMovie.AttachMovie("Tarzan_Wrong", "Tarzan_Wrong", 2, false, null, null, null, null, null, null);
+		cleanall();
+		lwf.rootMovie.AttachMovie("Tarzan_Wrong", "Tarzan_Wrong", 2, false, null, null, null, null, null, null);
 	}
 
 	public void TAWrong2()
 	{
-		this.cleanall();
-		base.lwf.rootMovie.AttachMovie("Tarzan_Wrong2", "Tarzan_Wrong2", 2, false, null, null, null, null, null, null);
+		cleanall();
+		lwf.rootMovie.AttachMovie("Tarzan_Wrong2", "Tarzan_Wrong2", 2, false, null, null, null, null, null, null);
 	}
 
 	public void lala()
 	{
-		this.cleanall();
-		base.Init();
+		cleanall();
+		Init();
 	}
 
 	private UnityEngine.Object LoadFromAssetBundle(string name)
 	{
-		if (this.G6_bundle.mResources == null)
+		if (G6_bundle.mResources == null)
 		{
 			return null;
 		}
-		return this.G6_bundle.mResources[name];
+		return G6_bundle.mResources[name];
 	}
 
 	public void cleanall()
 	{
 		for (int i = 0; i < 9; i++)
 		{
-			base.lwf.rootMovie.DetachMovie(i);
+			lwf.rootMovie.DetachMovie(i);
 		}
 	}
 
@@ -98,10 +96,10 @@ public class G6_TaAni : LWFObject
 	{
 		LWFObject.SetLoader((string name) => {
 			Debug.Log(name);
-			return ((TextAsset)this.LoadFromAssetBundle(name)).bytes;
+			return ((TextAsset)LoadFromAssetBundle(name)).bytes;
 		}, (string name) => {
 			Debug.Log(name);
-			return (Texture2D)this.LoadFromAssetBundle(name);
+			return (Texture2D)LoadFromAssetBundle(name);
 		}, null);
 	}
 }

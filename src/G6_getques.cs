@@ -1,4 +1,3 @@
-using System;
 using LitJson;
 using UnityEngine;
 
@@ -20,55 +19,55 @@ public class G6_getques : MonoBehaviour
 
 	private void Start()
 	{
-		this.serverurl = ServerDefine.AppQuizGameHost;
-		this.cid = PlayerPrefs.GetString("cid", "1008");
-		this.uid = PlayerPrefs.GetString("uid", "10000012");
-		this.accesstoken = PlayerPrefs.GetString("AccessToken", "YOUR_ACCESS_TOKEN");
+		serverurl = ServerDefine.AppQuizGameHost;
+		cid = PlayerPrefs.GetString("cid", "1008");
+		uid = PlayerPrefs.GetString("uid", "10000012");
+		accesstoken = PlayerPrefs.GetString("AccessToken", "YOUR_ACCESS_TOKEN");
 		if (QuizSaveData.IsPlayingQuiz)
 		{
-			this.parseQuizJsonData(QuizSaveData.QuizAllData);
+			parseQuizJsonData(QuizSaveData.QuizAllData);
 		}
 		else
 		{
-			this.getquiz();
+			getquiz();
 		}
 	}
 
 	public void getquiz()
 	{
-		this.getquizurl = "ajax/MobileQuizData";
-		string baseUrl = this.serverurl + this.getquizurl;
-		WwwTextLoader wwwTextLoader = IWwwLoaderBase<WwwTextLoader, string>.Create();
-		wwwTextLoader.Setup.BaseUrl = baseUrl;
-		wwwTextLoader.Setup.Post.Add("uid", this.uid);
-		wwwTextLoader.Setup.Post.Add("access_token", this.accesstoken);
-		wwwTextLoader.Setup.Post.Add("cid", this.cid);
-		wwwTextLoader.Setup.Post.Add("gameid", this.gameid);
-		wwwTextLoader.AddExceptionHandler<UIWwwGameLoaderRetry>();
-		wwwTextLoader.AddLoading<UIWwwLoading>(null);
-		wwwTextLoader.OnLoadedFinish += new Action<string>(this.WaitResponse_Sendapppurchase);
-		wwwTextLoader.Load();
+		getquizurl = "ajax/MobileQuizData";
+		string url = serverurl + getquizurl;
+		WwwTextLoader loader = IWwwLoaderBase<WwwTextLoader, string>.Create();
+		loader.Setup.BaseUrl = url;
+		loader.Setup.Post.Add("uid", uid);
+		loader.Setup.Post.Add("access_token", accesstoken);
+		loader.Setup.Post.Add("cid", cid);
+		loader.Setup.Post.Add("gameid", gameid);
+		loader.AddExceptionHandler<UIWwwGameLoaderRetry>();
+		loader.AddLoading<UIWwwLoading>(null);
+		loader.OnLoadedFinish += WaitResponse_Sendapppurchase;
+		loader.Load();
 	}
 
 	private void WaitResponse_Sendapppurchase(string content)
 	{
-		if (this.testques != null)
+		if (testques != null)
 		{
-			JsonData jsonData = JsonMapper.ToObject(this.testques.text);
-			this.parseJsonData(jsonData);
+			JsonData resultdata = JsonMapper.ToObject(testques.text);
+			parseJsonData(resultdata);
 		}
 		else
 		{
-			int num = content.IndexOf("{");
+			int jsonindex = content.IndexOf("{");
 			// A reply with no JSON object holds no questions: back to the lobby.
-			if (num < 0)
+			if (jsonindex < 0)
 			{
 				Teleportation.Goto("Lobby");
 				return;
 			}
-			JsonData jsonData2 = JsonMapper.ToObject(content.Substring(num));
-			UnityEngine.Debug.Log("WWW connect success: " + content);
-			this.parseJsonData(jsonData2);
+			JsonData resultdata = JsonMapper.ToObject(content.Substring(jsonindex));
+			Debug.Log("WWW connect success: " + content);
+			parseJsonData(resultdata);
 		}
 	}
 

@@ -22,113 +22,113 @@ public class G6_loadassetbundle : Flow
 
 	private void Awake()
 	{
-		G6_loadassetbundle.assetcn_2 = base.gameObject.GetComponent<G6_loadassetbundle>();
-		this.mLoader = base.GetComponent<AssetBundleManager>();
-		if (this.mLoader == null)
+		assetcn_2 = gameObject.GetComponent<G6_loadassetbundle>();
+		mLoader = GetComponent<AssetBundleManager>();
+		if (mLoader == null)
 		{
-			this.mLoader = base.gameObject.AddComponent<AssetBundleManager>();
+			mLoader = gameObject.AddComponent<AssetBundleManager>();
 		}
-		this.mLoader.OnResourceLoaded += new Action<string, UnityEngine.Object>(this.OnResourceLoaded);
-		this.mLoader.OnFinishLoaded += new Action(this.OnFinishLoaded);
+		mLoader.OnResourceLoaded += OnResourceLoaded;
+		mLoader.OnFinishLoaded += OnFinishLoaded;
 	}
 
 	private void Update()
 	{
-		float num = this.mLoader.Progress();
-		if (num > 0f)
+		float progress = mLoader.Progress();
+		if (progress > 0f)
 		{
-			this.loadbar.goframe(30 + (int)(num * 69f));
+			loadbar.goframe(30 + (int)(progress * 69f));
 		}
 	}
 
 	public void loadasset()
 	{
-		this.memarr = string.Empty;
-		this.alldata = G6_MainGame.alldata;
-		this.bundleDefine = new Dictionary<string, Type>();
-		this.mResources.Clear();
-		AssetBundleLoader[] componentsInChildren = this.mLoader.GetComponentsInChildren<AssetBundleLoader>();
-		for (int i = 0; i < componentsInChildren.Length; i++)
+		memarr = string.Empty;
+		alldata = G6_MainGame.alldata;
+		bundleDefine = new Dictionary<string, Type>();
+		mResources.Clear();
+		AssetBundleLoader[] loaders = mLoader.GetComponentsInChildren<AssetBundleLoader>();
+		for (int i = 0; i < loaders.Length; i++)
 		{
-			UnityEngine.Object.Destroy(componentsInChildren[i].gameObject);
+			Destroy(loaders[i].gameObject);
 		}
-		this.setbundletype("ans");
-		this.setbundletype("wrans");
-		this.setbundletype("ques");
-		this.addqtipbundle();
-		AssetBundleResourceParameters assetBundleResourceParameters = new AssetBundleResourceParameters();
+		setbundletype("ans");
+		setbundletype("wrans");
+		setbundletype("ques");
+		addqtipbundle();
+		AssetBundleResourceParameters quizParam = new AssetBundleResourceParameters();
 		if (QuizSaveData.IsPlayingQuiz)
 		{
-			assetBundleResourceParameters.LoadParam.Url = ServerDefine.AssetBundleHost + QuizSaveData.AssetBundleName;
+			quizParam.LoadParam.Url = ServerDefine.AssetBundleHost + QuizSaveData.AssetBundleName;
 		}
 		else
 		{
-			assetBundleResourceParameters.LoadParam.Url = ServerDefine.AssetBundleHost + "QuizL" + G6_MainGame.level.ToString() + ".unity3d";
+			quizParam.LoadParam.Url = ServerDefine.AssetBundleHost + "QuizL" + G6_MainGame.level.ToString() + ".unity3d";
 		}
-		assetBundleResourceParameters.LoadParam.Version = 0;
-		assetBundleResourceParameters.LoadParam.Crc = 0u;
-		assetBundleResourceParameters.Requires = this.bundleDefine;
-		this.mLoader.AddResource(assetBundleResourceParameters).AddComponent<TestFirstDownLoad>().startCounting();
-		AssetBundleResourceParameters assetBundleResourceParameters2 = new AssetBundleResourceParameters();
-		assetBundleResourceParameters2.LoadParam.Url = ServerDefine.AssetBundleHost + "WaterBall_BG.unity3d";
-		assetBundleResourceParameters2.LoadParam.Version = 0;
-		assetBundleResourceParameters2.LoadParam.Crc = 0u;
-		AssetBundleResourceParameters assetBundleResourceParameters3 = new AssetBundleResourceParameters();
-		assetBundleResourceParameters3.LoadParam.Url = ServerDefine.AssetBundleHost + "WaterBall_Canon.unity3d";
-		assetBundleResourceParameters3.LoadParam.Version = 0;
-		assetBundleResourceParameters3.LoadParam.Crc = 0u;
-		AssetBundleResourceParameters assetBundleResourceParameters4 = new AssetBundleResourceParameters();
-		assetBundleResourceParameters4.LoadParam.Url = ServerDefine.AssetBundleHost + "WaterBall_TA.unity3d";
-		assetBundleResourceParameters4.LoadParam.Version = 0;
-		assetBundleResourceParameters4.LoadParam.Crc = 0u;
-		AssetBundleResourceParameters assetBundleResourceParameters5 = new AssetBundleResourceParameters();
-		assetBundleResourceParameters5.LoadParam.Url = ServerDefine.AssetBundleHost + "WaterBall_Monster.unity3d";
-		assetBundleResourceParameters5.LoadParam.Version = 0;
-		assetBundleResourceParameters5.LoadParam.Crc = 0u;
-		this.mLoader.AddResource(assetBundleResourceParameters3).AddComponent<TestFirstDownLoad>().startCounting();
-		this.mLoader.AddResource(assetBundleResourceParameters2).AddComponent<TestFirstDownLoad>().startCounting();
-		this.mLoader.AddResource(assetBundleResourceParameters4).AddComponent<TestFirstDownLoad>().startCounting();
-		this.mLoader.AddResource(assetBundleResourceParameters5).AddComponent<TestFirstDownLoad>().startCounting();
-		this.mLoader.Load();
+		quizParam.LoadParam.Version = 0;
+		quizParam.LoadParam.Crc = 0;
+		quizParam.Requires = bundleDefine;
+		mLoader.AddResource(quizParam).AddComponent<TestFirstDownLoad>().startCounting();
+		AssetBundleResourceParameters bgParam = new AssetBundleResourceParameters();
+		bgParam.LoadParam.Url = ServerDefine.AssetBundleHost + "WaterBall_BG.unity3d";
+		bgParam.LoadParam.Version = 0;
+		bgParam.LoadParam.Crc = 0;
+		AssetBundleResourceParameters canonParam = new AssetBundleResourceParameters();
+		canonParam.LoadParam.Url = ServerDefine.AssetBundleHost + "WaterBall_Canon.unity3d";
+		canonParam.LoadParam.Version = 0;
+		canonParam.LoadParam.Crc = 0;
+		AssetBundleResourceParameters taParam = new AssetBundleResourceParameters();
+		taParam.LoadParam.Url = ServerDefine.AssetBundleHost + "WaterBall_TA.unity3d";
+		taParam.LoadParam.Version = 0;
+		taParam.LoadParam.Crc = 0;
+		AssetBundleResourceParameters monsterParam = new AssetBundleResourceParameters();
+		monsterParam.LoadParam.Url = ServerDefine.AssetBundleHost + "WaterBall_Monster.unity3d";
+		monsterParam.LoadParam.Version = 0;
+		monsterParam.LoadParam.Crc = 0;
+		mLoader.AddResource(canonParam).AddComponent<TestFirstDownLoad>().startCounting();
+		mLoader.AddResource(bgParam).AddComponent<TestFirstDownLoad>().startCounting();
+		mLoader.AddResource(taParam).AddComponent<TestFirstDownLoad>().startCounting();
+		mLoader.AddResource(monsterParam).AddComponent<TestFirstDownLoad>().startCounting();
+		mLoader.Load();
 	}
 
 	private void setbundletype(string arraytag)
 	{
-		for (int i = 0; i < this.alldata["question"]["ques"].Count; i++)
+		for (int i = 0; i < alldata["question"]["ques"].Count; i++)
 		{
-			JsonData jsonData = this.alldata["question"]["ques"][i][arraytag];
+			JsonData filenames = alldata["question"]["ques"][i][arraytag];
 			if (arraytag != "ans" && arraytag != "wrans")
 			{
-				if ((string)this.alldata["question"]["ques"][i]["qtype"] == "P")
+				if ((string)alldata["question"]["ques"][i]["qtype"] == "P")
 				{
-					this.setbundlydic(jsonData, ".jpg");
+					setbundlydic(filenames, ".jpg");
 				}
-				else if ((string)this.alldata["question"]["ques"][i]["qtype"] == "S")
+				else if ((string)alldata["question"]["ques"][i]["qtype"] == "S")
 				{
-					this.setbundlydic(jsonData, ".mp3");
+					setbundlydic(filenames, ".mp3");
 				}
 			}
-			else if ((string)this.alldata["question"]["ques"][i]["atype"] == "P")
+			else if ((string)alldata["question"]["ques"][i]["atype"] == "P")
 			{
-				this.setbundlydic(jsonData, ".jpg");
+				setbundlydic(filenames, ".jpg");
 			}
 		}
 	}
 
 	private void addqtipbundle()
 	{
-		for (int i = 0; i < this.alldata["question"]["ques"].Count; i++)
+		for (int i = 0; i < alldata["question"]["ques"].Count; i++)
 		{
-			string text = (string)this.alldata["question"]["ques"][i]["qdsound"];
-			int num = text.IndexOf(".mp3");
-			if (num > 0)
+			string filename = (string)alldata["question"]["ques"][i]["qdsound"];
+			int index = filename.IndexOf(".mp3");
+			if (index > 0)
 			{
-				string text2 = text.Substring(0, num);
-				if (this.memarr.IndexOf("," + text) == -1)
+				string assetname = filename.Substring(0, index);
+				if (memarr.IndexOf("," + filename) == -1)
 				{
-					this.memarr = this.memarr + "," + text;
-					Debug.Log(text2);
-					this.bundleDefine.Add(text2, typeof(AudioClip));
+					memarr = memarr + "," + filename;
+					Debug.Log(assetname);
+					bundleDefine.Add(assetname, typeof(AudioClip));
 				}
 			}
 		}
@@ -138,20 +138,20 @@ public class G6_loadassetbundle : Flow
 	{
 		for (int i = 0; i < ansa.Count; i++)
 		{
-			string text = (string)ansa[i];
-			int num = text.IndexOf(typetag);
-			string text2 = text.Substring(0, num);
-			if (this.memarr.IndexOf("," + text) == -1)
+			string filename = (string)ansa[i];
+			int index = filename.IndexOf(typetag);
+			string assetname = filename.Substring(0, index);
+			if (memarr.IndexOf("," + filename) == -1)
 			{
-				this.memarr = this.memarr + "," + text;
+				memarr = memarr + "," + filename;
 				if (typetag == ".jpg")
 				{
-					this.bundleDefine.Add(text2, typeof(Texture2D));
+					bundleDefine.Add(assetname, typeof(Texture2D));
 				}
 				else
 				{
-					Debug.Log("lalalalaalalalalaalal====" + text2);
-					this.bundleDefine.Add(text2, typeof(AudioClip));
+					Debug.Log("lalalalaalalalalaalal====" + assetname);
+					bundleDefine.Add(assetname, typeof(AudioClip));
 				}
 			}
 		}
@@ -160,9 +160,9 @@ public class G6_loadassetbundle : Flow
 	private void OnResourceLoaded(string name, UnityEngine.Object obj)
 	{
 		Debug.Log(string.Format("OnResourceLoaded : ( name, obj) => ({0}, {1})", name, obj));
-		if (!this.mResources.ContainsKey(name))
+		if (!mResources.ContainsKey(name))
 		{
-			this.mResources.Add(name, obj);
+			mResources.Add(name, obj);
 		}
 	}
 
@@ -173,14 +173,14 @@ public class G6_loadassetbundle : Flow
 
 	private void OnFinishLoaded()
 	{
-		this.mIsComplete = true;
+		mIsComplete = true;
 		G6_MainGame.Maingameobject.GetComponent<G6_MainGame>().SetAni();
-		UnityEngine.Debug.Log("Done !!!!" + Time.realtimeSinceStartup);
+		Debug.Log("Done !!!!" + Time.realtimeSinceStartup);
 		if (QuizSaveData.IsPlayingQuiz)
 		{
 			if (QuizSaveData.NowPlayingQuizID == 0)
 			{
-				UnityEngine.Object.Instantiate(Resources.Load("FreeGames/PretestTitle"));
+				Instantiate(Resources.Load("FreeGames/PretestTitle"));
 			}
 		}
 	}

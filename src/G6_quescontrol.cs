@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 public class G6_quescontrol : MonoBehaviour
@@ -22,163 +21,95 @@ public class G6_quescontrol : MonoBehaviour
 	public void setquesblocktexture()
 	{
 		Debug.Log("++++++++++++++++" + G6_MainGame.qtype);
-		string text;
-		int num;
+		string filename;
+		int index;
 		if (G6_MainGame.qtype == "P")
 		{
-			this.questxt.text = string.Empty;
+			questxt.text = string.Empty;
 			for (int i = 0; i < G6_MainGame.quesarray.Count; i++)
 			{
-				text = (string)G6_MainGame.quesarray[i];
-				Debug.Log(text);
-				num = text.IndexOf(".jpg");
-				Debug.Log(num);
-				this.quesren[i].material.SetTexture(0, this.Assetresource.mResources[text.Substring(0, num)] as Texture2D);
+				filename = (string)G6_MainGame.quesarray[i];
+				Debug.Log(filename);
+				index = filename.IndexOf(".jpg");
+				Debug.Log(index);
+				quesren[i].material.SetTexture(0, Assetresource.mResources[filename.Substring(0, index)] as Texture2D);
 			}
 		}
 		else if (G6_MainGame.qtype == "S")
 		{
-			this.questxt.text = string.Empty;
-			text = (string)G6_MainGame.quesarray[0];
-			num = text.IndexOf(".mp3");
-			Debug.Log(text.Substring(0, num) + "...............................");
-			this.Soundcon.quessound = (this.Assetresource.mResources[text.Substring(0, num)] as AudioClip);
+			questxt.text = string.Empty;
+			filename = (string)G6_MainGame.quesarray[0];
+			index = filename.IndexOf(".mp3");
+			Debug.Log(filename.Substring(0, index) + "...............................");
+			Soundcon.quessound = Assetresource.mResources[filename.Substring(0, index)] as AudioClip;
 		}
 		else
 		{
-			this.questxt.gameObject.SetActive(true);
-			this.questxt.text = (string)G6_MainGame.quesarray[0];
+			questxt.gameObject.SetActive(true);
+			questxt.text = (string)G6_MainGame.quesarray[0];
 		}
-		text = G6_MainGame.questipsound;
-		num = text.IndexOf(".mp3");
-		if (num > 0)
+		filename = G6_MainGame.questipsound;
+		index = filename.IndexOf(".mp3");
+		if (index > 0)
 		{
-			this.Soundcon.questip = (this.Assetresource.mResources[text.Substring(0, num)] as AudioClip);
+			Soundcon.questip = Assetresource.mResources[filename.Substring(0, index)] as AudioClip;
 		}
 		else
 		{
-			this.Soundcon.questip = null;
+			Soundcon.questip = null;
 		}
-		this.questip.text = "题目说明:" + G6_MainGame.questip;
+		questip.text = "题目说明:" + G6_MainGame.questip;
 	}
 
 	public void quesbarin()
 	{
-		iTween.MoveTo(this.quesbar, iTween.Hash(new object[]
-		{
-			"y",
-			-295,
-			"time",
-			1,
-			"easeType",
-			iTween.EaseType.linear,
-			"oncomplete",
-			"barinover",
-			"oncompletetarget",
-			base.gameObject
-		}));
+		iTween.MoveTo(quesbar, iTween.Hash("y", -295, "time", 1, "easeType", iTween.EaseType.linear, "oncomplete", "barinover", "oncompletetarget", gameObject));
 	}
 
 	public void quesbarout()
 	{
-		iTween.MoveTo(this.quesbar, iTween.Hash(new object[]
-		{
-			"y",
-			-600,
-			"time",
-			1,
-			"easeType",
-			iTween.EaseType.linear
-		}));
+		iTween.MoveTo(quesbar, iTween.Hash("y", -600, "time", 1, "easeType", iTween.EaseType.linear));
 	}
 
 	private void barinover()
 	{
 		G6_MainGame.Maingameobject.GetComponent<G6_MainGame>().AniStart();
-		this.Soundcon.canplay = true;
-		this.Soundcon.playquestip();
+		Soundcon.canplay = true;
+		Soundcon.playquestip();
 		if (G6_MainGame.qtype == "S")
 		{
-			this.Soundcon.canplay = false;
-			iTween.RotateTo(base.gameObject, iTween.Hash(new object[]
-			{
-				"time",
-				(this.Soundcon.questip != null) ? this.Soundcon.questip.length : 0f,
-				"oncomplete",
-				"playques",
-				"oncompletetarget",
-				base.gameObject
-			}));
+			Soundcon.canplay = false;
+			iTween.RotateTo(gameObject, iTween.Hash("time", (Soundcon.questip != null) ? Soundcon.questip.length : 0f, "oncomplete", "playques", "oncompletetarget", gameObject));
 		}
 	}
 
 	private void playques()
 	{
-		this.Soundcon.canplay = true;
-		this.Soundcon.playques();
+		Soundcon.canplay = true;
+		Soundcon.playques();
 	}
 
 	public void quesblockin(int i)
 	{
-		iTween.MoveTo(this.quespic[i].gameObject, iTween.Hash(new object[]
-		{
-			"x",
-			this.quespic[i].position.x + 1500f,
-			"time",
-			1,
-			"easeType",
-			iTween.EaseType.linear
-		}));
-		iTween.RotateTo(this.quespic[i].gameObject, iTween.Hash(new object[]
-		{
-			"z",
-			-1800,
-			"time",
-			1,
-			"easeType",
-			iTween.EaseType.linear
-		}));
+		iTween.MoveTo(quespic[i].gameObject, iTween.Hash("x", quespic[i].position.x + 1500f, "time", 1, "easeType", iTween.EaseType.linear));
+		iTween.RotateTo(quespic[i].gameObject, iTween.Hash("z", -1800, "time", 1, "easeType", iTween.EaseType.linear));
 	}
 
 	public void quesblockallin()
 	{
-		this.Soundcon.playUIsound("SFX_Qin");
+		Soundcon.playUIsound("SFX_Qin");
 		int count = G6_MainGame.quesarray.Count;
-		iTween.RotateTo(base.gameObject, iTween.Hash(new object[]
-		{
-			"time",
-			1,
-			"oncomplete",
-			"inover",
-			"oncompletetarget",
-			base.gameObject
-		}));
+		iTween.RotateTo(gameObject, iTween.Hash("time", 1, "oncomplete", "inover", "oncompletetarget", gameObject));
 		for (int i = 0; i < count; i++)
 		{
-			iTween.MoveTo(this.quespic[i].gameObject, iTween.Hash(new object[]
-			{
-				"x",
-				this.quespic[i].position.x + 1500f,
-				"time",
-				1,
-				"easeType",
-				iTween.EaseType.linear
-			}));
-			iTween.RotateTo(this.quespic[i].gameObject, iTween.Hash(new object[]
-			{
-				"z",
-				-1800,
-				"time",
-				1,
-				"easeType",
-				iTween.EaseType.linear
-			}));
+			iTween.MoveTo(quespic[i].gameObject, iTween.Hash("x", quespic[i].position.x + 1500f, "time", 1, "easeType", iTween.EaseType.linear));
+			iTween.RotateTo(quespic[i].gameObject, iTween.Hash("z", -1800, "time", 1, "easeType", iTween.EaseType.linear));
 		}
 	}
 
 	private void inover()
 	{
-		this.Soundcon.UIsoundsource.Stop();
+		Soundcon.UIsoundsource.Stop();
 	}
 
 	public void quesblockallout()
@@ -186,25 +117,9 @@ public class G6_quescontrol : MonoBehaviour
 		int count = G6_MainGame.quesarray.Count;
 		for (int i = 0; i < count; i++)
 		{
-			iTween.MoveTo(this.quespic[i].gameObject, iTween.Hash(new object[]
-			{
-				"y",
-				-600,
-				"time",
-				1,
-				"easeType",
-				iTween.EaseType.linear
-			}));
+			iTween.MoveTo(quespic[i].gameObject, iTween.Hash("y", -600, "time", 1, "easeType", iTween.EaseType.linear));
 		}
-		iTween.MoveTo(this.voiceblock, iTween.Hash(new object[]
-		{
-			"y",
-			-600,
-			"time",
-			1,
-			"easeType",
-			iTween.EaseType.linear
-		}));
+		iTween.MoveTo(voiceblock, iTween.Hash("y", -600, "time", 1, "easeType", iTween.EaseType.linear));
 	}
 
 	public void setquesinit()
@@ -212,35 +127,15 @@ public class G6_quescontrol : MonoBehaviour
 		int count = G6_MainGame.quesarray.Count;
 		for (int i = 0; i < count; i++)
 		{
-			this.quespic[i].position = new Vector3(0f - (float)(55 * (count - 1) + 8 * (count - 1)) + 126f * (float)i - 1500f, -325f, this.quespic[i].position.z);
+			quespic[i].position = new Vector3(0f - (55 * (count - 1) + 8 * (count - 1)) + 126f * i - 1500f, -325f, quespic[i].position.z);
 		}
-		this.voiceblock.transform.position = new Vector3(-1500f, -325f, -300f);
+		voiceblock.transform.position = new Vector3(-1500f, -325f, -300f);
 	}
 
 	public void voiceblockin()
 	{
-		this.Soundcon.playUIsound("SFX_Qin");
-		iTween.MoveTo(this.voiceblock, iTween.Hash(new object[]
-		{
-			"x",
-			0,
-			"time",
-			1,
-			"easeType",
-			iTween.EaseType.linear
-		}));
-		iTween.RotateTo(this.voiceblock, iTween.Hash(new object[]
-		{
-			"z",
-			-1800,
-			"time",
-			1,
-			"easeType",
-			iTween.EaseType.linear,
-			"oncomplete",
-			"inover",
-			"oncompletetarget",
-			base.gameObject
-		}));
+		Soundcon.playUIsound("SFX_Qin");
+		iTween.MoveTo(voiceblock, iTween.Hash("x", 0, "time", 1, "easeType", iTween.EaseType.linear));
+		iTween.RotateTo(voiceblock, iTween.Hash("z", -1800, "time", 1, "easeType", iTween.EaseType.linear, "oncomplete", "inover", "oncompletetarget", gameObject));
 	}
 }

@@ -34,101 +34,101 @@ public class G6_soundcontrol : MonoBehaviour
 
 	private void Start()
 	{
-		this.musicsource.clip = this.bgmusic;
+		musicsource.clip = bgmusic;
 		if (BackgroundMusicController.IsOff)
 		{
-			this.musicsource.volume = 0f;
+			musicsource.volume = 0f;
 		}
 		else
 		{
-			this.musicsource.volume = 0.5f;
+			musicsource.volume = 0.5f;
 		}
 	}
 
 	public void playques()
 	{
-		if (this.canplay)
+		if (canplay)
 		{
-			this.quessource.clip = this.quessound;
-			this.quessource.Play();
-			this.SBcon.voiceplay();
-			this.questipsource.Stop();
+			quessource.clip = quessound;
+			quessource.Play();
+			SBcon.voiceplay();
+			questipsource.Stop();
 		}
 	}
 
 	public void playquestip()
 	{
-		if (this.canplay)
+		if (canplay)
 		{
-			this.questipsource.clip = this.questip;
-			this.questipsource.Play();
-			this.btnred.SetActive(false);
-			this.btnyellow.SetActive(true);
-			this.quessource.Stop();
-			this.SBcon.voicestop();
+			questipsource.clip = questip;
+			questipsource.Play();
+			btnred.SetActive(false);
+			btnyellow.SetActive(true);
+			quessource.Stop();
+			SBcon.voicestop();
 		}
 	}
 
 	private void Update()
 	{
-		if (this.questipsource.clip != null)
+		if (questipsource.clip != null)
 		{
-			if (this.questipsource.isPlaying)
+			if (questipsource.isPlaying)
 			{
-				this.btnred.SetActive(false);
-				this.btnyellow.SetActive(true);
+				btnred.SetActive(false);
+				btnyellow.SetActive(true);
 			}
 			else
 			{
-				this.btnred.SetActive(true);
-				this.btnyellow.SetActive(false);
+				btnred.SetActive(true);
+				btnyellow.SetActive(false);
 			}
 		}
-		if (this.quessource.clip != null && this.quessound != null && this.quessource.clip.name == this.quessound.name && !this.quessource.isPlaying)
+		if (quessource.clip != null && quessound != null && quessource.clip.name == quessound.name && !quessource.isPlaying)
 		{
-			this.SBcon.voicestop();
+			SBcon.voicestop();
 		}
 	}
 
 	public void playTAsound(string clipname)
 	{
-		int num = this.Findclip(clipname);
-		if (num < this.AllClip.Length + 2)
+		int songnum = Findclip(clipname);
+		if (songnum < AllClip.Length + 2)
 		{
-			this.TAsoundsource.clip = this.AllClip[num];
-			this.TAsoundsource.Play();
+			TAsoundsource.clip = AllClip[songnum];
+			TAsoundsource.Play();
 		}
 	}
 
 	public void playMonkeysound(string clipname)
 	{
-		int num = this.Findclip(clipname);
-		if (num < this.AllClip.Length + 2)
+		int songnum = Findclip(clipname);
+		if (songnum < AllClip.Length + 2)
 		{
-			this.Monsoundsource.clip = this.AllClip[num];
-			this.Monsoundsource.Play();
+			Monsoundsource.clip = AllClip[songnum];
+			Monsoundsource.Play();
 		}
 	}
 
 	public void playUIsound(string clipname)
 	{
-		int num = this.Findclip(clipname);
-		if (num < this.AllClip.Length + 2)
+		int songnum = Findclip(clipname);
+		if (songnum < AllClip.Length + 2)
 		{
-			this.UIsoundsource.clip = this.AllClip[num];
-			this.UIsoundsource.Play();
+			UIsoundsource.clip = AllClip[songnum];
+			UIsoundsource.Play();
 		}
 	}
 
 	private int Findclip(string clipname)
 	{
-		for (int i = 0; i < this.AllClip.Length; i++)
+		for (int i = 0; i < AllClip.Length; i++)
 		{
-			if (this.AllClip[i].name == clipname)
+			if (AllClip[i].name == clipname)
 			{
 				return i;
 			}
 		}
-		return this.AllClip.Length + 2;
+		return AllClip.Length + 2;
 	}
 }
