@@ -50,16 +50,16 @@ public class G3_getques : MonoBehaviour {
         }
         else
         {
-            int firefoxnumberindex = content.IndexOf("{");
+            int jsonindex = content.IndexOf("{");
             // A reply with no JSON object holds no questions: back to the lobby.
-            if (firefoxnumberindex < 0)
+            if (jsonindex < 0)
             {
                 Teleportation.Goto("Lobby");
                 return;
             }
             int len = content.Length;
 
-            var Jsdata = LitJson.JsonMapper.ToObject(content.Substring(firefoxnumberindex));
+            var Jsdata = LitJson.JsonMapper.ToObject(content.Substring(jsonindex));
 		Debug.Log ("WWW connect success: " + content);
             parseJsonData(Jsdata);
         }

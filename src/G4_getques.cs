@@ -57,15 +57,15 @@ public class G4_getques : MonoBehaviour
 			parseJsonData(jsonData);
 			return;
 		}
-		int conf = content.IndexOf("{");
+		int jsonindex = content.IndexOf("{");
 		// A reply with no JSON object holds no questions: back to the lobby.
-		if (conf < 0)
+		if (jsonindex < 0)
 		{
 			Teleportation.Goto("Lobby");
 			return;
 		}
 		int l = content.Length;
-		JsonData jsonData1 = JsonMapper.ToObject(content.Substring(conf));
+		JsonData jsonData1 = JsonMapper.ToObject(content.Substring(jsonindex));
 		Debug.Log("WWW connect success: " + content);
 		parseJsonData(jsonData1);
 	}

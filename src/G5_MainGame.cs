@@ -75,7 +75,7 @@ public class G5_MainGame : MonoBehaviour {
 
 		savegamedata = new JsonData();
 		gamedata = new JsonData();
-		gamedata["duration"] = (int)20;
+		gamedata["duration"] = 20;
 		gamedata["token"] = "abcc123";
 		gamedata["result"] = savegamedata;
 

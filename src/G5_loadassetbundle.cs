@@ -98,7 +98,7 @@ public class G5_loadassetbundle : Flow {
 			else if( (string)alldata["question"]["ques"][i]["qtype"] == "S") {
 				
 				setbundlydic(tempansString,".mp3");
-				UnityEngine.Debug.Log("tttttttttttttttttttttttttttttttttttttttttttttttt");
+				Debug.Log("tttttttttttttttttttttttttttttttttttttttttttttttt");
 			}
 		}
 	}
@@ -110,7 +110,7 @@ public class G5_loadassetbundle : Flow {
 				string differtempansString = tempansString.Substring(0,indexofquizgon);
 				if(memarr.IndexOf ("," + tempansString) == -1){
 					memarr = memarr + "," + tempansString;
-					UnityEngine.Debug.Log(differtempansString);
+					Debug.Log(differtempansString);
 					bundleDefine.Add(differtempansString,typeof(AudioClip));
 				}
 			}
@@ -124,13 +124,13 @@ public class G5_loadassetbundle : Flow {
 			string differtempansString = tempansString.Substring(0,indexofquizgon);
 			if (memarr.IndexOf ("," + tempansString) == -1) {
 				memarr = memarr + "," + tempansString;
-				UnityEngine.Debug.Log("----------------------------------------///" + typetag);
+				Debug.Log("----------------------------------------///" + typetag);
 				if(typetag ==".jpg"){
-					UnityEngine.Debug.Log("----------------------------------------" + differtempansString);
+					Debug.Log("----------------------------------------" + differtempansString);
 					bundleDefine.Add(differtempansString,typeof(Texture2D));
 				}
 				else{
-					UnityEngine.Debug.Log("lalalalaalalalalaalal===="+differtempansString);
+					Debug.Log("lalalalaalalalalaalal===="+differtempansString);
 					bundleDefine.Add(differtempansString,typeof(AudioClip));
 				}
 				
