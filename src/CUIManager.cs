@@ -134,7 +134,7 @@ public class CUIManager : Daemon<CUIManager>
 
     void CallWhenUIDialogOK(ResultPacket packet)
     {
-        if (packet.m_id == 1 && m_okHander != null)
+        if (packet.m_id == CUIMessageBox.IDOK && m_okHander != null)
         {
             m_okHander.Invoke();
         }
@@ -148,7 +148,7 @@ public class CUIManager : Daemon<CUIManager>
 
     public CUIMessageBox UIMessage(Transform parent, string text, string sOK, GameObject goEventReceiver, string callWhenClose)
     {
-        CUIMessageBox dlg = _UIMessage(parent, text, sOK, string.Empty, 1, null);
+        CUIMessageBox dlg = _UIMessage(parent, text, sOK, string.Empty, CUIMessageBox.IDOK, null);
         if (dlg != null)
         {
             dlg.CloseEventReceiver = goEventReceiver;

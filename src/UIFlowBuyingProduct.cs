@@ -61,7 +61,7 @@ public class UIFlowBuyingProduct : UIFlowChildLock{
 	
 	private void OnReceiveBuyingOKNotify(ResultPacket resultOK) {
 		
-  		if(resultOK.m_id == 1)
+  		if(resultOK.m_id == CUIMessageBox.IDOK)
 		{
             SendMessage("UpdateItemListID", SelectedItem);
 		}

@@ -383,7 +383,7 @@ public class UIStoreMenu : UILobbyMenu
 	public void Recharge(ResultPacket resultOK)
 	{
 		// Only a result with m_id 1 opens recharge; anything else is just logged.
-		if (resultOK.m_id == 1) {
+		if (resultOK.m_id == CUIMessageBox.IDOK) {
             Debug.Log("OKOK");
             Lobby.OnRechargeClick();
         } else {
