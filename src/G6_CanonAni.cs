@@ -27,14 +27,14 @@ public class G6_CanonAni : LWFObject
     public void CanonIdle()
     {
         cleanall();
-        lwf.rootMovie.AttachMovie("Monster_Standby", "Monster_Standby", 0);
+        lwf.rootMovie.AttachMovie("Monster_Standby", "Monster_Standby", Canon_Idle);
         lwf.SetFrameRate(20);
     }
 
     public void CanonReady()
     {
         cleanall();
-        lwf.rootMovie.AttachMovie("Ready", "Ready", 1, 
+        lwf.rootMovie.AttachMovie("Ready", "Ready", Canon_Ready, 
             gotoAndStopCallback: testready);
     }
 
@@ -50,7 +50,7 @@ public class G6_CanonAni : LWFObject
     {
         cleanall();
         LWF.Movie movie;
-        movie = lwf.rootMovie.AttachMovie("Launch_preparation", "Launch_preparation", 2,
+        movie = lwf.rootMovie.AttachMovie("Launch_preparation", "Launch_preparation", Canon_launchprepare,
             gotoAndStopCallback: testlaunchprepare);
         movie.GotoAndPlay(2);
     }
@@ -66,7 +66,7 @@ public class G6_CanonAni : LWFObject
     public void CanonAtk()
     {
         cleanall();
-        lwf.rootMovie.AttachMovie("Monster_attack", "Monster_attack", 3);
+        lwf.rootMovie.AttachMovie("Monster_attack", "Monster_attack", Canon_atk);
     }
 
 

@@ -25,14 +25,14 @@ public class G6_MonsterAni : LWFObject
     public void MonsterIdle()
     {
         cleanall();
-        lwf.rootMovie.AttachMovie("Standby", "Standby", 0);
+        lwf.rootMovie.AttachMovie("Standby", "Standby", Monster_idle);
         lwf.SetFrameRate(20);
     }
 
     public void MonsterGetQues()
     {
         cleanall();
-        lwf.rootMovie.AttachMovie("The_topic", "The_topic", 1,
+        lwf.rootMovie.AttachMovie("The_topic", "The_topic", Monster_getques,
             gotoAndStopCallback: testgetques);
     }
 
@@ -48,7 +48,7 @@ public class G6_MonsterAni : LWFObject
     public void MonsterAnsRight()
     {
         cleanall();
-        lwf.rootMovie.AttachMovie("answer", "answer", 3,
+        lwf.rootMovie.AttachMovie("answer", "answer", Monster_ans,
             gotoAndStopCallback: testgetatk);
 
     }
@@ -56,14 +56,14 @@ public class G6_MonsterAni : LWFObject
     public void MonsterAnsRight2()
     {
         cleanall();
-        lwf.rootMovie.AttachMovie("answer_02", "answer_02", 3,
+        lwf.rootMovie.AttachMovie("answer_02", "answer_02", Monster_ans,
             gotoAndStopCallback: testgetatk);
 
     }
     public void MonsterAnsWrong()
     {
         cleanall();
-        lwf.rootMovie.AttachMovie("Wrong", "Wrong", 3,
+        lwf.rootMovie.AttachMovie("Wrong", "Wrong", Monster_ans,
             gotoAndStopCallback: testgetatk);
 
     }
@@ -71,7 +71,7 @@ public class G6_MonsterAni : LWFObject
     public void MonsterAnsWrong2()
     {
         cleanall();
-        lwf.rootMovie.AttachMovie("Wrong_02", "Wrong_02", 3,
+        lwf.rootMovie.AttachMovie("Wrong_02", "Wrong_02", Monster_ans,
             gotoAndStopCallback: testgetatk);
 
     }
